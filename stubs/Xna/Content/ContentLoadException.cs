@@ -1,0 +1,18 @@
+// Stand-in for XNA 3.1 (Microsoft.Xna.Framework.Content): ContentLoadException.
+using System;
+
+namespace Microsoft.Xna.Framework.Content
+{
+    public class ContentLoadException : Exception
+    {
+        public ContentLoadException(string message)
+            : base(message)
+        {
+        }
+
+        public ContentLoadException(string message, Exception innerException)
+            : base(message, innerException)
+        {
+        }
+    }
+}
