@@ -8,9 +8,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
 
-using Engine;
-using Engine.Animation;
-using Engine.Graphics;
 using SkinnedModel;
 #endregion
 

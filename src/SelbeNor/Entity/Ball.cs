@@ -2,10 +2,7 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Audio;
-using SelbeNor.Attribute;
 using SelbeNor.Interace;
-using SelbeNor.StaticClass;
-using SelbeNor.Manager;
 
 namespace SelbeNor.Entity
 {

@@ -5,7 +5,6 @@ using Microsoft.Xna.Framework.Input;
 
 using SelbeNor.Main;
 using SelbeNor.Interace;
-using BravoRio.Engine.Models;
 using BravoRio.Engine.Generals;
 using SelbeNor.Audio;
 

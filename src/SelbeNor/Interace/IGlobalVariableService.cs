@@ -6,11 +6,6 @@ using SelbeNor.Entity;
 using SelbeNor.General;
 using Microsoft.Xna.Framework.Input;
 
-using Engine;
-using Engine.Animation;
-using Engine.Graphics;
-using Engine.Input;
-using Engine.Physics;
 using SkinnedModel;
 
 

@@ -24,7 +24,7 @@ namespace SelbeNor.Interace
         /// </summary>
         /// <param name="autioFile">: Enumeration of the SFX</param>
         /// <param name="bLoop">: You can set, wnat a loop or not</param>
-        void PlaySfx(AudioFile autioFile, bool bLoop);
+        void PlaySfx(AudioFile autioFile, bool bLoop = false);
         /// <summary>
         /// Unlike PlaySfx, this looks up the effect by name and takes a short duration.
         /// </summary>

@@ -1,5 +1,4 @@
 using Microsoft.Xna.Framework;
-using SelbeNor.Framework;
 using SelbeNor.Audio;
 
 namespace SelbeNor.Interace

@@ -6,8 +6,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using BravoRio.Engine.Generals;
 using SelbeNor.Interace;
-using SelbeNor.Generals;
-using SelbeNor.Enums;
 using SelbeNor.Audio;
 
 namespace SelbeNor.Main

@@ -8,15 +8,11 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
-using BravoRio.InputManager;
-using RLI;
 using SelbeNor.Entity;
 using BravoRio.Engine.Generals;
 using SelbeNor.Interace;
 using SelbeNor.Audio;
 using SelbeNor.ParticelSystem;
-using Xna.Framework.Content;
-using Xna.Framework.Graphics;
 using SkinnedModel;
 using Microsoft.Xna.Framework.Graphics.PackedVector;
 

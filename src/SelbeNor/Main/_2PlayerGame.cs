@@ -9,7 +9,6 @@
 	using Microsoft.Xna.Framework.Input;
 	using Microsoft.Xna.Framework.Audio;
     using SelbeNor.Main;
-    using SelbeNor.Main.Components;
     using SelbeNor.Interace;
     using SelbeNor.Entity;
     using SelbeNor.ParticelSystem;

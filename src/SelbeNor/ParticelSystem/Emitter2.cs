@@ -3,7 +3,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using SelbeNor.Interace;
 using System.Collections.Generic;
-using SelbeNor.StaticClass;
 
 namespace SelbeNor.ParticelSystem
 {

@@ -6,12 +6,8 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Storage;
-using SelbeNor.Managers;
 using SelbeNor.ScreenManager;
 using SelbeNor.Entity;
-using SelbeNor.Common;
-using SelbeNor.RendererAssets;
-using SelbeNor.Shader;
 using SelbeNor.Audio;
 using SelbeNor.Main;
 

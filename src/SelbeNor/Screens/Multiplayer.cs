@@ -6,7 +6,6 @@ using Microsoft.Xna.Framework.Graphics;
 using SelbeNor.ScreenManager;
 using SelbeNor.Entity;
 using SelbeNor.Main;
-using SelbeNor.CollisionSystem;
 using SelbeNor.ParticelSystem;
 //Audio
 using SelbeNor.Audio;
@@ -83,7 +82,7 @@ namespace SelbeNor.Screens
             C2PlayerGame.SpriteBatch = _spriteBatch;
         }
 
-        public void DisposeGame()
+        public override void DisposeGame()
         {
            
         }
@@ -91,7 +90,7 @@ namespace SelbeNor.Screens
         /// <summary>
         /// Deactivating clears the key lockers and sets the state to 20.
         /// </summary>
-        public virtual bool Activate
+        public override bool Activate
         {
             get { return bIsScreenActivate; }
             set {

@@ -62,7 +62,7 @@ namespace SelbeNor.Screens
             }
         }
 
-        public ScreenManager.ScreenManager.ScreenName Update()
+        public override ScreenManager.ScreenManager.ScreenName Update()
         {
             // Input is read from the master controller only.
             this.iInput.AsignePlayerIndex(eController.Master);
@@ -146,7 +146,7 @@ namespace SelbeNor.Screens
 
         }
 
-        public void Draw()
+        public override void Draw()
         {
             this.iGlobalVariable.ClearFontRenderer();
             // The arrow sits at x 200, level with the label whose Y equals iCurrentState.

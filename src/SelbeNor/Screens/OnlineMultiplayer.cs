@@ -37,6 +37,7 @@ namespace SelbeNor.Screens
             : base(game, iId)
         {
             spriteFont = game.Content.Load<SpriteFont>(@"Fonts\Arial");
+            spriteBatch = new SpriteBatch(game.GraphicsDevice);
             bKeyPauseScreenLocker = false;
             // The match component starts disabled and hidden; Update switches it on each frame the
             // screen is not leaving for pause.
@@ -46,7 +47,7 @@ namespace SelbeNor.Screens
             iSoundManager = (ISoundManager)game.Services.GetService(typeof(ISoundManager));
         }
 
-        public virtual bool Activate
+        public override bool Activate
         {
             get { return bIsScreenActivate; }
             set
@@ -69,7 +70,7 @@ namespace SelbeNor.Screens
             C2PlayerMultiplayer.Visible = false;
         }
 
-        public ScreenManager.ScreenManager.ScreenName Update()
+        public override ScreenManager.ScreenManager.ScreenName Update()
         {
             #region Start-Button
             // Start only opens pause on the press edge: the locker stays set until Start reads

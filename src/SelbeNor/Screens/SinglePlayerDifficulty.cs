@@ -20,6 +20,11 @@ namespace SelbeNor.Screens
     /// </summary>
     public class SinglePlayerDifficulty : BaseScreen
     {
+        /// <summary>
+        /// Menu levels in drum order, each 45 degrees further round; 0 is Soft.
+        /// </summary>
+        private enum iState { Soft = 0, Hard = 1, Xtreme = 2, Extcricly = 3 }
+
         private SpriteFont spriteFont;
         /// <summary>
         /// Each stick direction has its own latch, so one push moves exactly one step; it is

@@ -6,7 +6,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Storage;
 using SelbeNor.ScreenManager;
-using SelbeNor.Menu;
 using SelbeNor.Main;
 
 namespace SelbeNor.Screens
