@@ -20,19 +20,59 @@ namespace SelbeNor.Tests
         /// </summary>
         public static string Run(string script, out Game1 game, bool fullGame = false, bool keepStorage = false)
         {
+            return Run(new StringReader(script), out game, fullGame, keepStorage);
+        }
+
+        /// <summary>
+        /// The same with a script that answers what the game shows: each line is asked for when the
+        /// frames of the one before have run (null ends the game). Shown() gives what `show` has
+        /// printed so far, Current the game.
+        /// </summary>
+        public static string Run(Func<string> nextLine, out Game1 game, bool fullGame = false, bool keepStorage = false)
+        {
+            return Run(new Script(nextLine), out game, fullGame, keepStorage);
+        }
+
+        static StringWriter shown;
+
+        /// <summary>The game being run, for a script that answers its state.</summary>
+        public static Game1 Current;
+
+        public static string Shown()
+        {
+            return shown.ToString();
+        }
+
+        sealed class Script : TextReader
+        {
+            readonly Func<string> nextLine;
+
+            public Script(Func<string> nextLine)
+            {
+                this.nextLine = nextLine;
+            }
+
+            public override string ReadLine()
+            {
+                return nextLine();
+            }
+        }
+
+        static string Run(TextReader script, out Game1 game, bool fullGame, bool keepStorage)
+        {
             string storage = Path.Combine(AppContext.BaseDirectory, "Storage");
             if (!keepStorage && Directory.Exists(storage))
             {
                 Directory.Delete(storage, true);
             }
             TextWriter output = Console.Out;
-            StringWriter shown = new StringWriter();
+            shown = new StringWriter();
             Guide.SimulateTrialMode = !fullGame;
             try
             {
-                Console.SetIn(new StringReader(script));
+                Console.SetIn(script);
                 Console.SetOut(shown);
-                game = new Game1();
+                Current = game = new Game1();
                 game.Run();
             }
             finally
