@@ -168,6 +168,10 @@ namespace SelbeNor
             if (Item.boundingSphere.Intersects(Ball.boundingSphere))
             {
                 #region XBOX360-vibration_Var_01a)
+                if (iInput == null)
+                {
+                    iInput = (IInput)game.Services.GetService(typeof(IInput));
+                }
                 if (Player.Name == "Player1")
                 {
                     iInput.SetControllerVibration(BravoRio.Engine.Generals.eController.Master, 0.2f, 0.2f);
@@ -366,7 +370,8 @@ namespace SelbeNor
                     {
                         if (Player.Name == "Player1")
                         {
-                            iSoundManager.PlayVoice(AudioFile.HitItem_wowhedidntseethatcoming, true);
+                            if (iGlobalVariable.getSettings().bModeratorOff == true)
+                                iSoundManager.PlayVoice(AudioFile.HitItem_wowhedidntseethatcoming, true);
                             GenerateTankDamage(ref Player.sHealth, ref PlayerWhoShoot.sPowerBar, iGlobalVariable.GetGlobalVariable().sBallDamagePlayer1, Ball.position, ref Player, ref PlayerWhoShoot);
                         }
                         else
@@ -674,7 +679,7 @@ namespace SelbeNor
             iPowerBar = 0;
             // Player.sHealth is the same field as iTankBar, so it already holds the reduced value
             // here. The WasInTheCritical flags make the alert sound only once per player.
-            if (Player.sHealth <= iGlobalVariable.GetGlobalVariable().fCriticalPercentPlayer2)
+            if (Player.sHealth <= (Player.Name == "Player1" ? iGlobalVariable.GetGlobalVariable().fCriticalPercentPlayer1 : iGlobalVariable.GetGlobalVariable().fCriticalPercentPlayer2))
             {
                 if (Player.Name == "Player1")
                 {

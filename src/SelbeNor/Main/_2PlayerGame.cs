@@ -502,7 +502,8 @@ namespace SelbeNor.Main
             bFinisherReadyDisplayPlayer1 = false;
             bFinisherReadyDisplayPlayer2 = false;
 
-            base.Initialize();
+            // Initialize builds the next round's KickOff, as in _1PlayerGame.
+            Initialize();
         }
 
         /// <summary>

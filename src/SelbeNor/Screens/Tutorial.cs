@@ -307,9 +307,8 @@ namespace SelbeNor.Screens
                 }
             }
 
-            // Both paging checks accept BButtonAActivate as well as the stick, so with that flag
-            // set the right and left branches fire in the same frame. Net page movement is then
-            // zero, but the page-change sound still plays.
+            // Both paging checks accept BButtonAActivate as well as the stick, but reading the
+            // flag consumes it, so A is seen by the right check only and pages right.
             if (iInput.BButtonAActivate == true || GamePad.GetState(f.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Right.X > 0)
             {
                 // This flag is an edge latch. One push of the stick advances a single page, and

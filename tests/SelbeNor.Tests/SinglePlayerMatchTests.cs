@@ -1,0 +1,42 @@
+using SelbeNor.Interace;
+using Xunit;
+
+namespace SelbeNor.Tests
+{
+    /// <summary>
+    /// J9: a match against the AI, played from the kick-off through moving, shooting, items and a
+    /// finisher, round after round, to its end and the try-again screen.
+    /// </summary>
+    public class SinglePlayerMatchTests
+    {
+        [Fact]
+        public void MatchRunsFromTheKickOffThroughItsRoundsToTryAgain()
+        {
+            Game1 game;
+            string tryAgain = null;
+            MatchPlayer player = new MatchPlayer(MatchPlayer.ToMatch, "x,a,y,up,b,down", shown =>
+            {
+                tryAgain = shown;
+                return null;
+            });
+            string output = Play.Run(player.Next, out game, fullGame: true);
+
+            Assert.Matches(@"texture Screens\\KickOff\\(a|b|x|y) at 913,346", output);
+            Assert.Contains("cue play Ingame_round1", output);
+            Assert.Contains("cue play Ingame_round2", output);
+            Assert.Contains("cue play SelbeNor_Abschuss", output);
+            Assert.Contains("cue play SelbeNor_Tanktreffer", output);
+            Assert.Contains("cue play SelbeNor_Item", output);
+            Assert.Contains(@"texture Screens\KickOff\Rage", output);
+            Assert.Contains("cue play SelbeNor_TankDown", output);
+
+            // Diko against Diko: the winner's red picture above the loser's, and his tally of 1.
+            Assert.NotNull(tryAgain);
+            Assert.Contains(@"texture Screens\TryAgain\tryagain_win_red at 1094,-40", tryAgain);
+            Assert.Contains(@"texture Screens\TryAgain\tryagain_lose_red at 1085,480", tryAgain);
+            bool bPlayer1Wins = ((IGlobalVariable)game.Services.GetService(typeof(IGlobalVariable))).GetGlobalVariable().bPlayer1Wins;
+            Assert.Contains(@"texture Screens\TryAgain\1 at " + (bPlayer1Wins ? "431" : "620") + ",364", tryAgain);
+            Assert.Contains(@"texture Screens\TryAgain\0 at " + (bPlayer1Wins ? "620" : "431") + ",364", tryAgain);
+        }
+    }
+}
