@@ -12,7 +12,7 @@ namespace SelbeNor.Tests
         {
             Game1 game;
             string[] shows = Play.Shows(Play.Run(
-                "wait 5\nstart\nwait 10\na\na\na\nwait 5\n" +   // main menu → new game: multiplayer → the first mode
+                "wait 5\nstart\nwait 10\na\na\na\na\nwait 5\n" + // main menu → new game: multiplayer → the first mode → local
                 "right\na\nright\na\n" +                       // master: Nihil, handicap 150, ready
                 "2 a\n2 right\n2 right\n2 a\n2 left\nshow\n" +  // pad two joins: Gooze, handicap 75
                 "2 a\nwait 10\nshow\n", out game, fullGame: true));

@@ -191,6 +191,8 @@ namespace SelbeNor.Main
         {
             if (base.Game.IsActive)
             {
+                // Create, Find and Join need a signed-in profile.
+                ((IStorageManager)Game.Services.GetService(typeof(IStorageManager))).ForceUserToLogIn((int)iGlobalVariable.GetGlobalVariable().MASTERPLAYER);
                 if (this.iInput.BButtonAActivate)
                 {
                     CreateSession();
@@ -293,6 +295,20 @@ namespace SelbeNor.Main
                 e.Gamer.Tag = CNPlayer1;
             else
                 e.Gamer.Tag = CNPlayer2;
+        }
+
+        /// <summary>
+        /// Leaves the session when the match is quit; the host's leaving ends it for the guest.
+        /// The "Waiting for other Player" text leaves the font renderer with it.
+        /// </summary>
+        public void LeaveSession()
+        {
+            if (networkSession != null)
+            {
+                networkSession.Dispose();
+                networkSession = null;
+            }
+            iGlobalVariable.ClearFontRenderer();
         }
 
         void SessionEndedEventHandler(object sender, NetworkSessionEndedEventArgs e)

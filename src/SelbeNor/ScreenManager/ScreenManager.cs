@@ -167,6 +167,8 @@ namespace SelbeNor.ScreenManager
             TryAgain ty = new TryAgain(game, (int)ScreenName.TryAgainScreen);
             SinglePlayerDifficulty single = new SinglePlayerDifficulty(game, (int)ScreenName.SinglePlayerDifficulty);
             MultiplayerMode multi = new MultiplayerMode(game, (int)ScreenName.MultiplayerMode);
+            MultiplayerChooseLokalOrLive lokalOrLive = new MultiplayerChooseLokalOrLive(game, (int)ScreenName.MultiplayerChooseLokalOrLive);
+            OnlineMultiplayer online = new OnlineMultiplayer(game, (int)ScreenName.OnlineMultiplayer);
 
             // The trial screen exists only in a trial session. Switching to ScreenName.TrialMode
             // in a full game would throw KeyNotFoundException.
@@ -193,6 +195,8 @@ namespace SelbeNor.ScreenManager
             screens.Add((int)ScreenName.Tutorial, tn);
             screens.Add((int)ScreenName.SinglePlayerDifficulty, single);
             screens.Add((int)ScreenName.MultiplayerMode, multi);
+            screens.Add((int)ScreenName.MultiplayerChooseLokalOrLive, lokalOrLive);
+            screens.Add((int)ScreenName.OnlineMultiplayer, online);
 
             spriteBatch = new SpriteBatch(game.GraphicsDevice);
 
@@ -417,7 +421,7 @@ namespace SelbeNor.ScreenManager
                             iSoundManager.PlayVoice(AudioFile.chooseyourgladiator, false);
                         }
                     }
-                    else if (baseScreen is Multiplayer)
+                    else if (baseScreen is Multiplayer || baseScreen is OnlineMultiplayer)
                     {
                         // Frees the menu video before gameplay music and rendering begin.
                         if (player != null)
@@ -435,7 +439,8 @@ namespace SelbeNor.ScreenManager
                               screens[(int)ScreenName.AreYouSure].Activate == false &
                               screens[(int)ScreenName.TryAgainScreen].Activate == false)
                         {
-                            s = baseScreen.Update(ref gameTime);
+                            // The online match has the parameterless Update; it returns only PauseScreen.
+                            s = baseScreen is OnlineMultiplayer ? baseScreen.Update() : baseScreen.Update(ref gameTime);
                             iSoundManager.GameIsRunning(true);
                         }
                         if (s != ScreenName.Null)
@@ -591,6 +596,9 @@ namespace SelbeNor.ScreenManager
                             player.Play(vIntro);
                         }
                         ScreenName screenToLoad = baseScreen.Update(ref gameTime);
+                        // A chosen mode leads to the local or online choice; Local goes on to MultiplayerChoosePlayer.
+                        if (screenToLoad == ScreenName.MultiplayerChoosePlayer)
+                            screenToLoad = ScreenName.MultiplayerChooseLokalOrLive;
                         if (screenToLoad != ScreenName.Null)
                         {
                             screens[(int)screenToLoad].Activate = true;
@@ -619,7 +627,9 @@ namespace SelbeNor.ScreenManager
                                     && screens[(int)ScreenName.SinglePlayer].Activate == false)
                                 {
                                     screens[(int)ScreenName.PauseScreen].Activate = false;
-                                    screens[(int)ScreenName.Multiplayer].Activate = true;
+                                    // The online match pauses too; resuming it must not start the local match.
+                                    if (screens[(int)ScreenName.OnlineMultiplayer].Activate == false)
+                                        screens[(int)ScreenName.Multiplayer].Activate = true;
                                 }
                                 else if (screenToLoad == ScreenName.PauseScreenOff
                                     && screens[(int)ScreenName.SinglePlayer].Activate == true)
@@ -665,6 +675,17 @@ namespace SelbeNor.ScreenManager
                                     screens[(int)ScreenName.SinglePlayer].Activate = false;
                                     SinglePlayer sp = (SinglePlayer)screens[(int)ScreenName.SinglePlayer];
                                     sp.ReInitGame();
+                                    screens[(int)ScreenName.MainMenu].Activate = true;
+                                }
+                                else if (sc == ScreenName.MainMenu
+                                    && screens[(int)ScreenName.OnlineMultiplayer].Activate)
+                                {
+                                    screens[(int)ScreenName.AreYouSure].Activate = false;
+                                    screens[(int)ScreenName.PauseScreen].Activate = false;
+                                    screens[(int)ScreenName.OnlineMultiplayer].Activate = false;
+                                    // Leaves the network session as well.
+                                    OnlineMultiplayer o = (OnlineMultiplayer)screens[(int)ScreenName.OnlineMultiplayer];
+                                    o.ReInitGame();
                                     screens[(int)ScreenName.MainMenu].Activate = true;
                                 }
                             }
@@ -808,7 +829,7 @@ namespace SelbeNor.ScreenManager
                     {
                         screen.Draw();
                     }
-                    else if (screen is Multiplayer)
+                    else if (screen is Multiplayer || screen is OnlineMultiplayer)
                     {
                         screen.Draw();
                     }

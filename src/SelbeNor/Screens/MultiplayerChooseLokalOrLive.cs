@@ -57,6 +57,8 @@ namespace SelbeNor.Screens
 
                     this.bKeyLockerEnter = false;
                     this.bKeyLockerLeave = false;
+                    // The labels leave the font renderer with the screen.
+                    this.iGlobalVariable.ClearFontRenderer();
                 }
 
             }

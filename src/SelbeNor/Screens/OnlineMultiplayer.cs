@@ -68,6 +68,7 @@ namespace SelbeNor.Screens
         {
             C2PlayerMultiplayer.Enabled = false;
             C2PlayerMultiplayer.Visible = false;
+            C2PlayerMultiplayer.LeaveSession();
         }
 
         public override ScreenManager.ScreenManager.ScreenName Update()
