@@ -25,11 +25,6 @@ namespace Microsoft.Xna.Framework.Audio
             get { return played && !stopped && Screen.Now - startedAt < length; }
         }
 
-        public bool IsStopped
-        {
-            get { return played && !IsPlaying; }
-        }
-
         public void Play()
         {
             played = true;

@@ -51,11 +51,6 @@ namespace Microsoft.Xna.Framework.Content
             return (T)asset;
         }
 
-        public virtual void Unload()
-        {
-            loaded.Clear();
-        }
-
         object Build(Type type, string name, List<string> lines)
         {
             if (type == typeof(Texture2D))

@@ -22,6 +22,5 @@ namespace Microsoft.Xna.Framework
         public TimeSpan TotalGameTime { get; internal set; }
         public TimeSpan ElapsedRealTime { get; internal set; }
         public TimeSpan TotalRealTime { get; internal set; }
-        public bool IsRunningSlowly { get; internal set; }
     }
 }

@@ -52,11 +52,6 @@ namespace Microsoft.Xna.Framework.GamerServices
             return selection.Task;
         }
 
-        public static IAsyncResult BeginShowStorageDeviceSelector(PlayerIndex player, AsyncCallback callback, object state)
-        {
-            return BeginShowStorageDeviceSelector(callback, state);
-        }
-
         public static StorageDevice EndShowStorageDeviceSelector(IAsyncResult result)
         {
             return ((Task<StorageDevice>)result).Result;
