@@ -12,8 +12,6 @@ namespace Microsoft.Xna.Framework.Input
         DPadRight = 8,
         Start = 16,
         Back = 32,
-        LeftShoulder = 256,
-        RightShoulder = 512,
         A = 4096,
         B = 8192,
         X = 16384,

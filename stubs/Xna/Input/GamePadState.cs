@@ -75,9 +75,6 @@ namespace Microsoft.Xna.Framework.Input
         public ButtonState X { get { return GamePadState.State(held, Buttons.X); } }
         public ButtonState Y { get { return GamePadState.State(held, Buttons.Y); } }
         public ButtonState Start { get { return GamePadState.State(held, Buttons.Start); } }
-        public ButtonState Back { get { return GamePadState.State(held, Buttons.Back); } }
-        public ButtonState LeftShoulder { get { return GamePadState.State(held, Buttons.LeftShoulder); } }
-        public ButtonState RightShoulder { get { return GamePadState.State(held, Buttons.RightShoulder); } }
     }
 
     public struct GamePadDPad
@@ -89,9 +86,6 @@ namespace Microsoft.Xna.Framework.Input
             this.held = held;
         }
 
-        public ButtonState Up { get { return GamePadState.State(held, Buttons.DPadUp); } }
-        public ButtonState Down { get { return GamePadState.State(held, Buttons.DPadDown); } }
-        public ButtonState Left { get { return GamePadState.State(held, Buttons.DPadLeft); } }
         public ButtonState Right { get { return GamePadState.State(held, Buttons.DPadRight); } }
     }
 
