@@ -82,7 +82,7 @@ namespace SelbeNor.Tests
         {
             const string Hit = "cue play SelbeNor_Tanktreffer";
             Game1 game;
-            string o = Play.Run(LocalMatch.Script(LocalMatch.PlayUntil(LocalMatch.ToMatch(4), LocalMatch.Shots, last => Count(Hit, Play.Shown()) >= 3)
+            string o = Play.Run(LocalMatch.Script(LocalMatch.PlayUntil(LocalMatch.ToMatch(4), LocalMatch.Shots, last => last.Contains(Hit) && Count(Hit, Play.Shown()) >= 3)
                 .Concat(new[] { "wait 5", "show" })), out game, fullGame: true);
             Assert.Equal(4, LocalMatch.Globals().sGameMode);
             int iHits = Count(Hit, o);

@@ -40,8 +40,7 @@ namespace SelbeNor.Tests
         /// <summary>What the last `show` printed ("" before the first).</summary>
         public static string LastShow()
         {
-            string shown = Play.Shown();
-            return shown.Substring(Math.Max(0, shown.LastIndexOf("== frame")));
+            return Play.LastShow();
         }
 
         void Queue(string script)
@@ -64,13 +63,12 @@ namespace SelbeNor.Tests
                 return "show";
             }
 
-            string shown = Play.Shown();
             // A match that does not end stops the game here instead of holding up the test.
-            if (++iLooks > 10000 || shown.Length > 4000000)
+            if (++iLooks > 10000 || Play.ShownLength() > 100000000)
             {
                 return null;
             }
-            string last = shown.Substring(shown.LastIndexOf("== frame"));
+            string last = Play.LastShow();
             if (last.Contains(@"texture Screens\TryAgain\tryagain at"))
             {
                 string next = atTryAgain(last);

@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using SelbeNor.Interace;
 using Xunit;
 
@@ -21,11 +22,14 @@ namespace SelbeNor.Tests
             return ((IGlobalVariable)game.Services.GetService(typeof(IGlobalVariable))).GetGlobalVariable().GAMEPAUSE;
         }
 
-        /// <summary>What the match drew under an overlay (the lines after the frame number).</summary>
+        /// <summary>
+        /// What the match drew under an overlay (the lines after the frame number), but for the
+        /// shaders' clocks, which the draw code runs on.
+        /// </summary>
         static string Match(string show)
         {
             int iStart = show.IndexOf('\n');
-            return show.Substring(iStart, show.IndexOf(@"Screens\ChoosePlayer\Menu_Back") - iStart);
+            return Regex.Replace(show.Substring(iStart, show.IndexOf(@"Screens\ChoosePlayer\Menu_Back") - iStart), @" fTimer=\S+", "");
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text;
 using Microsoft.Xna.Framework.GamerServices;
 using SelbeNor;
 using Xunit;
@@ -26,7 +27,7 @@ namespace SelbeNor.Tests
         /// <summary>
         /// The same with a script that answers what the game shows: each line is asked for when the
         /// frames of the one before have run (null ends the game). Shown() gives what `show` has
-        /// printed so far, Current the game.
+        /// printed so far, LastShow() the last screen of it, Current the game.
         /// </summary>
         public static string Run(Func<string> nextLine, out Game1 game, bool fullGame = false, bool keepStorage = false)
         {
@@ -34,6 +35,8 @@ namespace SelbeNor.Tests
         }
 
         static StringWriter shown;
+        static int iRead;
+        static string lastShow;
 
         /// <summary>The game being run, for a script that answers its state.</summary>
         public static Game1 Current;
@@ -41,6 +44,29 @@ namespace SelbeNor.Tests
         public static string Shown()
         {
             return shown.ToString();
+        }
+
+        /// <summary>What the last `show` printed ("" before the first), read without copying all that was shown.</summary>
+        public static string LastShow()
+        {
+            StringBuilder all = shown.GetStringBuilder();
+            if (all.Length > iRead)
+            {
+                string since = all.ToString(iRead, all.Length - iRead);
+                int iFrame = since.LastIndexOf("== frame");
+                if (iFrame >= 0)
+                {
+                    lastShow = since.Substring(iFrame);
+                    iRead = all.Length;
+                }
+            }
+            return lastShow;
+        }
+
+        /// <summary>How many characters `show` has printed so far.</summary>
+        public static int ShownLength()
+        {
+            return shown.GetStringBuilder().Length;
         }
 
         sealed class Script : TextReader
@@ -67,6 +93,8 @@ namespace SelbeNor.Tests
             }
             TextWriter output = Console.Out;
             shown = new StringWriter();
+            iRead = 0;
+            lastShow = "";
             Guide.SimulateTrialMode = !fullGame;
             try
             {

@@ -30,6 +30,15 @@ namespace SelbeNor.Tests
             Assert.Contains(@"texture Screens\KickOff\Rage", output);
             Assert.Contains("cue play SelbeNor_TankDown", output);
 
+            // Diko's helmet on both, and a tank's health bar full until the screen of the first hit
+            Assert.Contains(@"mesh Game\Gladiator\Mesh\mod_ch_gladiator mesh_helmet_diko at 0.00,0.00,150.00", output);
+            Assert.Contains(@"mesh Game\Gladiator\Mesh\mod_ch_gladiator mesh_helmet_diko at 0.00,0.00,-150.00", output);
+            Assert.DoesNotMatch("mesh_helmet_(nihil|gooze|isi)", output);
+            const string Drained = @"Mod_As_TankHealthBar_0[01] .*fHealth=0\.";
+            int iHit = output.LastIndexOf("== frame", output.IndexOf("cue play SelbeNor_Tanktreffer"));
+            Assert.DoesNotMatch(Drained, output.Substring(0, iHit));
+            Assert.Matches(Drained, output.Substring(iHit));
+
             // Diko against Diko: the winner's red picture above the loser's, and his tally of 1.
             Assert.NotNull(tryAgain);
             Assert.Contains(@"texture Screens\TryAgain\tryagain_win_red at 1094,-40", tryAgain);

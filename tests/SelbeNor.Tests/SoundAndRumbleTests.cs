@@ -18,7 +18,7 @@ namespace SelbeNor.Tests
         {
             Game1 game;
             return Play.Run(LocalMatch.Script(LocalMatch.PlayUntil(LocalMatch.ToMatch(0, strOptions), LocalMatch.Shots,
-                last => Regex.Matches(Play.Shown(), "cue play SelbeNor_Tanktreffer").Count >= 4)), out game);
+                last => last.Contains("cue play SelbeNor_Tanktreffer") && Regex.Matches(Play.Shown(), "cue play SelbeNor_Tanktreffer").Count >= 4)), out game);
         }
 
         [Fact]

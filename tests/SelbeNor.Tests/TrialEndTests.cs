@@ -29,7 +29,7 @@ namespace SelbeNor.Tests
                     return null;
                 if (iSteps % 2 == 1)
                     return "show";
-                string shown = Play.Shown().Substring(Play.Shown().LastIndexOf("== frame"));
+                string shown = Play.LastShow();
                 if (shown.Contains(@"texture Screens\TrialMode\BuyFullgame"))
                 {
                     bOnBuyScreen = true;

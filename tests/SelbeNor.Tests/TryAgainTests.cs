@@ -18,7 +18,7 @@ namespace SelbeNor.Tests
             MatchPlayer player = new MatchPlayer(MatchPlayer.ToMatch, "a,y", shown =>
             {
                 tryAgain.Add(shown);
-                marks.Add(Play.Shown().Length);
+                marks.Add(Play.ShownLength());
                 return tryAgain.Count <= answers.Length ? answers[tryAgain.Count - 1] : null;
             });
             string output = Play.Run(player.Next, out _, fullGame: true);

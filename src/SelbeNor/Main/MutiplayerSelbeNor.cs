@@ -616,22 +616,17 @@ namespace SelbeNor.Main
             foreach (ModelMesh mesh in gameobject.model.Meshes)
             {
 
-                foreach (BasicEffect effect in mesh.Effects)
+                // The shared ball model's parts carry the Ball effect (the local match gives them
+                // it at start), so the ball is placed through its matWorldViewProj.
+                foreach (Effect effect in mesh.Effects)
                 {
-                    effect.EnableDefaultLighting();
-                    effect.PreferPerPixelLighting = true;
-                    // These values are far above the usual 0 to 1 color range, so the result stays
-                    // saturated magenta whatever the lighting.
-                    effect.DiffuseColor = new Vector3(255, 0, 255);
-
                     // Use the matrices of the camera
-                    effect.World = Matrix.CreateFromYawPitchRoll(gameobject.rotation.Y,
+                    Matrix world = Matrix.CreateFromYawPitchRoll(gameobject.rotation.Y,
                                                                     gameobject.rotation.X,
                                                                     gameobject.rotation.Z) *
                                                                     Matrix.CreateScale(gameobject.scale) *
                                                                     Matrix.CreateTranslation(gameobject.position);
-                    effect.Projection = cameraProjectionMatrix;
-                    effect.View = cameraViewMatrix;
+                    effect.Parameters["matWorldViewProj"].SetValue(world * cameraViewMatrix * cameraProjectionMatrix);
                 }
                 // Draw the mesh, using the effects set above.
                 mesh.Draw();

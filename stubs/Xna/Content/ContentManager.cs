@@ -1,6 +1,6 @@
 // Stand-in for XNA 3.1 (Microsoft.Xna.Framework.Content): ContentManager. It reads the text
 // placeholder `<RootDirectory>/<asset>.xnb` under the program's folder (see the contract) and builds
-// a blank Texture2D, Model, Effect, SpriteFont or Video from it; one cached object per asset name.
+// a blank Texture2D, Model (its meshes named by the placeholder), Effect, SpriteFont or Video from it; one cached object per asset name.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -80,11 +80,23 @@ namespace Microsoft.Xna.Framework.Content
             throw new ContentLoadException("Error loading \"" + name + "\". There is no reader for " + type.Name + ".");
         }
 
-        /// <summary>One root bone, no mesh; a `tag` line names the reader that builds Tag from the lines after it.</summary>
+        /// <summary>
+        /// One root bone; one mesh per `mesh NAME` line before the `tag` line, else one mesh named as
+        /// the file; a `tag` line names the reader that builds Tag from the lines after it.
+        /// </summary>
         Model BuildModel(string name, List<string> lines)
         {
-            Model model = new Model(new[] { new ModelBone("Root", 0, null, Matrix.Identity) }, new ModelMesh[0]);
             int tagLine = lines.FindIndex(line => Key(line) == "tag");
+            List<string> meshNames = lines.Take(tagLine < 0 ? lines.Count : tagLine)
+                .Where(line => Key(line) == "mesh")
+                .Select(line => line.Substring(4).Trim())
+                .ToList();
+            if (meshNames.Count == 0)
+            {
+                meshNames.Add(name.Substring(name.LastIndexOf('\\') + 1));
+            }
+            Model model = new Model(new[] { new ModelBone("Root", 0, null, Matrix.Identity) },
+                meshNames.Select(meshName => new ModelMesh(name, meshName)).ToList());
             if (tagLine >= 0)
             {
                 string readerName = lines[tagLine].Substring(3).Trim();

@@ -1,9 +1,11 @@
 // Stand-in for XNA 3.1 (Microsoft.Xna.Framework.Graphics): Effect, its parameters, techniques and
 // passes, EffectPool and BasicEffect. Parameters and techniques exist once they are named; a
-// parameter holds what was set. Begin/End draw nothing.
+// parameter holds what was set. Begin/End draw nothing; Describe says what a mesh is drawn with.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Globalization;
+using System.Linq;
 
 namespace Microsoft.Xna.Framework.Graphics
 {
@@ -27,11 +29,45 @@ namespace Microsoft.Xna.Framework.Graphics
         public void End()
         {
         }
+
+        /// <summary>The world matrix the effect was given: the parameter World, else matWorld.</summary>
+        internal virtual Matrix? GivenWorld()
+        {
+            return (Parameters["World"].Value ?? Parameters["matWorld"].Value) as Matrix?;
+        }
+
+        /// <summary>
+        /// ` at x,y,z` (the given world's translation), then ` NAME=VALUE` per texture and number
+        /// parameter (an int set on a shader's float reads as that float).
+        /// </summary>
+        internal string Describe()
+        {
+            Matrix? world = GivenWorld();
+            string text = world == null ? "" : " at " + Number(world.Value.M41) + "," + Number(world.Value.M42) + "," + Number(world.Value.M43);
+            foreach (EffectParameter parameter in Parameters.InOrder)
+            {
+                if (parameter.Value is Texture)
+                {
+                    text += " " + parameter.Name + "=" + ((Texture)parameter.Value).Name;
+                }
+                else if (parameter.Value is float || parameter.Value is int)
+                {
+                    text += " " + parameter.Name + "=" + Number(Convert.ToSingle(parameter.Value));
+                }
+            }
+            return text;
+        }
+
+        static string Number(float value)
+        {
+            return value.ToString("0.00", CultureInfo.InvariantCulture);
+        }
     }
 
     public sealed class EffectParameterCollection
     {
         readonly Dictionary<string, EffectParameter> parameters = new Dictionary<string, EffectParameter>();
+        readonly List<EffectParameter> inOrder = new List<EffectParameter>();
 
         internal EffectParameterCollection()
         {
@@ -46,15 +82,22 @@ namespace Microsoft.Xna.Framework.Graphics
                 {
                     parameter = new EffectParameter(name);
                     parameters.Add(name, parameter);
+                    inOrder.Add(parameter);
                 }
                 return parameter;
             }
         }
+
+        /// <summary>The parameters in the order they were first named.</summary>
+        internal IEnumerable<EffectParameter> InOrder { get { return inOrder; } }
     }
 
     public sealed class EffectParameter
     {
         object value;
+
+        /// <summary>What was set last, null while unset.</summary>
+        internal object Value { get { return value; } }
 
         internal EffectParameter(string name)
         {
@@ -147,7 +190,13 @@ namespace Microsoft.Xna.Framework.Graphics
         {
         }
 
-        public Matrix World { get; set; } = Matrix.Identity;
+        Matrix? givenWorld;
+
+        public Matrix World
+        {
+            get { return givenWorld ?? Matrix.Identity; }
+            set { givenWorld = value; }
+        }
         public Matrix View { get; set; } = Matrix.Identity;
         public Matrix Projection { get; set; } = Matrix.Identity;
         public Vector3 DiffuseColor { get; set; } = new Vector3(1f, 1f, 1f);
@@ -158,6 +207,11 @@ namespace Microsoft.Xna.Framework.Graphics
         public void EnableDefaultLighting()
         {
             LightingEnabled = true;
+        }
+
+        internal override Matrix? GivenWorld()
+        {
+            return givenWorld ?? base.GivenWorld();
         }
     }
 }

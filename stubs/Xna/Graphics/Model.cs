@@ -1,5 +1,6 @@
 // Stand-in for XNA 3.1 (Microsoft.Xna.Framework.Graphics): Model, its bones, meshes and mesh parts
-// and their collections. A placeholder model has one root bone and no mesh; drawing draws nothing.
+// and their collections. A placeholder model has one root bone and the meshes its file names, each
+// with one part drawn by a BasicEffect; drawing a mesh tells the screen what it was drawn with.
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -50,10 +51,13 @@ namespace Microsoft.Xna.Framework.Graphics
 
     public sealed class ModelMesh
     {
-        internal ModelMesh(string name, IList<ModelMeshPart> parts)
+        readonly string modelName;
+
+        internal ModelMesh(string modelName, string name)
         {
+            this.modelName = modelName;
             Name = name;
-            MeshParts = new ModelMeshPartCollection(parts);
+            MeshParts = new ModelMeshPartCollection(new[] { new ModelMeshPart { Effect = new BasicEffect(null, null) } });
         }
 
         public string Name { get; private set; }
@@ -65,8 +69,10 @@ namespace Microsoft.Xna.Framework.Graphics
             get { return new ModelEffectCollection(MeshParts.Select(part => part.Effect).Distinct().ToList()); }
         }
 
+        /// <summary>The screen gets `mesh MODEL NAME`, then what each of its effects holds now.</summary>
         public void Draw()
         {
+            Screen.DrewMesh("mesh " + modelName + " " + Name + string.Concat(Effects.Select(effect => effect.Describe())));
         }
     }
 

@@ -1,5 +1,5 @@
 // Stand-in, not part of XNA: the "screen" of the XNA stand-in. It keeps the game clock, collects
-// what the last frame drew with SpriteBatch and what the speaker, the rumble and the Guide did
+// what the last frame drew with SpriteBatch and ModelMesh.Draw and what the speaker, the rumble and the Guide did
 // since the last `show`, and prints both when the pad script says `show`.
 using System;
 using System.Collections.Generic;
@@ -23,6 +23,9 @@ namespace Microsoft.Xna.Framework
         static List<string> drawing = new List<string>();
         static readonly List<string> events = new List<string>();
 
+        /// <summary>The mesh lines of the frame being drawn: where each stands in it, and how often it was drawn.</summary>
+        static readonly Dictionary<string, int[]> meshLines = new Dictionary<string, int[]>();
+
         /// <summary>A new game starts: clock, drawing and events start empty.</summary>
         internal static void Reset()
         {
@@ -30,6 +33,7 @@ namespace Microsoft.Xna.Framework
             Frame = 0;
             drawn.Clear();
             drawing.Clear();
+            meshLines.Clear();
             events.Clear();
         }
 
@@ -37,6 +41,7 @@ namespace Microsoft.Xna.Framework
         internal static void BeginDraw()
         {
             drawing.Clear();
+            meshLines.Clear();
         }
 
         /// <summary>Called by the loop after a frame's Draw: that frame is what `show` prints.</summary>
@@ -55,6 +60,21 @@ namespace Microsoft.Xna.Framework
         internal static void DrewTexture(string name, float x, float y, int width, int height)
         {
             drawing.Add("texture " + (name ?? "(unnamed)") + " at " + Num(x) + "," + Num(y) + " size " + width + "x" + height);
+        }
+
+        /// <summary>A line that repeats within the frame is printed once, with ` xCOUNT` at its end.</summary>
+        internal static void DrewMesh(string line)
+        {
+            int[] placeAndCount;
+            if (!meshLines.TryGetValue(line, out placeAndCount))
+            {
+                meshLines.Add(line, new[] { drawing.Count, 1 });
+                drawing.Add(line);
+            }
+            else
+            {
+                drawing[placeAndCount[0]] = line + " x" + ++placeAndCount[1];
+            }
         }
 
         /// <summary>verb is "play" or "stop".</summary>
