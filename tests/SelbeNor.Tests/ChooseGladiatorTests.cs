@@ -34,8 +34,9 @@ namespace SelbeNor.Tests
             GlobalVariable globals = Globals(game);
             Assert.Equal(0, globals.sPlayer1Char);
             Assert.Equal(2, globals.sPlayer2Char);
-            Assert.Equal(150, globals.sHealtBarPlayer1);
-            Assert.Equal(75, globals.sHealtBarPlayer2);
+            // Diko's 100 + 10 health at 150 %, Gooze's 100 - 10 at 75 %
+            Assert.Equal(165, globals.sHealtBarPlayer1);
+            Assert.Equal(67, globals.sHealtBarPlayer2);
 
             // The trial: the stick moves nothing and one A fixes both sides.
             shows = Play.Shows(Play.Run(ToChoose + "right\na\nshow\na\nwait 10\nshow\n", out game));
@@ -46,8 +47,8 @@ namespace SelbeNor.Tests
             Assert.Contains(@"texture Screens\TrialMode\Trial_SplotchExplicationScreen", shows[1]);
             globals = Globals(game);
             Assert.Equal(0, globals.sPlayer2Char);
-            Assert.Equal(150, globals.sHealtBarPlayer1);
-            Assert.Equal(150, globals.sHealtBarPlayer2);
+            Assert.Equal(165, globals.sHealtBarPlayer1);
+            Assert.Equal(165, globals.sHealtBarPlayer2);
         }
     }
 }

@@ -34,9 +34,9 @@ namespace SelbeNor.Tests
             Assert.True(gv.SETSECONDARYCONTROLLE);
             Assert.Equal(1, gv.sPlayer1Char);
             Assert.Equal(2, gv.sPlayer2Char);
-            // base 100 (+10 from the file LoadPlayerSkill reads for 1) at 150 %, base 100 at 75 %
-            Assert.Equal(165, gv.sHealtBarPlayer1);
-            Assert.Equal(75, gv.sHealtBarPlayer2);
+            // Nihil's base 100 at 150 %, Gooze's 100 - 10 at 75 %
+            Assert.Equal(150, gv.sHealtBarPlayer1);
+            Assert.Equal(67, gv.sHealtBarPlayer2);
         }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using SelbeNor.Interace;
 using Xunit;
 
@@ -5,7 +6,7 @@ namespace SelbeNor.Tests
 {
     /// <summary>
     /// The rules the matches rest on, read from the data files by the game's IGlobalVariable
-    /// service: a fighter's bonus on the base, scaled by the handicap; a difficulty's AI values
+    /// service: a fighter's profile on the base, its health scaled by the handicap; a difficulty's AI values
     /// surviving the fighter load; game mode 1 taking its base from HardCore2Morrow.xml.
     /// </summary>
     public class GameDataTests
@@ -18,18 +19,31 @@ namespace SelbeNor.Tests
         }
 
         [Fact]
-        public void FighterBonusIsAddedToTheBaseAndTheHealthScaledByTheHandicap()
+        public void FightersPlayTheProfileTheirBarsShowAndTheHealthScaledByTheHandicap()
         {
             IGlobalVariable service = Service();
-            service.LoadPlayerSkill(0, 2, 75, 150);
-            GlobalVariable g = service.GetGlobalVariable();
+            // the choose screen's POWER, ARMOR, SPEED bars of Diko (0), Nihil (1), Gooze (2); bar 3
+            // is the base, which Isi (3) plays with
+            int[,] bars = { { 3, 4, 2 }, { 2, 3, 4 }, { 4, 2, 3 } };
+            float[] sums = new float[3];
+            for (int iFighter = 0; iFighter < 3; iFighter++)
+            {
+                service.LoadPlayerSkill(iFighter, 3, 100, 100);
+                GlobalVariable g = service.GetGlobalVariable();
+                float[] diff = { g.sBallDamagePlayer1 - g.sBallDamagePlayer2, g.sHealtBarPlayer1 - g.sHealtBarPlayer2, g.fPlayer1Speed - g.fPlayer2Speed };
+                for (int iBar = 0; iBar < 3; iBar++)
+                {
+                    Assert.Equal(bars[iFighter, iBar] - 3, Math.Sign(diff[iBar]));
+                    sums[iBar] += diff[iBar];
+                }
+            }
+            // a bar 2 takes off what a bar 4 adds
+            Assert.Equal(new float[3], sums);
 
-            // Diko.xml: +2 ball damage; Nihl.xml: +25 speed; base 100 health, 10 damage, 250 speed.
-            Assert.Equal(12, g.sBallDamagePlayer1);
-            Assert.Equal(75, g.sHealtBarPlayer1);
-            Assert.Equal(10, g.sBallDamagePlayer2);
-            Assert.Equal(150, g.sHealtBarPlayer2);
-            Assert.Equal(275f, g.fPlayer2Speed);
+            // base 100 health: Diko's 110 at 75 %, Gooze's 90 at 150 %
+            service.LoadPlayerSkill(0, 2, 75, 150);
+            Assert.Equal(82, service.GetGlobalVariable().sHealtBarPlayer1);
+            Assert.Equal(135, service.GetGlobalVariable().sHealtBarPlayer2);
         }
 
         [Fact]

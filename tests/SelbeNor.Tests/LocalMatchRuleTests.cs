@@ -71,8 +71,8 @@ namespace SelbeNor.Tests
                 .Concat(LocalMatch.PlayUntil("wait 1", LocalMatch.Shots, last => { items.Add(ItemShown()); return last.Contains("cue play Ingame_player1wins"); }))
                 .Concat(Record(LocalMatch.PlayUntil("wait 1", LocalMatch.Shots, last => last.Contains("cue play Ingame_round2"))))), out game, fullGame: true);
             Assert.Equal(3, LocalMatch.Globals().sGameMode);
-            // base ball 300, players 250 (Diko): 25 less at each round's start, 3 more for a shot
-            Assert.Equal(new[] { 275f, 225f, 225f, 278f, 228f, 228f, 275f, 225f, 225f }, speeds);
+            // base ball 300, players 225 (Diko's 250 - 25): 25 less at each round's start, 3 more for a shot
+            Assert.Equal(new[] { 275f, 200f, 200f, 278f, 203f, 203f, 275f, 200f, 200f }, speeds);
             Assert.True(items.Count > 10);
             Assert.DoesNotContain(true, items);
         }
@@ -99,8 +99,8 @@ namespace SelbeNor.Tests
                 .Concat(new[] { "x", "wait 450", "show" })
                 .Concat(LocalMatch.Until(@"texture Screens\TrialMode\BuyFullgame"))), out game);
             string[] shows = Play.Shows(o);
-            // Diko at the trial's 150 %: 150 health, 12 a hit; the twelfth leaves 6
-            Assert.Equal(12, Count("cue play SelbeNor_Tanktreffer", o));
+            // Diko at the trial's 150 %: 165 health, 10 a hit; the sixteenth leaves 5
+            Assert.Equal(16, Count("cue play SelbeNor_Tanktreffer", o));
             int iLimit = System.Array.FindIndex(shows, s => s.Contains(Limit));
             Assert.DoesNotMatch("cue play SelbeNor_(Abschuss|PerfAnnahme)", shows[iLimit + 1]);
             Assert.DoesNotContain("Ingame_player1wins", o);

@@ -23,10 +23,10 @@ namespace SelbeNor.Tests
             Assert.Contains("cue play Ingame_round2", rounds[1]);
             Assert.Contains(@"texture Screens\TryAgain\1 at 431,364", MatchPlayer.LastShow());
             GlobalVariable g = LocalMatch.Globals();
-            // mode 1 plays on HardCore2Morrow.xml: ball speed 400, damage 20 (+2 Diko)
+            // mode 1 plays on HardCore2Morrow.xml: ball speed 400, damage 20 (Diko adds none)
             Assert.Equal(1, g.sGameMode);
             Assert.Equal(400f, g.fBallSpeedOriginal);
-            Assert.Equal(22, g.sBallDamagePlayer1);
+            Assert.Equal(20, g.sBallDamagePlayer1);
             Assert.True(g.bPlayer1Wins);
             Assert.Equal(1, g.iRoundCounterPlayer1Number0);
         }

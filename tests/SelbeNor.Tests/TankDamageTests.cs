@@ -15,8 +15,8 @@ namespace SelbeNor.Tests
     public class TankDamageTests
     {
         /// <summary>
-        /// Full game: Diko at handicap 150 against Gooze at 75 (damage 12 and 10; critical at 37.5
-        /// and 18.75); act runs on the match's first frame with the game, its Logic and globals.
+        /// Full game: Diko at handicap 150 against Gooze at 75 (health 165 and 67, damage 10 and 12;
+        /// critical at 41.25 and 16.75); act runs on the match's first frame with the game, its Logic and globals.
         /// </summary>
         static void InMatch(Action<Game, Logic, GlobalVariable> act)
         {
@@ -68,11 +68,11 @@ namespace SelbeNor.Tests
                     Hit(game, logic, ai, player);
                     Assert.Equal(0, ai.sPowerBar);
                 }
-                Assert.Equal(150 - 10 - 20 - 50, player.sHealth);
+                Assert.Equal(150 - 12 - 24 - 60, player.sHealth);
 
                 Gladiator target = Fighter(game, "AI", 75, 0, -150);
                 Hit(game, logic, player, target);
-                Assert.Equal(75 - 12, target.sHealth);
+                Assert.Equal(75 - 10, target.sHealth);
             });
         }
 
@@ -82,7 +82,7 @@ namespace SelbeNor.Tests
             InMatch((game, logic, globals) =>
             {
                 Gladiator player = Fighter(game, "Player1", 40, 0, 150);
-                Gladiator ai = Fighter(game, "AI", 40, 0, -150);
+                Gladiator ai = Fighter(game, "AI", 30, 0, -150);
 
                 Hit(game, logic, ai, player);
                 Assert.True(globals.bPlayer1IsCritical);

@@ -222,8 +222,8 @@ namespace SelbeNor.Interace
         /// <summary>
         /// Lädt die Charakter Einstellungen.
         /// </summary>
-        /// <param name="iPlayer1">0 == Diko, 1 == Gooze, 2 == Nihl</param>
-        /// <param name="iPlayer2">0 == Diko, 1 == Gooze, 2 == Nihl</param>
+        /// <param name="iPlayer1">0 == Diko, 1 == Nihl, 2 == Gooze</param>
+        /// <param name="iPlayer2">0 == Diko, 1 == Nihl, 2 == Gooze</param>
         void IGlobalVariable.LoadPlayerSkill(int iPlayer1, int iPlayer2, int iHandicapPlayer1, int iHandicapPlayer2)
         {
             // Game mode, controllers, round counters, rumble and resolution are read before the
@@ -310,14 +310,14 @@ namespace SelbeNor.Interace
                     CGlobalVarible.fPlayer1Speed = temp.fPlayerSpeed + CGlobalVarible.fPlayerSpeed;
                     break;
                 case 1:
-                    r = new System.IO.StreamReader("Gooze.xml");
+                    r = new System.IO.StreamReader("Nihl.xml");
                     temp = (GlobalVariable)s.Deserialize(r);
                     CGlobalVarible.sBallDamagePlayer1 = (short)(temp.sBallDamage + CGlobalVarible.sBallDamage);
                     CGlobalVarible.sHealtBarPlayer1 = (short) ((((float)(temp.sHealtBar + CGlobalVarible.sHealtBar) / 100.0f)) * ((float)iHandicapPlayer1));
                     CGlobalVarible.fPlayer1Speed = temp.fPlayerSpeed + CGlobalVarible.fPlayerSpeed;
                     break;
                 case 2:
-                    r = new System.IO.StreamReader("Nihl.xml");
+                    r = new System.IO.StreamReader("Gooze.xml");
                     temp = (GlobalVariable)s.Deserialize(r);
                     CGlobalVarible.sBallDamagePlayer1 = (short)(temp.sBallDamage + CGlobalVarible.sBallDamage);
                     CGlobalVarible.sHealtBarPlayer1 = (short) ((((float)(temp.sHealtBar + CGlobalVarible.sHealtBar) / 100.0f)) * ((float)iHandicapPlayer1));
@@ -340,14 +340,14 @@ namespace SelbeNor.Interace
                     CGlobalVarible.fPlayer2Speed = temp.fPlayerSpeed + CGlobalVarible.fPlayerSpeed;
                     break;
                 case 1:
-                    r = new System.IO.StreamReader("Gooze.xml");
+                    r = new System.IO.StreamReader("Nihl.xml");
                     temp = (GlobalVariable)s.Deserialize(r);
                     CGlobalVarible.sBallDamagePlayer2 = (short)(temp.sBallDamage + CGlobalVarible.sBallDamage);
                     CGlobalVarible.sHealtBarPlayer2 = (short) ((((float)(temp.sHealtBar + CGlobalVarible.sHealtBar) / 100.0f)) * ((float)iHandicapPlayer2));
                     CGlobalVarible.fPlayer2Speed = temp.fPlayerSpeed + CGlobalVarible.fPlayerSpeed;
                     break;
                 case 2:
-                    r = new System.IO.StreamReader("Nihl.xml");
+                    r = new System.IO.StreamReader("Gooze.xml");
                     temp = (GlobalVariable)s.Deserialize(r);
                     CGlobalVarible.sBallDamagePlayer2 = (short)(temp.sBallDamage + CGlobalVarible.sBallDamage);
                     CGlobalVarible.sHealtBarPlayer2 = (short) ((((float)(temp.sHealtBar + CGlobalVarible.sHealtBar) / 100.0f)) * ((float)iHandicapPlayer2));
