@@ -1,6 +1,7 @@
 // Stand-in for XNA 3.1 (Microsoft.Xna.Framework.Content): ContentManager. It reads the text
 // placeholder `<RootDirectory>/<asset>.xnb` under the program's folder (see the contract) and builds
-// a blank Texture2D, Model (its meshes named by the placeholder), Effect, SpriteFont or Video from it; one cached object per asset name.
+// a blank Texture2D, Model (with the meshes the placeholder names), Effect, SpriteFont or Video from
+// it; one cached object per asset name.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
