@@ -26,13 +26,13 @@ namespace SelbeNor.Tests
                 {
                     return line;
                 }
-                bool bRage = MatchPlayer.LastShow().Contains(@"texture Screens\KickOff\Rage at");
+                bool bRage = Play.LastShow().Contains(@"texture Screens\KickOff\Rage at");
                 if (bFinisher && !bRage)
                 {
                     return null;
                 }
                 bFinisher = bRage;
-                return bRage ? press(line, MatchPlayer.LastShow()) : line;
+                return bRage ? press(line, Play.LastShow()) : line;
             }, out _, fullGame: true);
         }
 

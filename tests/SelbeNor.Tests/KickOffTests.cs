@@ -34,15 +34,15 @@ namespace SelbeNor.Tests
                 }
                 if (atButton != null)
                 {
-                    afterPress = MatchPlayer.LastShow();
+                    afterPress = Play.LastShow();
                     return null;
                 }
-                Match button = Regex.Match(MatchPlayer.LastShow(), @"texture Screens\\KickOff\\(a|b|x|y) at 913,346");
+                Match button = Regex.Match(Play.LastShow(), @"texture Screens\\KickOff\\(a|b|x|y) at 913,346");
                 if (!button.Success)
                 {
                     return "wait 1";
                 }
-                atButton = MatchPlayer.LastShow();
+                atButton = Play.LastShow();
                 string shown = button.Groups[1].Value;
                 return bShownButton ? shown : (shown == "a" ? "x" : "a");
             }, out _, fullGame: true);

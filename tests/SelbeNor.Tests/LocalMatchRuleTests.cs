@@ -87,7 +87,7 @@ namespace SelbeNor.Tests
             Assert.Equal(4, LocalMatch.Globals().sGameMode);
             int iHits = Count(Hit, o);
             Assert.True(iHits >= 3);
-            Assert.Equal(iHits, Count(@"texture Screens\TrialMode\splatter", MatchPlayer.LastShow()));
+            Assert.Equal(iHits, Count(@"texture Screens\TrialMode\splatter", Play.LastShow()));
         }
 
         [Fact]

@@ -21,7 +21,7 @@ namespace SelbeNor.Tests
             Assert.Contains(@"texture Screens\KickOff\kickoff", rounds[0]);
             Assert.Contains(@"texture Screens\KickOff\kickoff", rounds[1]);
             Assert.Contains("cue play Ingame_round2", rounds[1]);
-            Assert.Contains(@"texture Screens\TryAgain\1 at 431,364", MatchPlayer.LastShow());
+            Assert.Contains(@"texture Screens\TryAgain\1 at 431,364", Play.LastShow());
             GlobalVariable g = LocalMatch.Globals();
             // mode 1 plays on HardCore2Morrow.xml: ball speed 400, damage 20 (Diko adds none)
             Assert.Equal(1, g.sGameMode);
@@ -55,7 +55,7 @@ namespace SelbeNor.Tests
         {
             MatchPlayer player = new MatchPlayer(strToMatch, moves, shown => null);
             string line;
-            for (int i = 0; i < 5000 && !done(MatchPlayer.LastShow()) && (line = player.Next()) != null; i++)
+            for (int i = 0; i < 5000 && !done(Play.LastShow()) && (line = player.Next()) != null; i++)
             {
                 yield return line;
             }
@@ -68,7 +68,7 @@ namespace SelbeNor.Tests
             {
                 yield return "wait 1";
                 yield return "show";
-                if (MatchPlayer.LastShow().Contains(strText))
+                if (Play.LastShow().Contains(strText))
                 {
                     yield break;
                 }

@@ -37,12 +37,6 @@ namespace SelbeNor.Tests
             this.atTryAgain = atTryAgain;
         }
 
-        /// <summary>What the last `show` printed ("" before the first).</summary>
-        public static string LastShow()
-        {
-            return Play.LastShow();
-        }
-
         void Queue(string script)
         {
             foreach (string line in script.Split(';', '\n'))

@@ -32,7 +32,7 @@ namespace Microsoft.Xna.Framework.Graphics
         /// <summary>The world matrix the effect was given: the parameter World, else matWorld.</summary>
         internal virtual Matrix? GivenWorld()
         {
-            return (Parameters["World"].Value ?? Parameters["matWorld"].Value) as Matrix?;
+            return (Parameters.ValueOf("World") ?? Parameters.ValueOf("matWorld")) as Matrix?;
         }
 
         /// <summary>
@@ -85,6 +85,13 @@ namespace Microsoft.Xna.Framework.Graphics
                 }
                 return parameter;
             }
+        }
+
+        /// <summary>What the named parameter holds, null while unset; naming none.</summary>
+        internal object ValueOf(string name)
+        {
+            EffectParameter parameter;
+            return parameters.TryGetValue(name, out parameter) ? parameter.Value : null;
         }
 
         /// <summary>The parameters in the order they were first named.</summary>
