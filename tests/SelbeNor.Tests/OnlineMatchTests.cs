@@ -29,26 +29,54 @@ namespace SelbeNor.Tests
         /// <summary>The host's last packet as the joiner read it.</summary>
         bool bJoinerHasBall;
         Vector3 vBall;
+        /// <summary>The ball as the joiner held it aside, before its throw.</summary>
+        Vector3 vBallHeld;
+        bool bJoinerHeldBall;
         readonly List<float> ballZ = new List<float>();
         NetworkSessionEndReason? endReason;
+        /// <summary>The joiner's level on the selection screen (2: ready), until the host plays.</summary>
+        int iJoinerLevel;
+        bool bHostPlays;
+        /// <summary>The joiner throws on its next frame with the ball.</summary>
+        bool bJoinerThrows;
 
-        /// <summary>One frame of the joiner: what arrived, then its position to the host.</summary>
+        /// <summary>
+        /// One frame of the joiner: what arrived, then to the host its selection (four Int32) or
+        /// its position, and while it holds the ball whether it has thrown it (straight: 0).
+        /// </summary>
         void JoinerFrame()
         {
             joiner.Update();
             LocalNetworkGamer gamer = joiner.LocalGamers[0];
+            bool bHeld = bJoinerHasBall;
             while (gamer.IsDataAvailable)
             {
                 NetworkGamer sender;
                 gamer.ReceiveData(reader, out sender);
-                if (sender.IsLocal)
+                if (sender.IsLocal || reader.Length == 16)
                     continue;
+                bHostPlays = true;
                 reader.ReadVector3();
                 bJoinerHasBall = reader.ReadBoolean();
                 vBall = reader.ReadVector3();
                 ballZ.Add(vBall.Z);
             }
-            writer.Write(vJoiner);
+            if (!bHostPlays)
+            {
+                writer.Write(20);
+                writer.Write(iJoinerLevel);
+                writer.Write(20);
+                writer.Write(100);
+            }
+            else
+            {
+                writer.Write(vJoiner);
+                if (bHeld)
+                {
+                    writer.Write(bJoinerThrows);
+                    writer.Write((short)0);
+                }
+            }
             gamer.SendData(writer, SendDataOptions.InOrder);
         }
 
@@ -72,6 +100,14 @@ namespace SelbeNor.Tests
                 joiner = NetworkSession.Join(found[0]);
             }
             joiner.SessionEnded += (sender, e) => endReason = e.EndReason;
+            // Both choose a fighter and mark themselves ready: the host with A twice.
+            int iFrames = 0;
+            foreach (string line in Frames(() => ++iFrames > 10))
+                yield return line;
+            yield return "show";
+            iJoinerLevel = 2;
+            foreach (string line in "a\nwait 10\na".Split('\n'))
+                yield return line;
             foreach (string line in Frames(() => ballZ.Count > 0))
                 yield return line;
             yield return "x";                       // the host shoots straight at the joiner
@@ -83,6 +119,11 @@ namespace SelbeNor.Tests
             foreach (string line in Frames(() => vBall.X == 40))
                 yield return line;
             yield return "show";
+            vBallHeld = vBall;
+            bJoinerHeldBall = bJoinerHasBall;
+            bJoinerThrows = true;                   // the joiner's throw flies to the host's end
+            foreach (string line in Frames(() => vBall.Z > 100))
+                yield return line;
             // Pause, quit, yes: the host leaves, which ends the joiner's session.
             foreach (string line in "start\nwait 10\ndown\nwait 10\na\nwait 10\na\nwait 30\nshow".Split('\n'))
                 yield return line;
@@ -116,19 +157,26 @@ namespace SelbeNor.Tests
             Assert.Contains("A = create session", shows[0]);
             Assert.Contains("cue play MusikIngame", shows[0]);
 
-            // The host's ball flew to the joiner's end and the joiner caught it; the ball, held at
-            // the joiner's side, follows the joiner's move on the host.
-            Assert.Equal(150, ballZ[0]);
-            Assert.True(vBall.Z <= -130);
-            Assert.True(bJoinerHasBall);
-            Assert.Equal(40, vBall.X);
-            Assert.DoesNotContain("Waiting for other Player", shows[1]);
-            Assert.DoesNotContain("PauseScreen", shows[1]);
-            Assert.DoesNotContain("RenderTarget", shows[1]);
-            Assert.Contains("cue play SelbeNor_Annahme", shows[1]);
+            // Once the joiner is in, each side's choice of fighter shows until both are ready.
+            Assert.Contains("text \"<---\" at 200,20", shows[1]);
+            Assert.Contains("text \"Gooze\" at 500,20", shows[1]);
 
-            Assert.Contains(@"texture Video\MainMenu", shows[2]);
-            Assert.DoesNotContain("Mutliplayer", shows[2]);
+            // The host's ball flew to the joiner's end and the joiner caught it; the ball, held at
+            // the joiner's side, follows the joiner's move on the host, and the joiner's throw
+            // flies it to the host's end.
+            Assert.Equal(150, ballZ[0]);
+            Assert.True(vBallHeld.Z <= -130);
+            Assert.True(bJoinerHeldBall);
+            Assert.Equal(40, vBallHeld.X);
+            Assert.True(vBall.Z > 100);
+            Assert.DoesNotContain("Waiting for other Player", shows[2]);
+            Assert.DoesNotContain("Gooze", shows[2]);
+            Assert.DoesNotContain("PauseScreen", shows[2]);
+            Assert.DoesNotContain("RenderTarget", shows[2]);
+            Assert.Contains("cue play SelbeNor_Annahme", shows[2]);
+
+            Assert.Contains(@"texture Video\MainMenu", shows[3]);
+            Assert.DoesNotContain("Mutliplayer", shows[3]);
             Assert.Equal(NetworkSessionEndReason.HostEndedSession, endReason);
         }
     }

@@ -49,8 +49,8 @@ namespace SelbeNor.Main
                 CPlayer.position = new Vector3(0.0f, 0.0f, -150.0f);
                 CPlayer.bBallAttached = false;
             }
-            // Both fighters get the same yaw of minus 180 degrees, whichever end they start on.
-            CPlayer.rotation = new Vector3(0.0f, -MathHelper.ToRadians(180.0f), 0.0f);
+            // The fighter at Z 150 turns by minus 180 degrees, so both face the arena centre.
+            CPlayer.rotation = new Vector3(0.0f, strPlayer == "Player1" ? -MathHelper.ToRadians(180.0f) : 0.0f, 0.0f);
             CPlayer.scale = 1.0f;
             CPlayer.Name = strPlayer;
             CPlayer.Animation.LoadAnimation(CPlayer.model, 0, ref game);
@@ -424,6 +424,8 @@ namespace SelbeNor.Main
             //**** ChoosePlayerScreen Multiplayer Workaround
             if (bMuliplayerChooseScreenActivate)
             {
+                NavigateChoosePlayerScreen(BravoRio.Engine.Generals.eController.Master, ref packet);
+
                 // While the selection screen is active, each side sends exactly four Int32 values
                 // in this order; ReadIncomingPackets reads the same four in the same order.
                 this.packetWriter.Write(packet.iMuliiplayerChooseScreenSelectorPosition);
@@ -433,6 +435,9 @@ namespace SelbeNor.Main
             }
             else
             {
+                // Whether this fighter held the ball before its input, which may throw it.
+                bool bBallHeld = packet.CPlayer.bBallAttached;
+
                 // Update the simulation and send new data to the network.
                 packet.CPlayer.HandleInputOnlineMultiplayer(packet.CPlayer, gamer, CBall, gt, ref packet.CLaserTarget);
 
@@ -460,9 +465,10 @@ namespace SelbeNor.Main
                 }
 
                 // The field order written here must match the read order in ReadIncomingPackets
-                // exactly: position, then (host only) attached flag, ball position, flight
-                // direction as an int, flying flag. Changing one side without the other shifts
-                // every later read.
+                // exactly: position, then from the host the attached flag, ball position, flight
+                // direction as an int and flying flag, from the guest holding the ball its flying
+                // flag and flight direction as an Int16. Changing one side without the other
+                // shifts every later read.
                 this.packetWriter.Write(packet.CPlayer.position);
                 if (gamer.IsHost == true)
                 {
@@ -471,13 +477,11 @@ namespace SelbeNor.Main
                     this.packetWriter.Write((int)CBall.sFlightDirection);
                     this.packetWriter.Write(CBall.bIsFlying);
                 }
-                else if (!gamer.IsHost && CNPlayer2.CPlayer.bBallAttached == true)
+                else if (!gamer.IsHost && bBallHeld == true)
                 {
+                    // Also written on the frame of the guest's throw, which has just released the
+                    // ball, so the throw reaches the host.
                     this.packetWriter.Write(CBall.bIsFlying);
-                    // This writes sFlightDirection as its own Int16 type and puts bIsFlying first,
-                    // the reverse of the host's order. The receiving side in ReadIncomingPackets
-                    // only parses the ball block when the receiver is not the host, so on the host
-                    // these trailing bytes are left unread.
                     this.packetWriter.Write(CBall.sFlightDirection);
                 }
 
@@ -499,10 +503,10 @@ namespace SelbeNor.Main
                     // event has not yet been raised would give a null packet here.
                     NetworkPacket packet = sender.Tag as NetworkPacket;
 
-                    // Both peers must agree on this flag. If one side has left the selection
-                    // screen while the other has not, it parses a packet of the other layout and
-                    // reads garbage or runs past the end.
-                    if (bMuliplayerChooseScreenActivate)
+                    // The packet's length tells its layout: the selection screen's four Int32
+                    // values, or a fighter's position and ball block. The peers leave the
+                    // selection screen a few frames apart, so packets of both layouts arrive.
+                    if (this.packetReader.Length == 4 * sizeof(Int32))
                     {
                         packet.iMuliiplayerChooseScreenSelectorPosition = this.packetReader.ReadInt32();
                         packet.iMultiplayerChooseScreenLevel = this.packetReader.ReadInt32();
@@ -513,7 +517,8 @@ namespace SelbeNor.Main
                     {
                         packet.CPlayer.position = packetReader.ReadVector3();
                         // Only the non-host receiver takes the ball state, because only the host
-                        // writes it; the host keeps its own simulated ball.
+                        // writes it; the host keeps its own simulated ball and takes from the
+                        // guest only its throw.
                         if (gamer.IsHost == false)
                         {
                             CNPlayer2.CPlayer.bBallAttached = this.packetReader.ReadBoolean();
@@ -523,6 +528,17 @@ namespace SelbeNor.Main
                             // the wrong number of bytes.
                             CBall.sFlightDirection = (Int16)this.packetReader.ReadInt32();
                             CBall.bIsFlying = this.packetReader.ReadBoolean();
+                        }
+                        else if (this.packetReader.Position < this.packetReader.Length)
+                        {
+                            // The guest's ball block, sent while it held the ball: the ball flies
+                            // once the guest has thrown it.
+                            if (this.packetReader.ReadBoolean() && CNPlayer2.CPlayer.bBallAttached)
+                            {
+                                CNPlayer2.CPlayer.bBallAttached = false;
+                                CBall.sFlightDirection = this.packetReader.ReadInt16();
+                                CBall.bIsFlying = true;
+                            }
                         }
                     }
                 }
@@ -586,11 +602,11 @@ namespace SelbeNor.Main
                             3,
                             100,
                             100);
-                        // The flag is cleared during the first draw in which a tagged gamer
-                        // exists, so the selection screen is drawn at most once per gamer before
-                        // play starts. Clearing it switches both packet layouts on this machine
-                        // from the next Update.
-                        this.bMuliplayerChooseScreenActivate = false;
+                        // The flag is cleared once both players have marked themselves ready.
+                        // Clearing it switches both packet layouts on this machine from the next
+                        // Update.
+                        if (bMultiplayerChoosePlayerScreenPlayer1Ready && bMultiplayerChoosePlayerScreenPlayer2Ready)
+                            this.bMuliplayerChooseScreenActivate = false;
                     }
                 }
             }
@@ -777,7 +793,7 @@ namespace SelbeNor.Main
             spriteBatch.DrawString(font, message, new Vector2(161, 161), Color.Black);
             spriteBatch.DrawString(font, message, new Vector2(160, 160), Color.White);
             spriteBatch.End();
-
+            GraphicsDevice.Present();
         }
 
         void HandleInput()

@@ -51,6 +51,11 @@ namespace Microsoft.Xna.Framework.Graphics
             }
         }
 
+        /// <summary>The stand-in's screen takes each frame's drawing when the loop's Draw ends; nothing else is shown.</summary>
+        public void Present()
+        {
+        }
+
         public RenderTarget GetRenderTarget(int renderTargetIndex)
         {
             return renderTargets[renderTargetIndex];

@@ -35,6 +35,18 @@ namespace Microsoft.Xna.Framework.Net
         {
         }
 
+        /// <summary>The packet's size in bytes.</summary>
+        public int Length
+        {
+            get { return (int)BaseStream.Length; }
+        }
+
+        /// <summary>How many of its bytes have been read.</summary>
+        public int Position
+        {
+            get { return (int)BaseStream.Position; }
+        }
+
         public Vector3 ReadVector3()
         {
             float x = ReadSingle();
