@@ -131,7 +131,6 @@ namespace SelbeNor
         /// </summary>
         private void AIShoot(ref Gladiator Player1)
         {
-            sLastDirection = CBall.sFlightDirection;
             CBall.bIsFlying = true;
             bAIShoot = true;
             CAiPlayer.bBallAttached = false;
@@ -281,10 +280,12 @@ namespace SelbeNor
                         switch (sEnemyActivateItem)
                         {
                             case 2:
-                                bShockDebuffActivated = true;
                                 // The speed is saved before it is divided so that Think() can
-                                // restore it when the debuff time runs out.
-                                fOriginalSpeed = iGlobalVariable.GetGlobalVariable().fPlayer2Speed;
+                                // restore it when the debuff time runs out; a second shock during
+                                // the debuff keeps the speed saved by the first.
+                                if (!bShockDebuffActivated)
+                                    fOriginalSpeed = iGlobalVariable.GetGlobalVariable().fPlayer2Speed;
+                                bShockDebuffActivated = true;
                                 iGlobalVariable.GetGlobalVariable().fPlayer2Speed /= iGlobalVariable.GetGlobalVariable().fPlayerReduceSpeed;
                                 break;
                             case 3:
@@ -341,7 +342,7 @@ namespace SelbeNor
             {
                 CLaserTarget.iLaserTimer += gameTime.ElapsedGameTime.Milliseconds;
 
-                if ((float)(CLaserTarget.iLaserTimer / 1000) > (float)iGlobalVariable.GetGlobalVariable().sLaserTargetActiveTarget)
+                if ((float)(CLaserTarget.iLaserTimer / 1000f) > (float)iGlobalVariable.GetGlobalVariable().sLaserTargetActiveTarget)
                 {
                     iSoundManager.PlaySfx(AudioFile.SelbeNor_Laser, false);
                     CAiPlayer.bBlockControllLaser = false;

@@ -729,11 +729,11 @@ namespace SelbeNor
             {
                 case 0:
                     if (Player.position.X < fWallBound)
-                        Player.position.X += fTime * iGlobalVariable.GetGlobalVariable().fLaserTargetSpeed;
+                        Player.position.X += fTime * (Player.Name == "Player1" ? iGlobalVariable.GetGlobalVariable().fPlayer1Speed : iGlobalVariable.GetGlobalVariable().fPlayer2Speed);
                     break;
                 case 1:
                     if (Player.position.X > -fWallBound)
-                        Player.position.X -= fTime * iGlobalVariable.GetGlobalVariable().fLaserTargetSpeed;
+                        Player.position.X -= fTime * (Player.Name == "Player1" ? iGlobalVariable.GetGlobalVariable().fPlayer1Speed : iGlobalVariable.GetGlobalVariable().fPlayer2Speed);
                     break;
             }
         }//TranslatePlayer

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -71,6 +73,35 @@ namespace SelbeNor.Tests
             Assert.Equal(3, Regex.Matches(duel, "cue play Punch").Count);
             Assert.DoesNotContain("Rage", after);
             Assert.Contains("cue play SelbeNor_Lifebarload", after);
+        }
+
+        /// <summary>
+        /// The local match's finisher opens with a trigger round (its random numbers start the
+        /// same every match): face buttons count for nothing there, the triggers win the point.
+        /// Pad 1 earns three perfect returns in a rally with pad 2, who is made critical at once.
+        /// </summary>
+        [Fact]
+        public void TheTwoPlayerTriggerRoundIgnoresFaceButtonsAndScoresOnTheTriggers()
+        {
+            const string Catch = "cue play SelbeNor_Annahme";
+            IEnumerable<string> ToTriggerRound()
+            {
+                LocalMatch.Globals().fCriticalPercentPlayer2 = 1000;
+                for (int i = 0; i < 4; i++)
+                {
+                    foreach (string line in new[] { "x" }.Concat(LocalMatch.Until(Catch)).Concat(new[] { "2 x" }).Concat(LocalMatch.Until(Catch)))
+                        yield return line;
+                }
+                foreach (string line in LocalMatch.Until(@"texture Game\Finisher_ready").Concat(new[] { "b" }).Concat(LocalMatch.Until(@"texture Screens\KickOff\LT_0")))
+                    yield return line;
+            }
+            IEnumerable<string> presses = Enumerable.Repeat("a", 5).Concat(Enumerable.Repeat(new[] { "lt", "rt" }, 20).SelectMany(l => l)).Concat(new[] { "show" });
+            string output = Play.Run(LocalMatch.Script(LocalMatch.PlayUntil(LocalMatch.ToMatch(0), "wait 1", last => last.Contains("cue play Ingame_round1"))
+                .Concat(ToTriggerRound()).Concat(presses)), out _, fullGame: true);
+            string trigger = output.Substring(output.LastIndexOf(@"texture Screens\KickOff\LT_0"));
+
+            Assert.DoesNotContain("cue play SelbeNor_QteFalse", trigger);
+            Assert.Contains("cue play Punch", trigger);
         }
     }
 }

@@ -1,4 +1,10 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using SelbeNor.Entity;
 using SelbeNor.Interace;
+using SelbeNor.Main;
+using SkinnedModel;
 using Xunit;
 
 namespace SelbeNor.Tests
@@ -46,6 +52,84 @@ namespace SelbeNor.Tests
             bool bPlayer1Wins = ((IGlobalVariable)game.Services.GetService(typeof(IGlobalVariable))).GetGlobalVariable().bPlayer1Wins;
             Assert.Contains(@"texture Screens\TryAgain\1 at " + (bPlayer1Wins ? "431" : "620") + ",364", tryAgain);
             Assert.Contains(@"texture Screens\TryAgain\0 at " + (bPlayer1Wins ? "620" : "431") + ",364", tryAgain);
+        }
+
+        /// <summary>
+        /// The AI returns a ball caught in the middle third alternately diagonally (it hits the
+        /// side wall on the way) and straight. The player wins the kick-off and serves straight
+        /// from the middle, so the catches alternate AI, player, AI ...; the AI is set to return
+        /// every ball at once and to run to where the ball comes.
+        /// </summary>
+        [Fact]
+        public void TheAIAlternatesItsReturnsFromTheMiddle()
+        {
+            Queue<string> lines = new Queue<string>(MatchPlayer.ToMatch.Split(';'));
+            MatchPlayer kickOff = new MatchPlayer("", "wait 1", shown => null);
+            int iStep = 0;
+            string output = Play.Run(() =>
+            {
+                if (lines.Count > 0)
+                {
+                    return lines.Dequeue();
+                }
+                GlobalVariable g = LocalMatch.Globals();
+                g.fAIPerfectHitPercent = 100;
+                g.fAIInaccuracy = 0;
+                if (++iStep > 1600)
+                {
+                    return null;
+                }
+                if (iStep % 2 == 1)
+                {
+                    return "show";
+                }
+                return Play.LastShow().Contains(@"texture Screens\KickOff\") ? kickOff.Next() : iStep % 20 == 0 ? "x" : "wait 1";
+            }, out _, fullGame: true);
+
+            List<bool> aiDiagonal = new List<bool>();
+            int iCatch = 0;
+            foreach (Match m in Regex.Matches(output, "cue play SelbeNor_(Annahme|Bande)"))
+            {
+                if (m.Groups[1].Value == "Bande")
+                {
+                    aiDiagonal[aiDiagonal.Count - 1] = true;
+                }
+                else if (iCatch++ % 2 == 0)
+                {
+                    aiDiagonal.Add(false);
+                }
+            }
+            Assert.Equal(new[] { true, false, true, false }, aiDiagonal.Take(4));
+        }
+
+        /// <summary>
+        /// A fighter's round-end clip gives way to idle when idle is asked for, even on a fighter
+        /// that has not walked since it was loaded; the choose pose ends a lost round's clip, so
+        /// walking starts again.
+        /// </summary>
+        [Fact]
+        public void RoundEndClipsGiveWayToIdleAndTheChoosePoseToWalking()
+        {
+            TankDamageTests.InMatch((game, logic, globals) =>
+            {
+                IGlobalVariable iGlobalVariable = (IGlobalVariable)game.Services.GetService(typeof(IGlobalVariable));
+                SkinningData skinning;
+                iGlobalVariable.getGladiatorSkinningData(out skinning);
+                Gladiator Fighter(AnimationType first, AnimationType then)
+                {
+                    Gladiator gladiator = new Gladiator(game);
+                    gladiator.Animation.LoadAnimation(iGlobalVariable.GetContentManager().GLADIATOR, 0, ref game);
+                    gladiator.Animation.StartAnimation(first);
+                    gladiator.Animation.StartAnimation(then);
+                    return gladiator;
+                }
+                Assert.Same(skinning.AnimationClips["idle"], Fighter(AnimationType.WinRound, AnimationType.Idle).Animation.ANIMATIONPLAYER.CurrentClip);
+                Assert.Same(skinning.AnimationClips["idle"], Fighter(AnimationType.LooseRound, AnimationType.Idle).Animation.ANIMATIONPLAYER.CurrentClip);
+
+                Gladiator loser = Fighter(AnimationType.LooseRound, AnimationType.ChoosePlayer);
+                loser.Animation.StartAnimation(AnimationType.WalkLeft);
+                Assert.Same(skinning.AnimationClips["run_left"], loser.Animation.ANIMATIONPLAYER.CurrentClip);
+            });
         }
     }
 }

@@ -18,7 +18,7 @@ namespace SelbeNor.Tests
         /// Full game: Diko at handicap 150 against Gooze at 75 (health 165 and 67, damage 10 and 12;
         /// critical at 41.25 and 16.75); act runs on the match's first frame with the game, its Logic and globals.
         /// </summary>
-        static void InMatch(Action<Game, Logic, GlobalVariable> act)
+        internal static void InMatch(Action<Game, Logic, GlobalVariable> act)
         {
             Queue<string> lines = new Queue<string>(
                 (MatchPlayer.ToChoose + "a;right;a;right;right;a;left;a;wait 5").Split(';'));

@@ -970,7 +970,7 @@ namespace SelbeNor.Entity
             {
                 CLaserTarget.iLaserTimer += gameTime.ElapsedGameTime.Milliseconds;
 
-                if (((float)(CLaserTarget.iLaserTimer / 1000)) > (float)iGlobalVariable.GetGlobalVariable().sLaserTargetActiveTarget)
+                if (((float)(CLaserTarget.iLaserTimer / 1000f)) > (float)iGlobalVariable.GetGlobalVariable().sLaserTargetActiveTarget)
                 {
                     iSoundManager.PlaySfx(AudioFile.SelbeNor_Laser);
                     Player.bBlockControllLaser = false;
@@ -1160,7 +1160,7 @@ namespace SelbeNor.Entity
             {
                 CLaserTarget.iLaserTimer += gameTime.ElapsedGameTime.Milliseconds;
 
-                if (((float)(CLaserTarget.iLaserTimer / 1000)) > (float)iGlobalVariable.GetGlobalVariable().sLaserTargetActiveTarget)
+                if (((float)(CLaserTarget.iLaserTimer / 1000f)) > (float)iGlobalVariable.GetGlobalVariable().sLaserTargetActiveTarget)
                 {
                     iSoundManager.PlaySfx(AudioFile.SelbeNor_Laser);
                     Player.bBlockControllLaser = false;
@@ -1199,8 +1199,7 @@ namespace SelbeNor.Entity
                 }
             }
 
-            // Unlike the local handler these are separate ifs, so several buttons pressed in the
-            // same frame can each run their branch.
+            // As in the local handlers, one shot at most fires per frame.
             if (this.bBallAttached && !this.bBlockControllLaser)
             {
                 if (this.iInput.BButtonXActivate) /* Button X wurde gedrückt */
@@ -1219,7 +1218,7 @@ namespace SelbeNor.Entity
                     short temp = 0;
                     IsAPerfectHit(ref this.sPowerBar,ref temp, ref Player);
                 }
-                if (this.iInput.BButtonAActivate) /* Button A wurde gedrückt */
+                else if (this.iInput.BButtonAActivate) /* Button A wurde gedrückt */
                 {
                     this.Animation.StartAnimation(AnimationType.Shoot);
                     this.iSoundManager.PlaySfx(AudioFile.SelbeNor_Abschuss);
@@ -1235,7 +1234,7 @@ namespace SelbeNor.Entity
                     short temp = 0;
                     IsAPerfectHit(ref this.sPowerBar, ref temp, ref Player);
                 }
-                if (this.iInput.BButtonYActivate) /* Button Y wurde gedrückt */
+                else if (this.iInput.BButtonYActivate) /* Button Y wurde gedrückt */
                 {
                     this.Animation.StartAnimation(AnimationType.Shoot);
                     this.iSoundManager.PlaySfx(AudioFile.SelbeNor_Abschuss);
@@ -1320,7 +1319,7 @@ namespace SelbeNor.Entity
                 
                 CLaserTarget.iLaserTimer += gameTime.ElapsedGameTime.Milliseconds;
 
-                if (((float)(CLaserTarget.iLaserTimer / 1000)) > (float)iGlobalVariable.GetGlobalVariable().sLaserTargetActiveTarget)
+                if (((float)(CLaserTarget.iLaserTimer / 1000f)) > (float)iGlobalVariable.GetGlobalVariable().sLaserTargetActiveTarget)
                 {
                     iSoundManager.PlaySfx(AudioFile.SelbeNor_Laser);
                     Player.bBlockControllLaser = false;
@@ -1398,7 +1397,7 @@ namespace SelbeNor.Entity
 
                     IsAPerfectHit(ref this.sPowerBar, ref sEnemyActivateItem,ref Player);
                 }
-                if (this.iInput.BButtonAActivate) /* Button A wurde gedrückt */
+                else if (this.iInput.BButtonAActivate) /* Button A wurde gedrückt */
                 {
                     this.Animation.StartAnimation(AnimationType.Shoot);
                     this.iSoundManager.PlaySfx(AudioFile.SelbeNor_Abschuss);
@@ -1413,7 +1412,7 @@ namespace SelbeNor.Entity
 
                     IsAPerfectHit(ref this.sPowerBar, ref sEnemyActivateItem,ref Player);
                 }
-                if (this.iInput.BButtonYActivate) /* Button Y wurde gedrückt */
+                else if (this.iInput.BButtonYActivate) /* Button Y wurde gedrückt */
                 {
                     this.Animation.StartAnimation(AnimationType.Shoot);
                     this.iSoundManager.PlaySfx(AudioFile.SelbeNor_Abschuss);

@@ -223,7 +223,8 @@ namespace SelbeNor.Main
         /// most one face button is checked per call, in the order A, X, Y, B. A correct button
         /// advances iComboCounter and a wrong one resets it to 0 with the fail sound. iComboCounter
         /// must be below 4 when this is called, since it indexes aICombo. The callers reset it to 0
-        /// as soon as it reaches 4. The return value is always 0.
+        /// as soon as it reaches 4; a trigger round (bTriggerAction) reads no face buttons, so its
+        /// combo counters stay put. The return value is always 0.
         /// </summary>
         private short CheckInput(eController playerIndex,ref int iComboCounter,ref int[] aICombo,bool bTriggerAction,ref int iTriggerCounter)
         {
@@ -239,6 +240,10 @@ namespace SelbeNor.Main
             if (iInput.BTriggerRigthActivate)
             {
                 iTriggerCounter++;
+            }
+            if (bTriggerAction)
+            {
+                return 0;
             }
             if (iInput.BButtonAActivate)
             {

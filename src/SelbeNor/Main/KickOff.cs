@@ -313,8 +313,8 @@ namespace SelbeNor.Main
         /// <summary>
         /// Runs once when the winner is returned. It deactivates the kickoff so Update and Draw
         /// become no-ops, hands the sound manager back to the running game, and puts the fighters,
-        /// banner and timers back to their starting values. bLoadPlayerCharDecision is set so the
-        /// next Draw picks the stand textures again.
+        /// doors, banner, timers, button and winner back to their starting values.
+        /// bLoadPlayerCharDecision is set so the next Draw picks the stand textures again.
         /// </summary>
         private void setValueBack()
         {
@@ -330,6 +330,12 @@ namespace SelbeNor.Main
             this.iPlayer2StandXAxis = 1920;
             this.fKickOffFontYAxis = -200;
             this.fScreenTimer = 0;
+            this.fWallLeftXAxis = -1155;
+            this.fWallRightXAxis = 1920;
+            this.fHitTimer = 0;
+            this.fBallHitTimer = 0;
+            this.bButtonGenerated = true;
+            this.sPlayerWin = 0;
             // With the countdown flag false, the next activation goes straight to button selection
             // instead of counting down.
             this.bNumberBlending = false;
@@ -823,7 +829,7 @@ namespace SelbeNor.Main
                             // kickoff.
                             this.setValueBack();
 
-                            return this.sPlayerWin;
+                            return 1;
                         }
                         else
                         {
@@ -834,7 +840,7 @@ namespace SelbeNor.Main
 
                             this.setValueBack();
 
-                            return this.sPlayerWin;
+                            return 2;
                         }
                     }
                 }
@@ -1278,7 +1284,7 @@ namespace SelbeNor.Main
 
                             this.setValueBack();
 
-                            return this.sPlayerWin;
+                            return 1;
                         }
                         else
                         {
@@ -1288,7 +1294,7 @@ namespace SelbeNor.Main
 
                             this.setValueBack();
 
-                            return this.sPlayerWin;
+                            return 2;
                         }
                     }
                 }

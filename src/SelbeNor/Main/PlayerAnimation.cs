@@ -274,7 +274,8 @@ namespace SelbeNor.Main
                     if (bAnimationLooseRoundRunning == false)
                     {
                         // With both walk flags set, a walk request does not restart a walk clip
-                        // while this flag is set.
+                        // while this flag is set; an idle request ends the clip.
+                        bAnimationIdleRunning = false;
                         bAnimationWalkLeftRunning = true;
                         bAnimationWalkRightRunning = true;
                         bAnimationLooseRoundRunning = true;
@@ -288,6 +289,7 @@ namespace SelbeNor.Main
                     {
                         // Same flag pattern as the lose clip, so walk requests do not replace the
                         // win clip.
+                        bAnimationIdleRunning = false;
                         bAnimationWalkLeftRunning = true;
                         bAnimationWalkRightRunning = true;
                         bAnimationWinningRunning = true;
@@ -297,9 +299,12 @@ namespace SelbeNor.Main
                 else if (sAnimationType == AnimationType.ChoosePlayer)
                 {
                     // Always restarts idle, whatever the flags, for example on the selection
-                    // screen.
+                    // screen, and ends a win or lose clip with the walk flags it set.
                     animationPlayer.StartClip(acIdlePlayer);
                     bAnimationWinningRunning = false;
+                    bAnimationLooseRoundRunning = false;
+                    bAnimationWalkLeftRunning = false;
+                    bAnimationWalkRightRunning = false;
                 }
                 else if (sAnimationType == AnimationType.Back)
                 {

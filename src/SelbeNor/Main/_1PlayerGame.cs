@@ -488,6 +488,7 @@ namespace SelbeNor.Main
         public override void Initialize()
         {
             effect = contentManager.Load<Effect>("Effects\\TexturesAndColors");
+            spriteBatch.Dispose();
             spriteBatch = new SpriteBatch(game.GraphicsDevice);
             lSplatter = new List<sSplatter>();
 
@@ -647,7 +648,7 @@ namespace SelbeNor.Main
                             iSoundManager.PlaySfxWithoutCue(AudioFile.SelbeNor_TeleportExit);
                             CBall.position.X = -150;
                         }
-                        Player1.bBallAttached = false;
+                        AIPlayer.bBallAttached = false;
                     }
 
                     iGlobalVariable.getLogic().CollisionCheckBallTank(ref CBall, ref AIPlayer, ref CPlayer1, 0,ref sEnemyActivateItem);
@@ -1229,9 +1230,9 @@ namespace SelbeNor.Main
                 {
                     spriteBatch.Draw(lSplatter[i].t2DTexture,
                        lSplatter[i].vPosition,
-                       null, Color.White,
-                       MathHelper.ToDegrees(lSplatter[i].iRotation),
-                       Vector2.Zero, 1f,
+                       null, lSplatter[i].cColor,
+                       MathHelper.ToRadians(lSplatter[i].iRotation),
+                       Vector2.Zero, lSplatter[i].fScale,
                        lSplatter[i].spriteEffect, 1f);
                 }
                 if (bEndOfTrialShow)
@@ -1260,15 +1261,15 @@ namespace SelbeNor.Main
         }
         public override void Draw(GameTime gameTime)
         {
-            // Everything up to the switch back to the back buffer lands in renderTarget; any early
-            // return must still leave the device in a drawable state, which is why the trial info
-            // screen draws into the same target.
+            // Everything up to the switch back to the back buffer lands in renderTarget; the
+            // trial info screen, which returns early, goes straight to the back buffer.
             this.game.GraphicsDevice.SetRenderTarget(0, renderTarget);
             this.renderTarget.GraphicsDevice.Clear(Color.Black);
 
 
             if (Guide.IsTrialMode && bShowTrialModeInfo)
             {
+                this.game.GraphicsDevice.SetRenderTarget(0, null);
                 if (iGlobalVariable.GetGlobalVariable().IsResolution640x576)
                 {
                     spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.SaveState, Matrix.CreateScale(0.333f, 0.333f, 1));
@@ -1279,8 +1280,6 @@ namespace SelbeNor.Main
                 }
                 spriteBatch.Draw(t2DTrialModeInfo, Vector2.Zero, Color.White);
                 spriteBatch.End();
-                // Returning here skips SetRenderTarget(0, null), so while the trial info screen is
-                // up the back buffer gets nothing from this component.
                 return;
             }
 
@@ -1392,7 +1391,7 @@ namespace SelbeNor.Main
             // The scene is rendered into renderTarget first so the whole frame can be drawn once
             // more through the brightness effect; SpriteBlendMode.None copies it opaque over the
             // back buffer.
-            spriteBatch.Begin(SpriteBlendMode.None, SpriteSortMode.Deferred, SaveStateMode.SaveState);
+            spriteBatch.Begin(SpriteBlendMode.None, SpriteSortMode.Immediate, SaveStateMode.SaveState);
             eMainMenuEffect.Begin();
             eMainMenuEffect.CurrentTechnique.Passes[0].Begin();
             //  Hier werden die float parameter eingestellt. im normalfall ist: brightness = 1.0f, bBlur=0.
@@ -1441,7 +1440,7 @@ namespace SelbeNor.Main
             {
                 shader.CurrentTechnique.Passes[i].Begin();
                 base.Game.GraphicsDevice.DrawUserIndexedPrimitives(PrimitiveType.LineList,
-                    points, 0, 2, inds, 0, 2);
+                    points, 0, 2, inds, 0, 1);
                 shader.CurrentTechnique.Passes[i].End();
             }
             shader.End();

@@ -246,7 +246,9 @@ namespace SelbeNor.Main
                     iGlobalVariable.GetGlobalVariable().fPlayer1Speed = fOriginalSpeedPlayer1;
                     iGlobalVariable.GetGlobalVariable().fPlayer2Speed = fOriginalSpeedPlayer2;
                     fTeleportDebuffTimerPlayer1 = 0.0f;
+                    fTeleportDebuffTimerPlayer2 = 0.0f;
 
+                    fShockDebuffTimerPlayer1 = 0.0f;
                     fShockDebuffTimerPlayer2 = 0.0f;
 
                     iGlobalVariable.GetGlobalVariable().bPlayer1IsCritical = false;
@@ -299,7 +301,9 @@ namespace SelbeNor.Main
                     iGlobalVariable.GetGlobalVariable().fPlayer1Speed = fOriginalSpeedPlayer1;
                     iGlobalVariable.GetGlobalVariable().fPlayer2Speed = fOriginalSpeedPlayer2;
                     fTeleportDebuffTimerPlayer1 = 0.0f;
+                    fTeleportDebuffTimerPlayer2 = 0.0f;
 
+                    fShockDebuffTimerPlayer1 = 0.0f;
                     fShockDebuffTimerPlayer2 = 0.0f;
 
                     iGlobalVariable.GetGlobalVariable().bPlayer1IsCritical = false;
@@ -1644,7 +1648,7 @@ namespace SelbeNor.Main
             }
             for (int i = 0; i < lSplatter.Count; i++)
             {
-                spriteBatch.Draw(lSplatter[i].t2DTexture, lSplatter[i].vPosition, null, Color.White, MathHelper.ToDegrees(lSplatter[i].iRotation), new Vector2(0.0f, 0.0f), 1.0f, lSplatter[i].spriteEffect, 1.0f);
+                spriteBatch.Draw(lSplatter[i].t2DTexture, lSplatter[i].vPosition, null, lSplatter[i].cColor, MathHelper.ToRadians(lSplatter[i].iRotation), new Vector2(0.0f, 0.0f), lSplatter[i].fScale, lSplatter[i].spriteEffect, 1.0f);
             }
             if (bEndOfTrialShow == true)
             {
@@ -1676,6 +1680,8 @@ namespace SelbeNor.Main
 
             if (Guide.IsTrialMode == true && bShowTrialModeInfo == true)
             {
+                // The trial info screen, which returns early, goes straight to the back buffer.
+                game.GraphicsDevice.SetRenderTarget(0, null);
                 if (iGlobalVariable.GetGlobalVariable().IsResolution640x576)
                 {
                     spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.SaveState, Matrix.CreateScale(0.333f, 0.333f, 1.0f));
@@ -1823,7 +1829,7 @@ namespace SelbeNor.Main
 
             // SpriteBlendMode.None makes the copy replace the back buffer instead of blending with
             // it.
-            spriteBatch.Begin(SpriteBlendMode.None, SpriteSortMode.Deferred, SaveStateMode.SaveState);
+            spriteBatch.Begin(SpriteBlendMode.None, SpriteSortMode.Immediate, SaveStateMode.SaveState);
             eMainMenuEffect.Begin();
             eMainMenuEffect.CurrentTechnique.Passes[0].Begin();
             // The brightness value from the settings is set on every frame, so a change takes
@@ -1861,7 +1867,7 @@ namespace SelbeNor.Main
                 shader.CurrentTechnique.Passes[i].Begin();
 
                 // Now draw the line
-                game.GraphicsDevice.DrawUserIndexedPrimitives<VertexPositionColor>(PrimitiveType.LineList, points, 0, 2, inds, 0, 2);
+                game.GraphicsDevice.DrawUserIndexedPrimitives<VertexPositionColor>(PrimitiveType.LineList, points, 0, 2, inds, 0, 1);
                 shader.CurrentTechnique.Passes[i].End();
             }
             shader.End();

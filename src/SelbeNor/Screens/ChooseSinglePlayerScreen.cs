@@ -794,14 +794,14 @@ namespace SelbeNor.Screens
             if (f.GetGlobalVariable().IsResolution640x576)
             {
                 effectSpriteBatch.Begin(SpriteBlendMode.AlphaBlend,
-                          SpriteSortMode.Deferred,
+                          SpriteSortMode.Immediate,
                           SaveStateMode.SaveState,
                           Matrix.CreateScale(0.333f, 0.333f, 1));
             }
             else
             {
                 effectSpriteBatch.Begin(SpriteBlendMode.AlphaBlend,
-                              SpriteSortMode.Deferred,
+                              SpriteSortMode.Immediate,
                               SaveStateMode.SaveState);
             }
 
@@ -1109,7 +1109,7 @@ namespace SelbeNor.Screens
 
             // hier wird die Textur der RenderTarget auf den Bildschirm gezeichnet.
             spriteBatch.Begin(SpriteBlendMode.None,
-                              SpriteSortMode.Deferred,
+                              SpriteSortMode.Immediate,
                               SaveStateMode.SaveState);
 
             // effekt anwenden

@@ -16,6 +16,11 @@ namespace Microsoft.Xna.Framework.Graphics
 
         public GraphicsDevice GraphicsDevice { get; private set; }
 
+        /// <summary>The batch holds nothing on the stand-in's device, so there is nothing to release.</summary>
+        public void Dispose()
+        {
+        }
+
         public void Begin()
         {
             Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.None);
