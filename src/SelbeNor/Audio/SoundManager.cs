@@ -225,7 +225,7 @@ namespace SelbeNor.Audio
 
             // A call is counted only while no voice line is playing, so calls made during a line
             // do not advance the counter.
-            if (!voiceCue.IsPlaying)
+            if (voiceCue == null || !voiceCue.IsPlaying)
             {
                 iConterVoiceCounter++;
                 // The line plays on every n-th counted call, where n is the shared
@@ -280,7 +280,7 @@ namespace SelbeNor.Audio
             if (iGlobalVariable.getSettings().bModeratorOff == false)
                 return;
 
-            if (!voiceCue.IsPlaying)
+            if (voiceCue == null || !voiceCue.IsPlaying)
             {
                 // After ten idle seconds, the next hit plays the silence line and returns without
                 // touching the hit counter or the timer.
@@ -309,7 +309,7 @@ namespace SelbeNor.Audio
             if (iGlobalVariable.getSettings().bModeratorOff == false)
                 return;
 
-            if (!voiceCue.IsPlaying)
+            if (voiceCue == null || !voiceCue.IsPlaying)
             {
                 iCritVoiceCounter++;
                 // Same every-n-th rule, using the iCritVoiceCounter setting.
@@ -562,7 +562,7 @@ namespace SelbeNor.Audio
             else if (audioFile == AudioFile.SelbeNor_Energybarfull)
                 sfxCue = soundBankVoice.GetCue(SelbeNor_Energybarfull);
             else if (audioFile == AudioFile.SelbeNor_Energybarhalf)
-                sfxCue = soundBankVoice.GetCue(SelbeNor_Lifebarload);
+                sfxCue = soundBankVoice.GetCue(SelbeNor_Energybarhalf);
             else if (audioFile == AudioFile.SelbeNor_PerfAnnahme)
                 sfxCue = soundBankVoice.GetCue(SelbeNor_PerfAnnahme);
             else if (audioFile == AudioFile.SelbeNor_Playerchange)
@@ -650,6 +650,10 @@ namespace SelbeNor.Audio
                         sfxCue = soundBankVoice.GetCue(SelbeNor_Item);
                     else if (audioFile == AudioFile.alert)
                         sfxCue = soundBankVoice.GetCue(alert);
+                    else if (audioFile == AudioFile.SelbeNor_Beep)
+                        sfxCue = soundBankVoice.GetCue(SelbeNor_Beep);
+                    else if (audioFile == AudioFile.SelbeNor_IntroSchlag)
+                        sfxCue = soundBankVoice.GetCue(SelbeNor_IntroSchlag);
 
                     sfxCue.Play();
                 }
