@@ -148,8 +148,6 @@ namespace SelbeNor.Screens
             bKeyLockerEnter = false;
             bKeyLockerLeave = false;
 
-            // Built once from the starting cameraPosition. The drift in Update changes
-            // cameraPosition but not this matrix.
             cameraViewMatrix = Matrix.CreateLookAt(cameraPosition, cameraLookAt, Vector3.Up);
             // The near plane of 0.0001 against a far plane of 5000 is a very large depth ratio.
             cameraProjectionMatrix = Matrix.CreatePerspectiveFieldOfView(MathHelper.ToRadians(iCameraAngle), game.GraphicsDevice.Viewport.AspectRatio, 0.0001f, 5000.0f);
@@ -209,6 +207,7 @@ namespace SelbeNor.Screens
                 // restart begins from a slightly different spot.
                 cameraPosition = cameraPositionOriginal;
             }
+            cameraViewMatrix = Matrix.CreateLookAt(cameraPosition, cameraLookAt, Vector3.Up);
 
             // This adds to the panel timer on every frame. The grow block below adds to it a
             // second time while it runs.
@@ -695,12 +694,13 @@ namespace SelbeNor.Screens
             {
                 foreach (Effect effect in mesh.Effects)
                 {
-                    // World order is rotate X, then Y, then Z, then scale, then translate. The
-                    // result is then multiplied into a full world-view-projection matrix in place.
+                    // World order is rotate X, then Y, then Z, then scale, then translate. A copy
+                    // is then multiplied into a full world-view-projection matrix.
                     Matrix meshWorld = Matrix.CreateRotationX(fMainMenuRotationX) * Matrix.CreateRotationY(fMainMenuRotationY) * Matrix.CreateRotationZ(fMainMenuRotationZ) * Matrix.CreateScale(fScaling) * Matrix.CreateTranslation(new Vector3(fMainMenuPositionX, fMainMenuPositionY, fMainMenuPositionZ));
+                    Matrix meshWorldViewProj = meshWorld;
 
-                    Matrix.Multiply(ref meshWorld, ref cameraViewMatrix, out meshWorld);
-                    Matrix.Multiply(ref meshWorld, ref cameraProjectionMatrix, out meshWorld);
+                    Matrix.Multiply(ref meshWorldViewProj, ref cameraViewMatrix, out meshWorldViewProj);
+                    Matrix.Multiply(ref meshWorldViewProj, ref cameraProjectionMatrix, out meshWorldViewProj);
 
                     switch (iCurrentState) // Welches Game-Mode
                     {
@@ -770,9 +770,7 @@ namespace SelbeNor.Screens
                             }
                     }
 
-                    effect.Parameters["matWorldViewProj"].SetValue(meshWorld);
-                    // matWorld gets the same combined world-view-projection value as
-                    // matWorldViewProj, not the world matrix alone.
+                    effect.Parameters["matWorldViewProj"].SetValue(meshWorldViewProj);
                     effect.Parameters["matWorld"].SetValue(meshWorld);
                     effect.Parameters["ColorMap"].SetValue(game.Content.Load<Texture2D>("Screens\\MainMenu\\MainMenu_SelbeNor"));
                 }

@@ -91,8 +91,6 @@ namespace SelbeNor.Screens
             bKeyLockerEnter = false;
             bKeyLockerLeave = false;
 
-            // The view matrix is built once, so the cameraPosition drift in Update never reaches
-            // the drawn image.
             cameraViewMatrix = Matrix.CreateLookAt(cameraPosition, cameraLookAt, Vector3.Up);  
             cameraProjectionMatrix = Matrix.CreatePerspectiveFieldOfView(MathHelper.ToRadians(iCameraAngle),
                                                                  game.GraphicsDevice.Viewport.AspectRatio,
@@ -206,6 +204,7 @@ namespace SelbeNor.Screens
                 fMovieTimer = 0;
                 cameraPosition = cameraPositionOriginal;
             }
+            cameraViewMatrix = Matrix.CreateLookAt(cameraPosition, cameraLookAt, Vector3.Up);
 
             // Opening animation: the plane grows by 0.1 each time more than 0.01 s of real time
             // has built up, about ten steps to full size. It runs only once per NewGame instance,
@@ -461,15 +460,14 @@ namespace SelbeNor.Screens
                 {
                     // The plane has no world transform apart from the vertical scale, so at 0 it
                     // collapses into a line and at 1 it is shown full height.
-                    Matrix mWorldViewProj = Matrix.CreateScale(1.0f, fTextPlaneScaling, 1.0f);
+                    Matrix mWorld = Matrix.CreateScale(1.0f, fTextPlaneScaling, 1.0f);
+                    Matrix mWorldViewProj = mWorld;
 
                     Matrix.Multiply(ref mWorldViewProj, ref cameraViewMatrix, out mWorldViewProj);
                     Matrix.Multiply(ref mWorldViewProj, ref cameraProjectionMatrix, out mWorldViewProj);
                     
                     effect.Parameters["matWorldViewProj"].SetValue(mWorldViewProj);
-                    // matWorld gets the full world-view-projection here, not a world matrix; the
-                    // shader sees the same value in both parameters.
-                    effect.Parameters["matWorld"].SetValue(mWorldViewProj);
+                    effect.Parameters["matWorld"].SetValue(mWorld);
 
                     switch (iCurrentState)
                     {

@@ -231,6 +231,7 @@ namespace SelbeNor.Screens
                 fMovieTimer = 0;
                 cameraPosition = cameraPositionOriginal;
             }
+            cameraViewMatrix = Matrix.CreateLookAt(cameraPosition, cameraLookAt, Vector3.Up);
 
             //Text Field interlace
             if (fTextFieldTimer > 3 && fTextFieldTimer < 4)
@@ -593,10 +594,11 @@ namespace SelbeNor.Screens
                         Matrix.CreateRotationZ(fMainMenuRotationZ) *
                         Matrix.CreateTranslation(new Vector3(fMainMenuPositionX,
                             fMainMenuPositionY, fMainMenuPositionZ));
+                    Matrix worldViewProj = worldMatrix;
                     //Set die ViewMatrix
-                    Matrix.Multiply(ref worldMatrix, ref this.cameraViewMatrix, out worldMatrix);
+                    Matrix.Multiply(ref worldViewProj, ref this.cameraViewMatrix, out worldViewProj);
                     //Set die ProjektionsMatrix
-                    Matrix.Multiply(ref worldMatrix, ref this.cameraProjectionMatrix, out worldMatrix);
+                    Matrix.Multiply(ref worldViewProj, ref this.cameraProjectionMatrix, out worldViewProj);
 
                     // Per level, sets which drum meshes are opaque (fBlendValue 1) and which are
                     // see-through (0), matched by mesh name.
@@ -633,7 +635,7 @@ namespace SelbeNor.Screens
                     }
 
                     //Set die WordlViewProject Matrix
-                    currentEffect.Parameters["matWorldViewProj"].SetValue(worldMatrix);
+                    currentEffect.Parameters["matWorldViewProj"].SetValue(worldViewProj);
                     //Set die WordMatrix
                     currentEffect.Parameters["matWorld"].SetValue(worldMatrix);
                     //Set die ColorMap

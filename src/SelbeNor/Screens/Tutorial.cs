@@ -732,12 +732,11 @@ namespace SelbeNor.Screens
                     // The broken plane has no world translation. Only its Y scale follows
                     // fTextPlaneScaling, so it collapses vertically while the menu turns.
                     Matrix worldMatrix = Matrix.CreateScale(1.0f, fTextPlaneScaling, 1.0f);
-                    Matrix.Multiply(ref worldMatrix, ref cameraViewMatrix, out worldMatrix);
-                    Matrix.Multiply(ref worldMatrix, ref cameraProjectionMatrix, out worldMatrix);
+                    Matrix worldViewProj = worldMatrix;
+                    Matrix.Multiply(ref worldViewProj, ref cameraViewMatrix, out worldViewProj);
+                    Matrix.Multiply(ref worldViewProj, ref cameraProjectionMatrix, out worldViewProj);
 
-                    effect.Parameters["matWorldViewProj"].SetValue(worldMatrix);
-                    // Here matWorld receives the full world-view-projection product, not the world
-                    // matrix alone.
+                    effect.Parameters["matWorldViewProj"].SetValue(worldViewProj);
                     effect.Parameters["matWorld"].SetValue(worldMatrix);
 
                     switch (iCurrentState)
