@@ -55,6 +55,7 @@ namespace SelbeNor.Interace
             r = new System.IO.StreamReader("GlobalVariable.xml");
 
             temp = (GlobalVariable)s.Deserialize(r);
+            r.Close();
             C2dRenderer = new _2DRenderer(game);
             iSoundManager = (ISoundManager)game.Services.GetService(typeof(ISoundManager));
             iContentManager = (IContentManager)game.Services.GetService(typeof(IContentManager));
@@ -251,6 +252,7 @@ namespace SelbeNor.Interace
                 s = new System.Xml.Serialization.XmlSerializer(typeof(GlobalVariable));
                 r = new System.IO.StreamReader("HardCore2Morrow.xml");
                 TempSpeicher = (GlobalVariable)s.Deserialize(r);
+                r.Close();
                 CGlobalVarible = TempSpeicher;
             }
             else
@@ -260,6 +262,7 @@ namespace SelbeNor.Interace
                 s = new System.Xml.Serialization.XmlSerializer(typeof(GlobalVariable));
                 r = new System.IO.StreamReader("GlobalVariable.xml");
                 TempSpeicher = (GlobalVariable)s.Deserialize(r);
+                r.Close();
                 CGlobalVarible = TempSpeicher;
             }
 
@@ -303,6 +306,7 @@ namespace SelbeNor.Interace
                 case 0:
                     r = new System.IO.StreamReader("Diko.xml");
                     temp = (GlobalVariable)s.Deserialize(r);
+                    r.Close();
                     CGlobalVarible.sBallDamagePlayer1 = (short)( temp.sBallDamage + CGlobalVarible.sBallDamage);
                     // The sum is scaled by the handicap and truncated to short. For example, a
                     // base of 20 plus a bonus of 5 at handicap 80 gives 25 / 100 * 80 = 20.
@@ -312,6 +316,7 @@ namespace SelbeNor.Interace
                 case 1:
                     r = new System.IO.StreamReader("Nihl.xml");
                     temp = (GlobalVariable)s.Deserialize(r);
+                    r.Close();
                     CGlobalVarible.sBallDamagePlayer1 = (short)(temp.sBallDamage + CGlobalVarible.sBallDamage);
                     CGlobalVarible.sHealtBarPlayer1 = (short) ((((float)(temp.sHealtBar + CGlobalVarible.sHealtBar) / 100.0f)) * ((float)iHandicapPlayer1));
                     CGlobalVarible.fPlayer1Speed = temp.fPlayerSpeed + CGlobalVarible.fPlayerSpeed;
@@ -319,6 +324,7 @@ namespace SelbeNor.Interace
                 case 2:
                     r = new System.IO.StreamReader("Gooze.xml");
                     temp = (GlobalVariable)s.Deserialize(r);
+                    r.Close();
                     CGlobalVarible.sBallDamagePlayer1 = (short)(temp.sBallDamage + CGlobalVarible.sBallDamage);
                     CGlobalVarible.sHealtBarPlayer1 = (short) ((((float)(temp.sHealtBar + CGlobalVarible.sHealtBar) / 100.0f)) * ((float)iHandicapPlayer1));
                     CGlobalVarible.fPlayer1Speed = temp.fPlayerSpeed + CGlobalVarible.fPlayerSpeed;
@@ -335,6 +341,7 @@ namespace SelbeNor.Interace
                 case 0:
                     r = new System.IO.StreamReader("Diko.xml");
                     temp = (GlobalVariable)s.Deserialize(r);
+                    r.Close();
                     CGlobalVarible.sBallDamagePlayer2 = (short)(temp.sBallDamage + CGlobalVarible.sBallDamage);
                     CGlobalVarible.sHealtBarPlayer2 = (short) ((((float)(temp.sHealtBar + CGlobalVarible.sHealtBar) / 100.0f)) * ((float)iHandicapPlayer2));
                     CGlobalVarible.fPlayer2Speed = temp.fPlayerSpeed + CGlobalVarible.fPlayerSpeed;
@@ -342,6 +349,7 @@ namespace SelbeNor.Interace
                 case 1:
                     r = new System.IO.StreamReader("Nihl.xml");
                     temp = (GlobalVariable)s.Deserialize(r);
+                    r.Close();
                     CGlobalVarible.sBallDamagePlayer2 = (short)(temp.sBallDamage + CGlobalVarible.sBallDamage);
                     CGlobalVarible.sHealtBarPlayer2 = (short) ((((float)(temp.sHealtBar + CGlobalVarible.sHealtBar) / 100.0f)) * ((float)iHandicapPlayer2));
                     CGlobalVarible.fPlayer2Speed = temp.fPlayerSpeed + CGlobalVarible.fPlayerSpeed;
@@ -349,6 +357,7 @@ namespace SelbeNor.Interace
                 case 2:
                     r = new System.IO.StreamReader("Gooze.xml");
                     temp = (GlobalVariable)s.Deserialize(r);
+                    r.Close();
                     CGlobalVarible.sBallDamagePlayer2 = (short)(temp.sBallDamage + CGlobalVarible.sBallDamage);
                     CGlobalVarible.sHealtBarPlayer2 = (short) ((((float)(temp.sHealtBar + CGlobalVarible.sHealtBar) / 100.0f)) * ((float)iHandicapPlayer2));
                     CGlobalVarible.fPlayer2Speed = temp.fPlayerSpeed + CGlobalVarible.fPlayerSpeed;
@@ -412,6 +421,7 @@ namespace SelbeNor.Interace
             // The new instance replaces everything else, including sGameMode and player health,
             // with the file's values. Character values need LoadPlayerSkill again afterwards.
             xc = (GlobalVariable)sD.Deserialize(rD);
+            rD.Close();
 
             // Temp Variable zum zwischenlagern
             bool bTempBRumbelActivated = CGlobalVarible.bRumbelActivated;
