@@ -117,6 +117,7 @@ namespace SelbeNor.Screens
 
             iRoundCounterPlayer1 = 0;
             iRoundCounterPlayer2 = 0;
+            bIncreaseRoundCounter = true;
 
         }
 
