@@ -219,16 +219,15 @@ namespace SelbeNor.ScreenManager
         {
             if (player != null)
             {
-                // Raises the menu-start flag when playback sits at 0 s or at exactly half the
-                // video's duration. Both checks are exact double equality, so they fire only on
-                // frames that land on those positions.
+                // Raises the menu-start flag on the frame whose playback position first reaches
+                // 0 s (each start of the loop) or half the video's duration.
                 TimeSpan ts = player.PlayPosition;
-                if (ts.TotalSeconds == 0)
+                if (ts.TotalSeconds < gameTime.ElapsedGameTime.TotalSeconds)
                 {
                     this.iGlobalVariable.GetGlobalVariable().bMainMenuStart = true;
                 }
                 TimeSpan videoLengt = vIntro.Duration;
-                if ((videoLengt.TotalSeconds / 2) == player.PlayPosition.TotalSeconds)
+                if (ts.TotalSeconds >= videoLengt.TotalSeconds / 2 && ts.TotalSeconds - gameTime.ElapsedGameTime.TotalSeconds < videoLengt.TotalSeconds / 2)
                 {
                     this.iGlobalVariable.GetGlobalVariable().bMainMenuStart = true;
                 }
