@@ -792,7 +792,7 @@ namespace SelbeNor.Screens
 
             // SaveStateMode.SaveState puts the device states back after the sprite pass, so the
             // custom effect's changes do not carry into later 3D drawing.
-            d.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.SaveState);
+            d.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.SaveState);
             eMainMenuEffect.Begin();
             // Only pass 0 of the current technique is applied. The sprite is drawn inside that
             // pass so the effect can mix the video with texture slot 1.

@@ -655,7 +655,7 @@ namespace SelbeNor.Screens
             this.game.GraphicsDevice.Textures[1] = t2dMainMenu;
 
             //Starte das zeichnen
-            d.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.SaveState);
+            d.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.SaveState);
             //Starte den Effect
             eMainMenuEffect.Begin();
             //Starte den ersten Pass der aktuellen Technik

@@ -941,7 +941,7 @@ namespace SelbeNor.Screens
             game.GraphicsDevice.Textures[1] = (Texture)videoTexture;
             // SaveState restores the device state changed by this sprite batch. That keeps the 3D
             // model draws on the next frame unaffected.
-            effectSpriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.SaveState);
+            effectSpriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.SaveState);
 
             eMainMenuEffect.Begin();
             eMainMenuEffect.CurrentTechnique.Passes[0].Begin();
