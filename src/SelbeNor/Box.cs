@@ -91,7 +91,7 @@ namespace SelbeNor
                 device.Vertices[0].SetSource(vertexBuffer, 0, VertexPositionColor.SizeInBytes);
                 device.Indices = indexBuffer;
                 device.VertexDeclaration = vertexDeclaration;
-                device.DrawIndexedPrimitives(PrimitiveType.TriangleStrip, 0, 0, 8, 0, (34));
+                device.DrawIndexedPrimitives(PrimitiveType.TriangleList, 0, 0, 8, 0, (12));
                 effectPass.End();
             };
             effect.End();

@@ -17,7 +17,7 @@ namespace Microsoft.Xna.Framework.Graphics
 
     public enum CompareFunction { Always, Greater }
 
-    public enum PrimitiveType { LineList, TriangleStrip }
+    public enum PrimitiveType { LineList, TriangleList, TriangleStrip }
 
     public enum BufferUsage { None, WriteOnly }
 
