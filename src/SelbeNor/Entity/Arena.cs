@@ -286,12 +286,12 @@ namespace SelbeNor.Entity
                                         Matrix.CreateScale(scale) *
                                         Matrix.CreateTranslation(position);
 
+                    effect.Parameters[matWorld].SetValue(matLocal);
                     Matrix.Multiply(ref matLocal, ref cameraViewMatrix, out matLocal);
                     Matrix.Multiply(ref matLocal, ref cameraProjectionMatrix, out matLocal);
 
                     effect.Parameters[matWorldViewProj].SetValue(matLocal); 
-                                        effect.Parameters[matWorld].SetValue(matLocal);
-                    effect.Parameters[ColorLightBall].SetValue(vBallPosition);
+                    effect.Parameters[ColorLightBall].SetValue(vLightStandardBall);
 
                     effect.Parameters[vecLightDirBall].SetValue(vBallPosition);
                     effect.Parameters[ColorMap].SetValue(colMap);

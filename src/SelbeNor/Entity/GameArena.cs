@@ -432,7 +432,7 @@ namespace SelbeNor.Entity
                     game.GraphicsDevice.RenderState.DepthBufferWriteEnable = false;
                     Hit.DrawHit(ref cameraProjectionMatrix, ref cameraViewMatrix, ref gameTime);
                     game.GraphicsDevice.RenderState.DepthBufferEnable = true;
-                    game.GraphicsDevice.RenderState.DepthBufferWriteEnable = false;
+                    game.GraphicsDevice.RenderState.DepthBufferWriteEnable = true;
                 }
                 else
                 {
