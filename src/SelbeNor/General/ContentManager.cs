@@ -606,6 +606,8 @@ namespace SelbeNor.General
             this.t2DNihilSymbol = game.Content.Load<Texture2D>(@"Screens\ChoosePlayer\symbol_nihil");
             this.t2DGoozeSymbol = game.Content.Load<Texture2D>(@"Screens\ChoosePlayer\symbol_gooze");
             this.t2DIsiSymbol = game.Content.Load<Texture2D>(@"Screens\ChoosePlayer\symbol_isi");
+            this.spriteFontVS = game.Content.Load<SpriteFont>(@"Fonts\Decrepit72");
+            this.spriteFontPlayerName = game.Content.Load<SpriteFont>(@"Fonts\Prefix20");
 
             // Helm, Textures etc.
             this.colBlueGladiator = game.Content.Load<Texture2D>(@"Game\Gladiator\Texture\Tex_Ch_GladiatorBLUE_col_00");
