@@ -28,6 +28,7 @@ namespace SelbeNor.General
         /// Marks entries added with a blend value.
         /// </summary>
         public bool bBlendActive;
+        public Color cBlendColor;
     }
 
 }

@@ -119,10 +119,10 @@ namespace SelbeNor.General
             renderElement.bBlendActive = true;
             // One byte fills all four channels, which both darkens and fades the texture. For
             // example, 128 gives (128,128,128,128): about half brightness at about half opacity.
-            this.cBlendColor.A = fBlendValue;
-            this.cBlendColor.B = fBlendValue;
-            this.cBlendColor.G = fBlendValue;
-            this.cBlendColor.R = fBlendValue;
+            renderElement.cBlendColor.A = fBlendValue;
+            renderElement.cBlendColor.B = fBlendValue;
+            renderElement.cBlendColor.G = fBlendValue;
+            renderElement.cBlendColor.R = fBlendValue;
             TextureRenderElements.Add(renderElement);
 
         }
@@ -276,7 +276,7 @@ namespace SelbeNor.General
                 {
                     // The destination keeps the texture's pixel size, and the position is
                     // truncated to whole pixels, for example 10.7 becomes 10.
-                    spriteBatch.Draw(TextureRenderElements[i].texture, new Rectangle((int)TextureRenderElements[i].vPosition.X, (int)TextureRenderElements[i].vPosition.Y, TextureRenderElements[i].texture.Width, TextureRenderElements[i].texture.Height), null, cBlendColor, 0, Vector2.Zero, SpriteEffects.FlipHorizontally, 0);
+                    spriteBatch.Draw(TextureRenderElements[i].texture, new Rectangle((int)TextureRenderElements[i].vPosition.X, (int)TextureRenderElements[i].vPosition.Y, TextureRenderElements[i].texture.Width, TextureRenderElements[i].texture.Height), null, TextureRenderElements[i].cBlendColor, 0, Vector2.Zero, SpriteEffects.None, 0);
                 }
                 else if (TextureRenderElements[i].sprEffect != SpriteEffects.None)
                 {
