@@ -167,6 +167,7 @@ namespace SelbeNor.ParticelSystem
                         lParticelList[i].fRotation = 0;
                         lParticelList[i].fStartRotation = 0;
                         lParticelList[i].iLifeTime = 0;
+                        lParticelList[i].bIsVisible = true;
 
                         
                     }
