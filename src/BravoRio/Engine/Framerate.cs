@@ -19,9 +19,8 @@ namespace BravoRio.Engine
 
         public override void Update(GameTime gameTime)
         {
-            // Milliseconds is only the millisecond component, so an elapsed time of 0 is skipped
-            // to avoid dividing by zero; 16 ms shows 62.50.
-            int timePerFrame = (int)gameTime.ElapsedGameTime.Milliseconds;
+            // An elapsed time of 0 is skipped to avoid dividing by zero; 16.67 ms shows 60.00.
+            double timePerFrame = gameTime.ElapsedGameTime.TotalMilliseconds;
                 if (timePerFrame > 0)
                 {
                     framesPerSecond = 1000.0 / timePerFrame;
