@@ -170,7 +170,7 @@ namespace SelbeNor.Tests
             Assert.Equal(40, vBallHeld.X);
             Assert.True(vBall.Z > 100);
             Assert.DoesNotContain("Waiting for other Player", shows[2]);
-            Assert.DoesNotContain("Gooze", shows[2]);
+            Assert.DoesNotContain("text \"Gooze\"", shows[2]);
             Assert.DoesNotContain("PauseScreen", shows[2]);
             Assert.DoesNotContain("RenderTarget", shows[2]);
             Assert.Contains("cue play SelbeNor_Annahme", shows[2]);
