@@ -36,7 +36,7 @@ namespace SelbeNor
         IInput iInput;
         #endregion
 
-        bool bTemp;
+        bool bShockLegReversed;
 
         /// <summary>
         /// The services must be registered before construction, or these fields stay null. Adding
@@ -836,8 +836,8 @@ namespace SelbeNor
         }
 
         /// <summary>
-        /// The shocked ball zigzags. bTemp records which leg it is on and flips when X reaches a
-        /// side bound, while Z keeps advancing toward the tank. The sine drives X and the cosine
+        /// The shocked ball zigzags. bShockLegReversed records which leg it is on and flips when X
+        /// reaches a side bound, while Z keeps advancing toward the tank. The sine drives X and the cosine
         /// drives Z; at 30 degrees the ball moves 0.5 of fShockSpeed sideways and 0.866 of it
         /// forward.
         /// </summary>
@@ -857,7 +857,7 @@ namespace SelbeNor
                     // item, and the tank check below counts Player2 as the scorer.
                     if (CollisionCheckShockBallPlayer(ref Player1, ref Player2, ref Ball) == false)
                     {
-                        if (bTemp == false)
+                        if (bShockLegReversed == false)
                         {
                             if (Ball.position.X < fWallBound)
                             {
@@ -868,7 +868,7 @@ namespace SelbeNor
                                 Ball.position.Z += (float)cosinus * iGlobalVariable.GetGlobalVariable().fShockSpeed * fTime;
                             }
                             else
-                                bTemp = true;
+                                bShockLegReversed = true;
                         }
                         else
                         {
@@ -879,7 +879,7 @@ namespace SelbeNor
                                 Ball.position.Z += (float)cosinus * iGlobalVariable.GetGlobalVariable().fShockSpeed * fTime;
                             }
                             else
-                                bTemp = false;
+                                bShockLegReversed = false;
                         }
                     }
                     CollisionCheckBallTank(ref Ball, ref Player2, ref Player1, 0, ref sEnemyActivateItem);
@@ -887,7 +887,7 @@ namespace SelbeNor
                 case 1:
                     if (CollisionCheckShockBallPlayer(ref Player1, ref Player2, ref Ball) == false)
                     {
-                        if (bTemp == false)
+                        if (bShockLegReversed == false)
                         {
                             if (Ball.position.X > -150)
                             {
@@ -896,7 +896,7 @@ namespace SelbeNor
                                 Ball.position.Z -= (float)cosinus * iGlobalVariable.GetGlobalVariable().fShockSpeed * fTime;
                             }
                             else
-                                bTemp = true;
+                                bShockLegReversed = true;
                         }
                         else
                         {
@@ -907,7 +907,7 @@ namespace SelbeNor
                                 Ball.position.Z -= (float)cosinus * iGlobalVariable.GetGlobalVariable().fShockSpeed * fTime;
                             }
                             else
-                                bTemp = false;
+                                bShockLegReversed = false;
                         }
                     }
                     CollisionCheckBallTank(ref Ball, ref Player2, ref Player1, 1, ref sEnemyActivateItem);
