@@ -872,7 +872,7 @@ namespace SelbeNor
                         }
                         else
                         {
-                            if (Ball.position.X > -150)
+                            if (Ball.position.X > -fWallBound)
                             {
                                 iGlobalVariable.GetGlobalVariable().fShockParticelRotationAngle = 75;
                                 Ball.position.X -= (float)sinus * iGlobalVariable.GetGlobalVariable().fShockSpeed * fTime;
@@ -889,7 +889,7 @@ namespace SelbeNor
                     {
                         if (bShockLegReversed == false)
                         {
-                            if (Ball.position.X > -150)
+                            if (Ball.position.X > -fWallBound)
                             {
                                 iGlobalVariable.GetGlobalVariable().fShockParticelRotationAngle = -55;
                                 Ball.position.X -= (float)sinus * iGlobalVariable.GetGlobalVariable().fShockSpeed * fTime;
