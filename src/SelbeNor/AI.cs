@@ -82,7 +82,7 @@ namespace SelbeNor
             }
         }
 
-        private bool bTemp = true;
+        private bool bShockLegLeft = true;
 
         /// <summary>
         /// ISoundManager and IGlobalVariable must already be registered as game services; the AI
@@ -719,8 +719,8 @@ namespace SelbeNor
         }
 
         /// <summary>
-        /// bTemp keeps the ball's sideways leg between frames. Because it is a field, it carries
-        /// over from one shock shot to the next.
+        /// bShockLegLeft keeps the ball's sideways leg between frames: true while it heads for the
+        /// -fWallBound wall. Because it is a field, it carries over from one shock shot to the next.
         /// </summary>
         public void TranslateShock(ref Ball Ball, short sDirection)
         {
@@ -731,7 +731,7 @@ namespace SelbeNor
             switch (sDirection)
             {
                 case 0: //AY Shoot
-                    if (bTemp)
+                    if (bShockLegLeft)
                     {
                         if (Ball.position.X > -fWallBound)
                         {
@@ -739,7 +739,7 @@ namespace SelbeNor
                         }
                         else
                         {
-                            bTemp = false;
+                            bShockLegLeft = false;
                         }
                     }
                     else
@@ -750,7 +750,7 @@ namespace SelbeNor
                         }
                         else
                         {
-                            bTemp = true;
+                            bShockLegLeft = true;
                         }
                     }
                     break;
