@@ -29,7 +29,7 @@ namespace SelbeNor
 
         private bool bSetBallEndPosition  = true;
         private bool bTranslateToMiddle   = false;
-        private float iAILatencyTimer     = 0.0f;
+        private float fAILatencyTimer     = 0.0f;
         private float fAILatencyLaserTimer = 0.0f;
         private bool bPlayerActivateItem  = false;
         private bool bCheckTeleport       = false;
@@ -135,7 +135,7 @@ namespace SelbeNor
             bAIShoot = true;
             CAiPlayer.bBallAttached = false;
             bSetBallEndPosition = true;
-            iAILatencyTimer = 0;
+            fAILatencyTimer = 0;
             fAILatencyLaserTimer = 0;
             bPlayerActivateItem = false;
             bCheckTeleport = false;
@@ -443,7 +443,7 @@ namespace SelbeNor
             {
                 TranslateAIToMiddle();
                 bSetBallEndPosition = true;
-                iAILatencyTimer = 0;
+                fAILatencyTimer = 0;
                 fAILatencyLaserTimer = 0;
                 bPlayerActivateItem = false;
                 bCheckTeleport = false;
@@ -764,7 +764,7 @@ namespace SelbeNor
         /// </summary>
         private void TranslateAIAYButton()
         {
-            iAILatencyTimer += (float)gameTime.ElapsedGameTime.TotalSeconds;
+            fAILatencyTimer += (float)gameTime.ElapsedGameTime.TotalSeconds;
 
             if (bSetBallEndPosition)
             {
@@ -819,7 +819,7 @@ namespace SelbeNor
 
             // The int end point is compared with the float position. The final step snaps the AI
             // onto the target, so the inequality becomes false on arrival.
-            if (iAILatencyTimer > iGlobalVariable.GetGlobalVariable().fAILatencyTimer && CAiPlayer.position.X != iBallEndPosition)
+            if (fAILatencyTimer > iGlobalVariable.GetGlobalVariable().fAILatencyTimer && CAiPlayer.position.X != iBallEndPosition)
             {
 
                 if (CAiPlayer.position.X > iBallEndPosition)
@@ -860,7 +860,7 @@ namespace SelbeNor
         /// </summary>
         private void TranslateAIXButton()
         {
-            iAILatencyTimer += (float)gameTime.ElapsedGameTime.TotalSeconds;
+            fAILatencyTimer += (float)gameTime.ElapsedGameTime.TotalSeconds;
 
             if (bSetBallEndPosition)
             {
@@ -896,7 +896,7 @@ namespace SelbeNor
                 }
             }
 
-            if (iAILatencyTimer > iGlobalVariable.GetGlobalVariable().fAILatencyTimer && CAiPlayer.position.X != iBallEndPosition && CAiPlayer.position.X != iBallEndPosition)
+            if (fAILatencyTimer > iGlobalVariable.GetGlobalVariable().fAILatencyTimer && CAiPlayer.position.X != iBallEndPosition && CAiPlayer.position.X != iBallEndPosition)
             {
 
                 if (CAiPlayer.position.X > iBallEndPosition)
