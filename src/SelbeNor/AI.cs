@@ -53,7 +53,7 @@ namespace SelbeNor
         private short sAIRandomWalkDirection = 0;
         private float fAIRandomWalkTimer     = 0;
         private bool bSetAIRandomWalkDirection = true;
-        private float fAIMiddlePointInacccuracy = 0;
+        private float fAIMiddlePoint = 0;
         private float fAIMiddlePointLatencyTimer = 0;
 
         private bool bChangeLaserTargetDirection   = false;
@@ -425,7 +425,7 @@ namespace SelbeNor
             {
                 sLastDirection = 9;
                 fStartTimeLatency = 0;
-                fAIMiddlePointInacccuracy = randomGenerator.Next((int)(iGlobalVariable.GetGlobalVariable().fAIMiddlePointInacccuracy*-1), (int)iGlobalVariable.GetGlobalVariable().fAIMiddlePointInacccuracy);
+                fAIMiddlePoint = randomGenerator.Next((int)(iGlobalVariable.GetGlobalVariable().fAIMiddlePointInacccuracy*-1), (int)iGlobalVariable.GetGlobalVariable().fAIMiddlePointInacccuracy);
                 fAIMiddlePointLatencyTimer = 0;
                 bAIShoot = false;
                 bActivateShockMovement = false;
@@ -686,7 +686,7 @@ namespace SelbeNor
                     // The AI first returns to its middle point. Once it arrives,
                     // bActivateShockMovement latches, and from then on it mirrors the ball's
                     // sideways motion.
-                    if (CAiPlayer.position.X != fAIMiddlePointInacccuracy  && !bActivateShockMovement)
+                    if (CAiPlayer.position.X != fAIMiddlePoint  && !bActivateShockMovement)
                     {
                         TranslateAIToMiddle();
                     }
@@ -944,12 +944,12 @@ namespace SelbeNor
 
                 // The middle point is the random offset rolled after each score, not X = 0. The
                 // last step snaps onto it, so the AI stops exactly there.
-                if (CAiPlayer.position.X != fAIMiddlePointInacccuracy)
+                if (CAiPlayer.position.X != fAIMiddlePoint)
                 {
-                    if (CAiPlayer.position.X > fAIMiddlePointInacccuracy)
+                    if (CAiPlayer.position.X > fAIMiddlePoint)
                     {
                         float fAIX = CAiPlayer.position.X - elapsed * iGlobalVariable.GetGlobalVariable().fPlayer2Speed;
-                        if (fAIX > fAIMiddlePointInacccuracy)
+                        if (fAIX > fAIMiddlePoint)
                         {
                             CAiPlayer.Animation.StartAnimation(AnimationType.WalkRight);
                             CAiPlayer.position.X -= iGlobalVariable.GetGlobalVariable().fPlayer2Speed * elapsed;
@@ -957,13 +957,13 @@ namespace SelbeNor
                         else
                         {
                             CAiPlayer.Animation.StartAnimation(AnimationType.Idle);
-                            CAiPlayer.position.X = fAIMiddlePointInacccuracy;
+                            CAiPlayer.position.X = fAIMiddlePoint;
                         }
                     }
-                    else if (CAiPlayer.position.X < fAIMiddlePointInacccuracy)
+                    else if (CAiPlayer.position.X < fAIMiddlePoint)
                     {
                         float fAIX = CAiPlayer.position.X - elapsed * iGlobalVariable.GetGlobalVariable().fPlayer2Speed;
-                        if (fAIX < fAIMiddlePointInacccuracy)
+                        if (fAIX < fAIMiddlePoint)
                         {
                             CAiPlayer.Animation.StartAnimation(AnimationType.WalkLeft);
                             CAiPlayer.position.X += iGlobalVariable.GetGlobalVariable().fPlayer2Speed * elapsed;
@@ -971,7 +971,7 @@ namespace SelbeNor
                         else
                         {
                             CAiPlayer.Animation.StartAnimation(AnimationType.Idle);
-                            CAiPlayer.position.X = fAIMiddlePointInacccuracy;
+                            CAiPlayer.position.X = fAIMiddlePoint;
                         }
                     }
                 }
