@@ -638,8 +638,7 @@ namespace SelbeNor
                         if(bSetTeleportCoord)
                         {
                             bSetTeleportCoord = false;
-                            float fPlayerZ = CBall.position.Z;
-                            fTeleportEndPosition = fPlayerZ;
+                            fTeleportEndPosition = CBall.position.Z;
                             // The ball's Z at that moment, shifted randomly by up to
                             // fAIInaccuracy, becomes the X the AI walks to. Random.Next throws if
                             // the lower bound exceeds the upper one.
@@ -651,9 +650,9 @@ namespace SelbeNor
                             {
                                 if (CAiPlayer.position.X < fTeleportEndPosition)
                                 {
-                                    float fTemp;
-                                    fTemp = CAiPlayer.position.X + (elapsed * iGlobalVariable.GetGlobalVariable().fPlayer2Speed);
-                                    if (fTemp < fTeleportEndPosition)
+                                    float fAIX;
+                                    fAIX = CAiPlayer.position.X + (elapsed * iGlobalVariable.GetGlobalVariable().fPlayer2Speed);
+                                    if (fAIX < fTeleportEndPosition)
                                     {
                                         CAiPlayer.position.X += iGlobalVariable.GetGlobalVariable().fPlayer2Speed * elapsed;
                                     }
@@ -665,9 +664,9 @@ namespace SelbeNor
                                 }
                                 else if(CAiPlayer.position.X > fTeleportEndPosition)
                                 {
-                                    float fTemp;
-                                    fTemp = CAiPlayer.position.X + (elapsed * iGlobalVariable.GetGlobalVariable().fPlayer2Speed);
-                                    if (fTemp > fTeleportEndPosition)
+                                    float fAIX;
+                                    fAIX = CAiPlayer.position.X + (elapsed * iGlobalVariable.GetGlobalVariable().fPlayer2Speed);
+                                    if (fAIX > fTeleportEndPosition)
                                     {
                                         CAiPlayer.position.X -= iGlobalVariable.GetGlobalVariable().fPlayer2Speed * elapsed;
                                     }
