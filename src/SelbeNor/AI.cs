@@ -769,21 +769,21 @@ namespace SelbeNor
             {
                 bSetBallEndPosition = false;
                 float fPlayerX = CPlayer.position.X;
-                float fOldX;
+                float fDistance;
                 if (fPlayerX < 0)
                 {
-                    fOldX = fWallBound - fPlayerX;
+                    fDistance = fWallBound - fPlayerX;
                 }
                 else
                 {
-                    fOldX = fWallBound + fPlayerX;
+                    fDistance = fWallBound + fPlayerX;
                 }
                 // The distance is rounded down to whole ball steps of this frame's size. Example
                 // with a step of 4 and a player at X = -30: distance 180, 45 steps, 180, iVorwärts
                 // 30, iRückwärts 120, end point 30. With the player at X = 20: distance 170, 42
                 // steps, 168, iVorwärts 18, iRückwärts 132, end point -18.
-                int iEndDirection = (int)(fOldX / ((float)iGlobalVariable.GetGlobalVariable().fBallSpeed * elapsed));
-                float fPositionX = iEndDirection * ((float)iGlobalVariable.GetGlobalVariable().fBallSpeed * elapsed);
+                int iSteps = (int)(fDistance / ((float)iGlobalVariable.GetGlobalVariable().fBallSpeed * elapsed));
+                float fPositionX = iSteps * ((float)iGlobalVariable.GetGlobalVariable().fBallSpeed * elapsed);
                 int iVorwärts = (int)fPositionX - (int)fWallBound;
                 int iRückwärts;
                 if (iVorwärts < 0)
