@@ -342,7 +342,7 @@ namespace SelbeNor
             {
                 CLaserTarget.iLaserTimer += gameTime.ElapsedGameTime.Milliseconds;
 
-                if ((float)(CLaserTarget.iLaserTimer / 1000f) > (float)iGlobalVariable.GetGlobalVariable().sLaserTargetActiveTarget)
+                if (CLaserTarget.iLaserTimer / 1000f > iGlobalVariable.GetGlobalVariable().sLaserTargetActiveTarget)
                 {
                     iSoundManager.PlaySfx(AudioFile.SelbeNor_Laser, false);
                     CAiPlayer.bBlockControllLaser = false;
@@ -449,7 +449,7 @@ namespace SelbeNor
                 bCheckTeleport = false;
                 bSetTeleportCoord = true;
                 bActivateShockMovement = false;
-                fPerfectHitRandomNumber = (float)randomGenerator.Next(-1, 100);
+                fPerfectHitRandomNumber = randomGenerator.Next(-1, 100);
                 fPerfectHitHoldTimer = 0;
             }
             else if (!CAiPlayer.bBallAttached && !CPlayer1.bBallAttached)
@@ -734,7 +734,7 @@ namespace SelbeNor
                     {
                         if (Ball.position.X > -fWallBound)
                         {
-                            Ball.position.Z -= (float)iGlobalVariable.GetGlobalVariable().fBallSpeed * elapsed;
+                            Ball.position.Z -= iGlobalVariable.GetGlobalVariable().fBallSpeed * elapsed;
                         }
                         else
                         {
@@ -745,7 +745,7 @@ namespace SelbeNor
                     {
                         if (Ball.position.X < fWallBound)
                         {
-                            Ball.position.Z -= (float)iGlobalVariable.GetGlobalVariable().fBallSpeed * elapsed;
+                            Ball.position.Z -= iGlobalVariable.GetGlobalVariable().fBallSpeed * elapsed;
                         }
                         else
                         {
@@ -782,8 +782,8 @@ namespace SelbeNor
                 // with a step of 4 and a player at X = -30: distance 180, 45 steps, 180, iVorwärts
                 // 30, iRückwärts 120, end point 30. With the player at X = 20: distance 170, 42
                 // steps, 168, iVorwärts 18, iRückwärts 132, end point -18.
-                int iSteps = (int)(fDistance / ((float)iGlobalVariable.GetGlobalVariable().fBallSpeed * elapsed));
-                float fPositionX = iSteps * ((float)iGlobalVariable.GetGlobalVariable().fBallSpeed * elapsed);
+                int iSteps = (int)(fDistance / (iGlobalVariable.GetGlobalVariable().fBallSpeed * elapsed));
+                float fPositionX = iSteps * (iGlobalVariable.GetGlobalVariable().fBallSpeed * elapsed);
                 int iVorwärts = (int)fPositionX - (int)fWallBound;
                 int iRückwärts;
                 if (iVorwärts < 0)
@@ -824,28 +824,28 @@ namespace SelbeNor
                 if (CAiPlayer.position.X > iBallEndPosition)
                 {
                     float fAIX = CAiPlayer.position.X + (elapsed * iGlobalVariable.GetGlobalVariable().fPlayer2Speed);
-                    if (fAIX > (int)iBallEndPosition)
+                    if (fAIX > iBallEndPosition)
                     {
                         CAiPlayer.Animation.StartAnimation(AnimationType.WalkRight);
                         CAiPlayer.position.X -= iGlobalVariable.GetGlobalVariable().fPlayer2Speed * elapsed;
                     }
                     else
                     {
-                        CAiPlayer.position.X = (int)iBallEndPosition;
+                        CAiPlayer.position.X = iBallEndPosition;
                         CAiPlayer.Animation.StartAnimation(AnimationType.Idle);
                     }
                 }
                 else
                 {
                     float fAIX = CAiPlayer.position.X + (elapsed * iGlobalVariable.GetGlobalVariable().fPlayer2Speed);
-                    if (fAIX < (int)iBallEndPosition)
+                    if (fAIX < iBallEndPosition)
                     {
                         CAiPlayer.Animation.StartAnimation(AnimationType.WalkLeft);
                         CAiPlayer.position.X += iGlobalVariable.GetGlobalVariable().fPlayer2Speed * elapsed;
                     }
                     else
                     {
-                        CAiPlayer.position.X = (int)iBallEndPosition;
+                        CAiPlayer.position.X = iBallEndPosition;
                         CAiPlayer.Animation.StartAnimation(AnimationType.Idle);
                     }
                 }
@@ -901,28 +901,28 @@ namespace SelbeNor
                 if (CAiPlayer.position.X > iBallEndPosition)
                 {
                     float fAIX = CAiPlayer.position.X + (elapsed * iGlobalVariable.GetGlobalVariable().fPlayer2Speed);
-                    if (fAIX > (int)iBallEndPosition)
+                    if (fAIX > iBallEndPosition)
                     {
                         CAiPlayer.Animation.StartAnimation(AnimationType.WalkRight);
                         CAiPlayer.position.X -= iGlobalVariable.GetGlobalVariable().fPlayer2Speed * elapsed;
                     }
                     else
                     {
-                        CAiPlayer.position.X = (int)iBallEndPosition;
+                        CAiPlayer.position.X = iBallEndPosition;
                         CAiPlayer.Animation.StartAnimation(AnimationType.Idle);
                     }
                 }
                 else
                 {
                     float fAIX = CAiPlayer.position.X + (elapsed * iGlobalVariable.GetGlobalVariable().fPlayer2Speed);
-                    if (fAIX < (int)iBallEndPosition)
+                    if (fAIX < iBallEndPosition)
                     {
                         CAiPlayer.Animation.StartAnimation(AnimationType.WalkLeft);
                         CAiPlayer.position.X += iGlobalVariable.GetGlobalVariable().fPlayer2Speed * elapsed;
                     }
                     else
                     {
-                        CAiPlayer.position.X = (int)iBallEndPosition;
+                        CAiPlayer.position.X = iBallEndPosition;
                         CAiPlayer.Animation.StartAnimation(AnimationType.Idle);
                     }
                 }

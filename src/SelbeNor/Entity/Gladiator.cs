@@ -970,7 +970,7 @@ namespace SelbeNor.Entity
             {
                 CLaserTarget.iLaserTimer += gameTime.ElapsedGameTime.Milliseconds;
 
-                if (((float)(CLaserTarget.iLaserTimer / 1000f)) > (float)iGlobalVariable.GetGlobalVariable().sLaserTargetActiveTarget)
+                if (CLaserTarget.iLaserTimer / 1000f > iGlobalVariable.GetGlobalVariable().sLaserTargetActiveTarget)
                 {
                     iSoundManager.PlaySfx(AudioFile.SelbeNor_Laser);
                     Player.bBlockControllLaser = false;
@@ -1160,7 +1160,7 @@ namespace SelbeNor.Entity
             {
                 CLaserTarget.iLaserTimer += gameTime.ElapsedGameTime.Milliseconds;
 
-                if (((float)(CLaserTarget.iLaserTimer / 1000f)) > (float)iGlobalVariable.GetGlobalVariable().sLaserTargetActiveTarget)
+                if (CLaserTarget.iLaserTimer / 1000f > iGlobalVariable.GetGlobalVariable().sLaserTargetActiveTarget)
                 {
                     iSoundManager.PlaySfx(AudioFile.SelbeNor_Laser);
                     Player.bBlockControllLaser = false;
@@ -1319,7 +1319,7 @@ namespace SelbeNor.Entity
                 
                 CLaserTarget.iLaserTimer += gameTime.ElapsedGameTime.Milliseconds;
 
-                if (((float)(CLaserTarget.iLaserTimer / 1000f)) > (float)iGlobalVariable.GetGlobalVariable().sLaserTargetActiveTarget)
+                if (CLaserTarget.iLaserTimer / 1000f > iGlobalVariable.GetGlobalVariable().sLaserTargetActiveTarget)
                 {
                     iSoundManager.PlaySfx(AudioFile.SelbeNor_Laser);
                     Player.bBlockControllLaser = false;
