@@ -52,17 +52,17 @@ namespace SelbeNor.Entity
                 this.UpdateBoundingBox();
                 // Scale steps 0.05 per update, not per second; at 60 updates per second it reaches
                 // 1.0 after 20 frames, about 0.33 s.
-                if (((double)this.fActivityTimer < 0.5) && ((double)this.scale < 1.0))
+                if ((this.fActivityTimer < 0.5) && (this.scale < 1.0))
                 {
                     this.scale += 0.05f;
                 }
-                if (((double)this.fActivityTimer > 2.4000000953674316) && (((double)this.fActivityTimer < 3.0) && ((double)this.scale > 0.0)))
+                if ((this.fActivityTimer > 2.4f) && ((this.fActivityTimer < 3.0) && (this.scale > 0.0)))
                 {
                     this.scale -= 0.05f;
                 }
                 // Scale returns to 0 so the next appearance grows from nothing; fItemTimer
                 // restarts the 4 s wait.
-                if ((double)this.fActivityTimer > 3.0)
+                if (this.fActivityTimer > 3.0)
                 {
                     this.fActivityTimer = 0f;
                     this.bActivate = false;
@@ -73,7 +73,7 @@ namespace SelbeNor.Entity
             else
             {
                 this.fItemTimer += (float)gameTime.ElapsedGameTime.TotalSeconds;
-                if ((double)this.fItemTimer > 4.0)
+                if (this.fItemTimer > 4.0)
                 {
                     // Created once and reused so later spawns continue one sequence; seeded from
                     // real-time ticks.

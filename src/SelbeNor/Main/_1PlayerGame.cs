@@ -926,7 +926,7 @@ namespace SelbeNor.Main
             }
             fTemp+=(float)gameTime.ElapsedGameTime.TotalSeconds;
 
-            miliseconds = (int)gameTime.ElapsedGameTime.Milliseconds;
+            miliseconds = gameTime.ElapsedGameTime.Milliseconds;
 
             totalMilliSeconds += miliseconds;
 
