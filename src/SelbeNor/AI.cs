@@ -4,6 +4,7 @@ using SelbeNor.Interace;
 using SelbeNor.Entity;
 using SelbeNor.Audio;
 using SelbeNor.Main;
+using BravoRio.Engine.Generals;
 
 namespace SelbeNor
 {
@@ -395,7 +396,7 @@ namespace SelbeNor
                     {
                         if (!bChangeLaserTargetDirection)
                         {
-                            iGlobalVariable.getLogic().TranslateLaserTarget(ref CLaserTarget, 1);
+                            iGlobalVariable.getLogic().TranslateLaserTarget(ref CLaserTarget, (int)TranslateTypeLaser.LEFT);
                             if (CLaserTarget.position.X <= -fWallBound)
                             {
                                 bChangeLaserTargetDirection = true;
@@ -403,7 +404,7 @@ namespace SelbeNor
                         }
                         else
                         {
-                            iGlobalVariable.getLogic().TranslateLaserTarget(ref CLaserTarget, 0);
+                            iGlobalVariable.getLogic().TranslateLaserTarget(ref CLaserTarget, (int)TranslateTypeLaser.RIGHT);
                             if (CLaserTarget.position.X >= fWallBound)
                             {
                                 bChangeLaserTargetDirection = false;
