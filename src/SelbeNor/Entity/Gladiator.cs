@@ -1215,8 +1215,8 @@ namespace SelbeNor.Entity
 
                     // A throwaway value stands in for the enemy item state, so a perfect hit
                     // online cannot clear or change any item.
-                    short temp = 0;
-                    IsAPerfectHit(ref this.sPowerBar,ref temp, ref Player);
+                    short sDummyEnemyItem = 0;
+                    IsAPerfectHit(ref this.sPowerBar,ref sDummyEnemyItem, ref Player);
                 }
                 else if (this.iInput.BButtonAActivate) /* Button A wurde gedrückt */
                 {
@@ -1231,8 +1231,8 @@ namespace SelbeNor.Entity
                     else
                         CBall.sFlightDirection = 5;
 
-                    short temp = 0;
-                    IsAPerfectHit(ref this.sPowerBar, ref temp, ref Player);
+                    short sDummyEnemyItem = 0;
+                    IsAPerfectHit(ref this.sPowerBar, ref sDummyEnemyItem, ref Player);
                 }
                 else if (this.iInput.BButtonYActivate) /* Button Y wurde gedrückt */
                 {
@@ -1247,8 +1247,8 @@ namespace SelbeNor.Entity
                     else
                         CBall.sFlightDirection = 4;
 
-                    short temp = 0;
-                    IsAPerfectHit(ref this.sPowerBar, ref temp, ref Player);
+                    short sDummyEnemyItem = 0;
+                    IsAPerfectHit(ref this.sPowerBar, ref sDummyEnemyItem, ref Player);
                 }
                 if (this.iInput.BButtonBActivate) /* Button B wurde gedrückt */
                 {
