@@ -52,7 +52,7 @@ namespace SelbeNor.Main
         private SelbeNor.Entity.GameArena gameArena;
         
         VertexPositionColor[] points = new VertexPositionColor[8];
-        EffectPool temp=new EffectPool();
+        EffectPool effectPool=new EffectPool();
         Effect effect;
         BasicEffect basicEffect;
         Game game;
@@ -364,7 +364,7 @@ namespace SelbeNor.Main
             // The render target matches the back buffer size and display format, so the final blit
             // at (0,0) covers the screen one to one.
             renderTarget = new RenderTarget2D(game.GraphicsDevice, pp.BackBufferWidth, pp.BackBufferHeight, 1, game.GraphicsDevice.DisplayMode.Format);
-            shader = new BasicEffect(game.GraphicsDevice, temp);
+            shader = new BasicEffect(game.GraphicsDevice, effectPool);
             points[0] = new VertexPositionColor(new Vector3(), Color.Green);
             points[1] = new VertexPositionColor(new Vector3(), Color.Green);
             VertexDeclaration = new VertexDeclaration(game.GraphicsDevice, VertexPositionColor.VertexElements);

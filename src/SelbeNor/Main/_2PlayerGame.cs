@@ -122,7 +122,7 @@ namespace SelbeNor.Main
         VertexDeclaration VertexDeclaration;
         VertexPositionColor[] points = new VertexPositionColor[8];
 
-        EffectPool temp = new EffectPool();
+        EffectPool effectPool = new EffectPool();
 
         /// <summary>
         /// Index pairs for the 12 edges of an 8-corner box, grouped as the first face, the second
@@ -427,7 +427,7 @@ namespace SelbeNor.Main
             renderTarget = new RenderTarget2D(game.GraphicsDevice, pp.BackBufferWidth, pp.BackBufferHeight, 1, game.GraphicsDevice.DisplayMode.Format);
             eMainMenuEffect = game.Content.Load<Effect>("Effects\\Helligkeit");
 
-            shader = new BasicEffect(game.GraphicsDevice, temp);
+            shader = new BasicEffect(game.GraphicsDevice, effectPool);
 
             points[0] = new VertexPositionColor(new Vector3(0, 0, 0), Color.Green);
             points[1] = new VertexPositionColor(new Vector3(0, 0, 0), Color.Green);
