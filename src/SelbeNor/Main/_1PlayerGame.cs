@@ -315,7 +315,7 @@ namespace SelbeNor.Main
         private float fLooseRoundAnimationTimer=0;
         private bool bPlayAnimationLooseRound=false;
         private bool bStartLooseRound=false;
-        private float fTemp=0;
+        private float fShockAuraTimer=0;
         private BasicEffect shader;
         Effect eMainMenuEffect;
         private bool bFinisherReadyDisplay = false;
@@ -924,17 +924,17 @@ namespace SelbeNor.Main
                 gameArena.changeBallLight(0);
             
             }
-            fTemp+=(float)gameTime.ElapsedGameTime.TotalSeconds;
+            fShockAuraTimer+=(float)gameTime.ElapsedGameTime.TotalSeconds;
 
             miliseconds = gameTime.ElapsedGameTime.Milliseconds;
 
             totalMilliSeconds += miliseconds;
 
 
-            // fTemp keeps growing, so the shock aura's spin speeds up over the life of the
-            // component.
-            aShockAuraPlayer1.rotation.Y += fTemp/1000;
-            aShockAuraPlayer2.rotation.Y += fTemp/1000;
+            // fShockAuraTimer keeps growing, so the shock aura's spin speeds up over the life of
+            // the component.
+            aShockAuraPlayer1.rotation.Y += fShockAuraTimer/1000;
+            aShockAuraPlayer2.rotation.Y += fShockAuraTimer/1000;
             // While a round-end animation plays, the update locker is held at 0, which skips all
             // input, AI and ball logic.
             if (bPlayAnimationLooseRound)

@@ -201,7 +201,7 @@ namespace SelbeNor.Main
         private int miliseconds;
         private int iSplaterTotalCount;
         private int iSplatterTemp;
-        private float fTemp;
+        private float fShockAuraTimer;
         private bool bShakeLeft = true;
         private bool bShakeRight;
         private float iCounterTemp = 0.01f;
@@ -1156,11 +1156,11 @@ namespace SelbeNor.Main
                 }
             }
 
-            // fTemp is never reset, so the aura spin step keeps growing. After 10 s each update
-            // adds 0.01 to the rotation, and after 100 s it adds 0.1.
-            fTemp += (float)gameTime.ElapsedGameTime.TotalSeconds;
-            aShockAuraPlayer1.rotation.Y += fTemp/1000;
-            aShockAuraPlayer2.rotation.Y += fTemp / 1000;
+            // fShockAuraTimer is never reset, so the aura spin step keeps growing. After 10 s each
+            // update adds 0.01 to the rotation, and after 100 s it adds 0.1.
+            fShockAuraTimer += (float)gameTime.ElapsedGameTime.TotalSeconds;
+            aShockAuraPlayer1.rotation.Y += fShockAuraTimer/1000;
+            aShockAuraPlayer2.rotation.Y += fShockAuraTimer / 1000;
 
             if (Guide.IsTrialMode == true)
             {
