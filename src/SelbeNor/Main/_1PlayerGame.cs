@@ -354,7 +354,7 @@ namespace SelbeNor.Main
 		bool bAIFinisherTimer = true;
 		Vector2 vFinisherPosition1Ready = new Vector2(130, 27);
 
-		float iCounterTemp = 0.01f;
+		float fSampleMeshTimer = 0.01f;
 
         public _1PlayerGame(Game game, ContentManager content)
             : base(game)
@@ -1187,8 +1187,8 @@ namespace SelbeNor.Main
         }
 
         /// <summary>
-        /// iCounterTemp rises 0.01 per effect per call and wraps to 0 above 1. It feeds the iTimer
-        /// parameter, which must exist in the mesh effect.
+        /// fSampleMeshTimer rises 0.01 per effect per call and wraps to 0 above 1. It feeds the
+        /// iTimer parameter, which must exist in the mesh effect.
         /// </summary>
         public void DrawSampleMesh(Model sampleMesh)
         {
@@ -1196,14 +1196,14 @@ namespace SelbeNor.Main
             {
                 foreach (Effect effect in mesh.Effects)
                 {
-                    iCounterTemp += 0.01f;
+                    fSampleMeshTimer += 0.01f;
 
-                    if (iCounterTemp > 1)
-                        iCounterTemp = 0;
+                    if (fSampleMeshTimer > 1)
+                        fSampleMeshTimer = 0;
                     
                     effect.Parameters["World"].SetValue(Matrix.Identity);
 
-                    effect.Parameters["iTimer"].SetValue(iCounterTemp);
+                    effect.Parameters["iTimer"].SetValue(fSampleMeshTimer);
                     effect.Parameters["View"].SetValue(cameraViewMatrix);
                     effect.Parameters["Projection"].SetValue(cameraProjectionMatrix);
                 }

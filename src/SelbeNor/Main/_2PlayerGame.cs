@@ -204,7 +204,7 @@ namespace SelbeNor.Main
         private float fShockAuraTimer;
         private bool bShakeLeft = true;
         private bool bShakeRight;
-        private float iCounterTemp = 0.01f;
+        private float fSampleMeshTimer = 0.01f;
         private GameTime gt;
 
 
@@ -1612,8 +1612,8 @@ namespace SelbeNor.Main
         }
         #region Funktions
         /// <summary>
-        /// iCounterTemp advances by 0.01 for every effect drawn and wraps to 0 above 1, feeding the
-        /// shader's iTimer.
+        /// fSampleMeshTimer advances by 0.01 for every effect drawn and wraps to 0 above 1, feeding
+        /// the shader's iTimer.
         /// </summary>
         public void DrawSampleMesh(Model sampleMesh)
         {
@@ -1621,13 +1621,13 @@ namespace SelbeNor.Main
             {
                 foreach (Effect currentEffect in mesh.Effects)
                 {
-                    iCounterTemp += 0.01f;
-                    if (iCounterTemp > 1.0f)
+                    fSampleMeshTimer += 0.01f;
+                    if (fSampleMeshTimer > 1.0f)
                     {
-                        iCounterTemp = 0.0f;
+                        fSampleMeshTimer = 0.0f;
                     }
                     currentEffect.Parameters["World"].SetValue(Matrix.Identity);
-                    currentEffect.Parameters["iTimer"].SetValue(iCounterTemp);
+                    currentEffect.Parameters["iTimer"].SetValue(fSampleMeshTimer);
                     currentEffect.Parameters["View"].SetValue(cameraViewMatrix);
                     currentEffect.Parameters["Projection"].SetValue(cameraProjectionMatrix);
                 }
