@@ -925,43 +925,43 @@ namespace SelbeNor.Main
                     sSplatterData2.vPosition.X = randomCounter.Next(0, 1920);
                     sSplatterData2.vPosition.Y = randomCounter.Next(0, 1080);
                     sSplatterData2.cColor = new Color(0, 0, 0, 200);
-                    int iII;
+                    int iSpriteEffect;
                     // Next(0, 120) returns 0 to 119, split into three bands of about 40 for the
                     // three flip modes.
-                    iII = randomCounter.Next(0, 120);
-                    if (iII < 40)
+                    iSpriteEffect = randomCounter.Next(0, 120);
+                    if (iSpriteEffect < 40)
                     {
                         sSplatterData1.spriteEffect = SpriteEffects.None;
                     }
-                    else if (iII > 40 && iII < 80)
+                    else if (iSpriteEffect > 40 && iSpriteEffect < 80)
                     {
                         sSplatterData1.spriteEffect = SpriteEffects.FlipVertically;
                     }
-                    else if (iII > 80 && iII < 120)
+                    else if (iSpriteEffect > 80 && iSpriteEffect < 120)
                     {
                         sSplatterData1.spriteEffect = SpriteEffects.FlipHorizontally;
                     }
 
-                    iII = randomCounter.Next(0, 120);
-                    if (iII < 40)
+                    iSpriteEffect = randomCounter.Next(0, 120);
+                    if (iSpriteEffect < 40)
                     {
                         sSplatterData2.spriteEffect = SpriteEffects.None;
                     }
-                    else if (iII > 40 && iII < 80)
+                    else if (iSpriteEffect > 40 && iSpriteEffect < 80)
                     {
                         sSplatterData2.spriteEffect = SpriteEffects.FlipVertically;
                     }
-                    else if (iII > 80 && iII < 120)
+                    else if (iSpriteEffect > 80 && iSpriteEffect < 120)
                     {
                         sSplatterData2.spriteEffect = SpriteEffects.FlipHorizontally;
                     }
 
-                    float fIII;
-                    fIII = (float)randomCounter.NextDouble();
-                    sSplatterData1.fScale = fIII;
+                    float fScale;
+                    fScale = (float)randomCounter.NextDouble();
+                    sSplatterData1.fScale = fScale;
 
-                    fIII = (float)randomCounter.NextDouble();
-                    sSplatterData2.fScale = fIII;
+                    fScale = (float)randomCounter.NextDouble();
+                    sSplatterData2.fScale = fScale;
 
                     sSplatterData1.vPosition.X = randomCounter.Next(0, 1920);
                     sSplatterData1.vPosition.Y = randomCounter.Next(0, 1080);
