@@ -82,8 +82,8 @@ namespace SelbeNor.Main
         GladiatorTexture HitGreen;
         GladiatorTexture HitRed;
         //Dekliert im KickOff Moved Wand und Player ins Bild
-        private float iPlayer1StandXAxis = -760;
-        private float iPlayer2StandXAxis = 1920;
+        private float fPlayer1StandXAxis = -760;
+        private float fPlayer2StandXAxis = 1920;
         private float fKickOffFontYAxis = -200;
         private float fKickOffFontTimer = 0.0f;
         private bool bPlayer1Scored = false;
@@ -128,8 +128,8 @@ namespace SelbeNor.Main
             randomCounter = new System.Random(200);
             iInput = (IInput)game.Services.GetService(typeof(IInput));
             iGlobalVariable = (IGlobalVariable)game.Services.GetService(typeof(IGlobalVariable));
-            iPlayer1StandXAxis = -760;
-            iPlayer2StandXAxis = 1920;
+            fPlayer1StandXAxis = -760;
+            fPlayer2StandXAxis = 1920;
             fKickOffFontYAxis = -200;
             bLoadPlayerCharDecision = true;
             spriteBatch = new SpriteBatch(game.GraphicsDevice);
@@ -162,8 +162,8 @@ namespace SelbeNor.Main
             t2DRT1 = game.Content.Load<Texture2D>("Screens\\KickOff\\RT_0");
             t2DRT2 = game.Content.Load<Texture2D>("Screens\\KickOff\\RT_1");
             t2DFinisherBar = game.Content.Load<Texture2D>("Screens\\KickOff\\Finisher_Bar");
-            iPlayer1StandXAxis = -760;
-            iPlayer2StandXAxis = 1920;
+            fPlayer1StandXAxis = -760;
+            fPlayer2StandXAxis = 1920;
             fKickOffFontYAxis = -200;
             fWallLeftXAxis = -1155;
             fWallRightXAxis = 1920;
@@ -207,8 +207,8 @@ namespace SelbeNor.Main
             fWallLeftXAxis = 0;
             fWallRightXAxis = 0;
             bCharAndPlayerShowed = false;
-            iPlayer1StandXAxis = -760;
-            iPlayer2StandXAxis = 1920;
+            fPlayer1StandXAxis = -760;
+            fPlayer2StandXAxis = 1920;
             fKickOffFontYAxis = -200;
             fKickOffFontTimer = 0.0f;
             fWallLeftXAxis = -1155;
@@ -505,25 +505,25 @@ namespace SelbeNor.Main
                             // During player 1's hit, the puncher moves to X 458 and the hit
                             // fighter to 1072. Player 2's hit sprite is mirrored on its own copy
                             // only.
-                            iPlayer1StandXAxis = 458;
+                            fPlayer1StandXAxis = 458;
                             t2dPlayer1.iYAxis = 239;
                             t2dPlayer1.sprEffect = SpriteEffects.FlipHorizontally;
                             break;
                         case 1:
                             t2dPlayer1 = PunchBlue;
-                            iPlayer1StandXAxis = 458;
+                            fPlayer1StandXAxis = 458;
                             t2dPlayer1.iYAxis = 239;
                             t2dPlayer1.sprEffect = SpriteEffects.FlipHorizontally;
                             break;
                         case 2:
                             t2dPlayer1 = PunchGreen;
-                            iPlayer1StandXAxis = 458;
+                            fPlayer1StandXAxis = 458;
                             t2dPlayer1.iYAxis = 239;
                             t2dPlayer1.sprEffect = SpriteEffects.FlipHorizontally;
                             break;
                         case 3:
                             t2dPlayer1 = PunchYellow;
-                            iPlayer1StandXAxis = 458;
+                            fPlayer1StandXAxis = 458;
                             t2dPlayer1.iYAxis = 239;
                             t2dPlayer1.sprEffect = SpriteEffects.FlipHorizontally;
                             break;
@@ -532,25 +532,25 @@ namespace SelbeNor.Main
                     {
                         case 0:
                             t2dPlayer2 = HitRed;
-                            iPlayer2StandXAxis = 1072;
+                            fPlayer2StandXAxis = 1072;
                             t2dPlayer2.iYAxis = 286;
                             t2dPlayer2.sprEffect = SpriteEffects.FlipHorizontally;
                             break;
                         case 1:
                             t2dPlayer2 = HitBlue;
-                            iPlayer2StandXAxis = 1072;
+                            fPlayer2StandXAxis = 1072;
                             t2dPlayer2.iYAxis = 286;
                             t2dPlayer2.sprEffect = SpriteEffects.FlipHorizontally;
                             break;
                         case 2:
                             t2dPlayer2 = HitGreen;
-                            iPlayer2StandXAxis = 1072;
+                            fPlayer2StandXAxis = 1072;
                             t2dPlayer2.iYAxis = 286;
                             t2dPlayer2.sprEffect = SpriteEffects.FlipHorizontally;
                             break;
                         case 3:
                             t2dPlayer2 = HitYellow;
-                            iPlayer2StandXAxis = 1072;
+                            fPlayer2StandXAxis = 1072;
                             t2dPlayer2.iYAxis = 286;
                             t2dPlayer2.sprEffect = SpriteEffects.FlipHorizontally;
                             break;
@@ -565,9 +565,9 @@ namespace SelbeNor.Main
                         bPlayer1Scored = false;
                         bComboGenerated = false;
                         LoadStandTexture();
-                        iPlayer1StandXAxis = 115;
+                        fPlayer1StandXAxis = 115;
                         bLatency = true;
-                        iPlayer2StandXAxis = 1057;
+                        fPlayer2StandXAxis = 1057;
                         // The win is reported only after the hit pose has played, so the third
                         // punch is seen before the duel ends. setValueBack runs before the return
                         // so the next duel starts from the intro.
@@ -597,22 +597,22 @@ namespace SelbeNor.Main
                             t2dPlayer1 = HitRed;
                             // When player 2 scores, player 1 is shown hit at X 99 and player 2
                             // punches from X 730.
-                            iPlayer1StandXAxis = 99;
+                            fPlayer1StandXAxis = 99;
                             t2dPlayer1.iYAxis = 286;
                             break;
                         case 1:
                             t2dPlayer1 = HitBlue;
-                            iPlayer1StandXAxis = 99;
+                            fPlayer1StandXAxis = 99;
                             t2dPlayer1.iYAxis = 286;
                             break;
                         case 2:
                             t2dPlayer1 = HitGreen;
-                            iPlayer1StandXAxis = 99;
+                            fPlayer1StandXAxis = 99;
                             t2dPlayer1.iYAxis = 286;
                             break;
                         case 3:
                             t2dPlayer1 = HitYellow;
-                            iPlayer1StandXAxis = 99;
+                            fPlayer1StandXAxis = 99;
                             t2dPlayer1.iYAxis = 286;
                             break;
                     }
@@ -620,22 +620,22 @@ namespace SelbeNor.Main
                     {
                         case 0:
                             t2dPlayer2 = PunchRed;
-                            iPlayer2StandXAxis = 730;
+                            fPlayer2StandXAxis = 730;
                             t2dPlayer2.iYAxis = 239;
                             break;
                         case 1:
                             t2dPlayer2 = PunchBlue;
-                            iPlayer2StandXAxis = 730;
+                            fPlayer2StandXAxis = 730;
                             t2dPlayer2.iYAxis = 239;
                             break;
                         case 2:
                             t2dPlayer2 = PunchGreen;
-                            iPlayer2StandXAxis = 730;
+                            fPlayer2StandXAxis = 730;
                             t2dPlayer2.iYAxis = 239;
                             break;
                         case 3:
                             t2dPlayer2 = PunchYellow;
-                            iPlayer2StandXAxis = 730;
+                            fPlayer2StandXAxis = 730;
                             t2dPlayer2.iYAxis = 239;
                             break;
                     }
@@ -643,8 +643,8 @@ namespace SelbeNor.Main
                     {
                         bHitVibration = false;
                         LoadStandTexture();
-                        iPlayer1StandXAxis = 115;
-                        iPlayer2StandXAxis = 1057;
+                        fPlayer1StandXAxis = 115;
+                        fPlayer2StandXAxis = 1057;
                         fHitTimer = 0.0f;
                         bComboGenerated = false;
                         bPlayer2Scored = false;
@@ -756,37 +756,37 @@ namespace SelbeNor.Main
                 if (fScreenTimer > 0.01)
                 {
                     fScreenTimer = 0;
-                    if (iPlayer1StandXAxis < 115)
+                    if (fPlayer1StandXAxis < 115)
                     {
                         // Player 1 goes from -760 to 115, a distance of 875, at 8.82 per step.
                         // That is 100 steps, after which the position is clamped to exactly 115.
                         // The left wall moves 11.5 per step from -1155 and ends at 0.
-                        iPlayer1StandXAxis += 8.82f;
+                        fPlayer1StandXAxis += 8.82f;
                         fWallLeftXAxis += 11.5f;
                     }
                     else
                     {
-                        iPlayer1StandXAxis = 115;
+                        fPlayer1StandXAxis = 115;
                         fWallLeftXAxis = 0;
                     }
-                    if (iPlayer2StandXAxis > 1057)
+                    if (fPlayer2StandXAxis > 1057)
                     {
                         // Player 2 goes from 1920 to 1057, a distance of 863, at 8.82 per step.
                         // That is about 98 steps before the clamp. The right wall moves 11.03 per
                         // step from 1920 to about 839 and is then set to 840.
-                        iPlayer2StandXAxis -= 8.82f;
+                        fPlayer2StandXAxis -= 8.82f;
                         fWallRightXAxis -= 11.03f;
                     }
                     else
                     {
-                        iPlayer2StandXAxis = 1057;
+                        fPlayer2StandXAxis = 1057;
                         fWallRightXAxis = 840;
                         iSoundManager.PlaySfx(AudioFile.SelbeNor_Background, false);
                     }
                 }
                 // Exact float comparison works here because the else branches above assign exactly
                 // 115 and 1057.
-                if (iPlayer2StandXAxis == 1057 && iPlayer1StandXAxis == 115)
+                if (fPlayer2StandXAxis == 1057 && fPlayer1StandXAxis == 115)
                 {
                     // fKickOffFontTimer is not reset in this method, so once it passes 0.01 the
                     // text moves every frame. Going from -200 to 68 at 8.82 per step takes about
@@ -825,25 +825,25 @@ namespace SelbeNor.Main
                 {
                     case 0:
                         t2dPlayer1 = PunchRed;
-                        iPlayer1StandXAxis = 458;
+                        fPlayer1StandXAxis = 458;
                         t2dPlayer1.iYAxis = 239;
                         t2dPlayer1.sprEffect = SpriteEffects.FlipHorizontally;
                         break;
                     case 1:
                         t2dPlayer1 = PunchBlue;
-                        iPlayer1StandXAxis = 458;
+                        fPlayer1StandXAxis = 458;
                         t2dPlayer1.iYAxis = 239;
                         t2dPlayer1.sprEffect = SpriteEffects.FlipHorizontally;
                         break;
                     case 2:
                         t2dPlayer1 = PunchGreen;
-                        iPlayer1StandXAxis = 458;
+                        fPlayer1StandXAxis = 458;
                         t2dPlayer1.iYAxis = 239;
                         t2dPlayer1.sprEffect = SpriteEffects.FlipHorizontally;
                         break;
                     case 3:
                         t2dPlayer1 = PunchYellow;
-                        iPlayer1StandXAxis = 458;
+                        fPlayer1StandXAxis = 458;
                         t2dPlayer1.iYAxis = 239;
                         t2dPlayer1.sprEffect = SpriteEffects.FlipHorizontally;
                         break;
@@ -852,25 +852,25 @@ namespace SelbeNor.Main
                 {
                     case 0:
                         t2dPlayer2 = HitRed;
-                        iPlayer2StandXAxis = 1072;
+                        fPlayer2StandXAxis = 1072;
                         t2dPlayer2.iYAxis = 286;
                         t2dPlayer2.sprEffect = SpriteEffects.FlipHorizontally;
                         break;
                     case 1:
                         t2dPlayer2 = HitBlue;
-                        iPlayer2StandXAxis = 1072;
+                        fPlayer2StandXAxis = 1072;
                         t2dPlayer2.iYAxis = 286;
                         t2dPlayer2.sprEffect = SpriteEffects.FlipHorizontally;
                         break;
                     case 2:
                         t2dPlayer2 = HitGreen;
-                        iPlayer2StandXAxis = 1072;
+                        fPlayer2StandXAxis = 1072;
                         t2dPlayer2.iYAxis = 286;
                         t2dPlayer2.sprEffect = SpriteEffects.FlipHorizontally;
                         break;
                     case 3:
                         t2dPlayer2 = HitYellow;
-                        iPlayer2StandXAxis = 1072;
+                        fPlayer2StandXAxis = 1072;
                         t2dPlayer2.iYAxis = 286;
                         t2dPlayer2.sprEffect = SpriteEffects.FlipHorizontally;
                         break;
@@ -883,9 +883,9 @@ namespace SelbeNor.Main
                     bPlayer1Scored = false;
                     bComboGenerated = false;
                     LoadStandTexture();
-                    iPlayer1StandXAxis = 115;
+                    fPlayer1StandXAxis = 115;
                     bLatency = true;
-                    iPlayer2StandXAxis = 1057;
+                    fPlayer2StandXAxis = 1057;
                 }
                 else
                 {
@@ -904,22 +904,22 @@ namespace SelbeNor.Main
                 {
                     case 0:
                         t2dPlayer1 = HitRed;
-                        iPlayer1StandXAxis = 99;
+                        fPlayer1StandXAxis = 99;
                         t2dPlayer1.iYAxis = 286;
                         break;
                     case 1:
                         t2dPlayer1 = HitBlue;
-                        iPlayer1StandXAxis = 99;
+                        fPlayer1StandXAxis = 99;
                         t2dPlayer1.iYAxis = 286;
                         break;
                     case 2:
                         t2dPlayer1 = HitGreen;
-                        iPlayer1StandXAxis = 99;
+                        fPlayer1StandXAxis = 99;
                         t2dPlayer1.iYAxis = 286;
                         break;
                     case 3:
                         t2dPlayer1 = HitYellow;
-                        iPlayer1StandXAxis = 99;
+                        fPlayer1StandXAxis = 99;
                         t2dPlayer1.iYAxis = 286;
                         break;
                 }
@@ -927,22 +927,22 @@ namespace SelbeNor.Main
                 {
                     case 0:
                         t2dPlayer2 = PunchRed;
-                        iPlayer2StandXAxis = 730;
+                        fPlayer2StandXAxis = 730;
                         t2dPlayer2.iYAxis = 239;
                         break;
                     case 1:
                         t2dPlayer2 = PunchBlue;
-                        iPlayer2StandXAxis = 730;
+                        fPlayer2StandXAxis = 730;
                         t2dPlayer2.iYAxis = 239;
                         break;
                     case 2:
                         t2dPlayer2 = PunchGreen;
-                        iPlayer2StandXAxis = 730;
+                        fPlayer2StandXAxis = 730;
                         t2dPlayer2.iYAxis = 239;
                         break;
                     case 3:
                         t2dPlayer2 = PunchYellow;
-                        iPlayer2StandXAxis = 730;
+                        fPlayer2StandXAxis = 730;
                         t2dPlayer2.iYAxis = 239;
                         break;
                 }
@@ -950,8 +950,8 @@ namespace SelbeNor.Main
                 {
                     bHitVibration = false;
                     LoadStandTexture();
-                    iPlayer1StandXAxis = 115;
-                    iPlayer2StandXAxis = 1057;
+                    fPlayer1StandXAxis = 115;
+                    fPlayer2StandXAxis = 1057;
                     fHitTimer = 0.0f;
                     bComboGenerated = false;
                     bPlayer2Scored = false;
@@ -1186,8 +1186,8 @@ namespace SelbeNor.Main
                         }
                     }
                 }
-                spriteBatch.Draw(t2dPlayer1.t2dTexture, new Rectangle((int)iPlayer1StandXAxis, t2dPlayer1.iYAxis, t2dPlayer1.t2dTexture.Width, t2dPlayer1.t2dTexture.Height), null, Color.White, 0f, Vector2.Zero, t2dPlayer1.sprEffect, 0f);
-                spriteBatch.Draw(t2dPlayer2.t2dTexture, new Rectangle((int)iPlayer2StandXAxis, t2dPlayer2.iYAxis, t2dPlayer2.t2dTexture.Width, t2dPlayer2.t2dTexture.Height), null, Color.White, 0f, Vector2.Zero, t2dPlayer2.sprEffect, 0f);
+                spriteBatch.Draw(t2dPlayer1.t2dTexture, new Rectangle((int)fPlayer1StandXAxis, t2dPlayer1.iYAxis, t2dPlayer1.t2dTexture.Width, t2dPlayer1.t2dTexture.Height), null, Color.White, 0f, Vector2.Zero, t2dPlayer1.sprEffect, 0f);
+                spriteBatch.Draw(t2dPlayer2.t2dTexture, new Rectangle((int)fPlayer2StandXAxis, t2dPlayer2.iYAxis, t2dPlayer2.t2dTexture.Width, t2dPlayer2.t2dTexture.Height), null, Color.White, 0f, Vector2.Zero, t2dPlayer2.sprEffect, 0f);
                 spriteBatch.End();
                 
             }

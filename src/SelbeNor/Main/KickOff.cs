@@ -68,8 +68,8 @@ namespace SelbeNor.Main
         /// </summary>
         private short sKickOffButton;
 
-        private float iPlayer1StandXAxis;
-        private float iPlayer2StandXAxis;
+        private float fPlayer1StandXAxis;
+        private float fPlayer2StandXAxis;
         private float fKickOffFontYAxis;
         private float fScreenTimer;
         private float fWallLeftXAxis;
@@ -213,8 +213,8 @@ namespace SelbeNor.Main
             this.t2DWallLeft = game.Content.Load<Texture2D>("Screens\\KickOff\\Tex_door_left_BG");
             this.t2DWallRight = game.Content.Load<Texture2D>("Screens\\KickOff\\Tex_door_right_BG");
 
-            this.iPlayer1StandXAxis = -760;
-            this.iPlayer2StandXAxis = 1920;
+            this.fPlayer1StandXAxis = -760;
+            this.fPlayer2StandXAxis = 1920;
             this.fKickOffFontYAxis = -200;
             this.fScreenTimer = 0;
 
@@ -326,8 +326,8 @@ namespace SelbeNor.Main
 
             this.bActive = false;
             this.bLoadPlayerCharDecision = true;
-            this.iPlayer1StandXAxis = -760;
-            this.iPlayer2StandXAxis = 1920;
+            this.fPlayer1StandXAxis = -760;
+            this.fPlayer2StandXAxis = 1920;
             this.fKickOffFontYAxis = -200;
             this.fScreenTimer = 0;
             this.fWallLeftXAxis = -1155;
@@ -395,22 +395,22 @@ namespace SelbeNor.Main
                     {
                         fScreenTimer = 0.0f;
 
-                        if (this.iPlayer1StandXAxis < 115)
+                        if (this.fPlayer1StandXAxis < 115)
                         {
-                            this.iPlayer1StandXAxis += 8.82f;
+                            this.fPlayer1StandXAxis += 8.82f;
                             this.fWallLeftXAxis += 11.50f;
                         }
                         else
                         {
                             // The fighter is snapped to exactly 115, which lets the exact float
                             // comparison further down succeed.
-                            this.iPlayer1StandXAxis = 115;
+                            this.fPlayer1StandXAxis = 115;
                             this.fWallLeftXAxis = 0;
                         }
 
-                        if (this.iPlayer2StandXAxis > 1057)
+                        if (this.fPlayer2StandXAxis > 1057)
                         {
-                            this.iPlayer2StandXAxis -= 8.82f;
+                            this.fPlayer2StandXAxis -= 8.82f;
                             this.fWallRightXAxis -= 11.03f;
                         }
                         else
@@ -418,7 +418,7 @@ namespace SelbeNor.Main
                             // Player 2 is snapped to exactly 1057 for the same exact comparison.
                             // The background loop starts only once, guarded by
                             // bPlayBackgroundSound.
-                            this.iPlayer2StandXAxis = 1057;
+                            this.fPlayer2StandXAxis = 1057;
                             this.fWallRightXAxis = 840;
 
                             if (!this.bPlayBackgroundSound)
@@ -433,7 +433,7 @@ namespace SelbeNor.Main
                     }
                     // Both fighters are in place only after both sides have been clamped. The
                     // exact equality holds because the clamps assign these literal values.
-                    if (this.iPlayer2StandXAxis == 1057 && this.iPlayer1StandXAxis == 115)
+                    if (this.fPlayer2StandXAxis == 1057 && this.fPlayer1StandXAxis == 115)
                     {
                         this.iInput.SetControllerVibration(playerIndex1, 0.0f, 0.1f);
                         this.iInput.SetControllerVibration(playerIndex2, 0.0f, 0.1f);
@@ -603,7 +603,7 @@ namespace SelbeNor.Main
                             this.t2dPlayer1 = this.PunchRed;
                             // Winner moves to 458 to throw the punch. The loser is set at 1072,
                             // lowered to y = 286 for the hit frame.
-                            this.iPlayer1StandXAxis = 458;
+                            this.fPlayer1StandXAxis = 458;
                             this.t2dPlayer1.iYAxis = 239;
                             this.t2dPlayer1.sprEffect = SpriteEffects.FlipHorizontally;
 
@@ -611,7 +611,7 @@ namespace SelbeNor.Main
                         case (short)eChar.Blau:
 
                             this.t2dPlayer1 = this.PunchBlue;
-                            this.iPlayer1StandXAxis = 458;
+                            this.fPlayer1StandXAxis = 458;
                             this.t2dPlayer1.iYAxis = 239;
                             this.t2dPlayer1.sprEffect = SpriteEffects.FlipHorizontally;
 
@@ -619,7 +619,7 @@ namespace SelbeNor.Main
                         case (short)eChar.Gruen:
 
                             this.t2dPlayer1 = this.PunchGreen;
-                            this.iPlayer1StandXAxis = 458;
+                            this.fPlayer1StandXAxis = 458;
                             this.t2dPlayer1.iYAxis = 239;
                             this.t2dPlayer1.sprEffect = SpriteEffects.FlipHorizontally;
 
@@ -627,7 +627,7 @@ namespace SelbeNor.Main
                         case (short)eChar.Gelb:
 
                             this.t2dPlayer1 = this.PunchYellow;
-                            this.iPlayer1StandXAxis = 458;
+                            this.fPlayer1StandXAxis = 458;
                             this.t2dPlayer1.iYAxis = 239;
                             this.t2dPlayer1.sprEffect = SpriteEffects.FlipHorizontally;
 
@@ -638,7 +638,7 @@ namespace SelbeNor.Main
                         case (short)eChar.Rot:
 
                             this.t2dPlayer2 = this.HitRed;
-                            this.iPlayer2StandXAxis = 1072;
+                            this.fPlayer2StandXAxis = 1072;
                             this.t2dPlayer2.iYAxis = 286;
                             this.t2dPlayer2.sprEffect = SpriteEffects.FlipHorizontally;
 
@@ -646,7 +646,7 @@ namespace SelbeNor.Main
                         case (short)eChar.Blau:
 
                             this.t2dPlayer2 = this.HitBlue;
-                            this.iPlayer2StandXAxis = 1072;
+                            this.fPlayer2StandXAxis = 1072;
                             this.t2dPlayer2.iYAxis = 286;
                             this.t2dPlayer2.sprEffect = SpriteEffects.FlipHorizontally;
 
@@ -654,7 +654,7 @@ namespace SelbeNor.Main
                         case (short)eChar.Gruen:
 
                             this.t2dPlayer2 = this.HitGreen;
-                            this.iPlayer2StandXAxis = 1072;
+                            this.fPlayer2StandXAxis = 1072;
                             this.t2dPlayer2.iYAxis = 286;
                             this.t2dPlayer2.sprEffect = SpriteEffects.FlipHorizontally;
 
@@ -662,7 +662,7 @@ namespace SelbeNor.Main
                         case (short)eChar.Gelb:
 
                             this.t2dPlayer2 = this.HitYellow;
-                            this.iPlayer2StandXAxis = 1072;
+                            this.fPlayer2StandXAxis = 1072;
                             this.t2dPlayer2.iYAxis = 286;
                             this.t2dPlayer2.sprEffect = SpriteEffects.FlipHorizontally;
 
@@ -689,28 +689,28 @@ namespace SelbeNor.Main
                         case (short)eChar.Rot:
 
                             this.t2dPlayer1 = this.HitRed;
-                            this.iPlayer1StandXAxis = 99;
+                            this.fPlayer1StandXAxis = 99;
                             this.t2dPlayer1.iYAxis = 286;
 
                             break;
                         case (short)eChar.Blau:
 
                             this.t2dPlayer1 = this.HitBlue;
-                            this.iPlayer1StandXAxis = 99;
+                            this.fPlayer1StandXAxis = 99;
                             this.t2dPlayer1.iYAxis = 286;
 
                             break;
                         case (short)eChar.Gruen:
 
                             this.t2dPlayer1 = this.HitGreen;
-                            this.iPlayer1StandXAxis = 99;
+                            this.fPlayer1StandXAxis = 99;
                             this.t2dPlayer1.iYAxis = 286;
 
                             break;
                         case (short)eChar.Gelb:
 
                             this.t2dPlayer1 = this.HitYellow;
-                            this.iPlayer1StandXAxis = 99;
+                            this.fPlayer1StandXAxis = 99;
                             this.t2dPlayer1.iYAxis = 286;
 
                             break;
@@ -720,28 +720,28 @@ namespace SelbeNor.Main
                         case (short)eChar.Rot:
 
                             this.t2dPlayer2 = this.PunchRed;
-                            this.iPlayer2StandXAxis = 730;
+                            this.fPlayer2StandXAxis = 730;
                             this.t2dPlayer2.iYAxis = 239;
 
                             break;
                         case (short)eChar.Blau:
 
                             this.t2dPlayer2 = this.PunchBlue;
-                            this.iPlayer2StandXAxis = 730;
+                            this.fPlayer2StandXAxis = 730;
                             this.t2dPlayer2.iYAxis = 239;
 
                             break;
                         case (short)eChar.Gruen:
 
                             this.t2dPlayer2 = this.PunchGreen;
-                            this.iPlayer2StandXAxis = 730;
+                            this.fPlayer2StandXAxis = 730;
                             this.t2dPlayer2.iYAxis = 239;
 
                             break;
                         case (short)eChar.Gelb:
 
                             this.t2dPlayer2 = this.PunchYellow;
-                            this.iPlayer2StandXAxis = 730;
+                            this.fPlayer2StandXAxis = 730;
                             this.t2dPlayer2.iYAxis = 239;
 
                             break;
@@ -878,25 +878,25 @@ namespace SelbeNor.Main
                     {
                         fScreenTimer = 0.0f;
 
-                        if (this.iPlayer1StandXAxis < 115)
+                        if (this.fPlayer1StandXAxis < 115)
                         {
-                            this.iPlayer1StandXAxis += 8.82f;
+                            this.fPlayer1StandXAxis += 8.82f;
                             this.fWallLeftXAxis += 11.50f;
                         }
                         else
                         {
-                            this.iPlayer1StandXAxis = 115;
+                            this.fPlayer1StandXAxis = 115;
                             this.fWallLeftXAxis = 0;
                         }
 
-                        if (this.iPlayer2StandXAxis > 1057)
+                        if (this.fPlayer2StandXAxis > 1057)
                         {
-                            this.iPlayer2StandXAxis -= 8.82f;
+                            this.fPlayer2StandXAxis -= 8.82f;
                             this.fWallRightXAxis -= 11.03f;
                         }
                         else
                         {
-                            this.iPlayer2StandXAxis = 1057;
+                            this.fPlayer2StandXAxis = 1057;
                             this.fWallRightXAxis = 840;
 
                             if (!this.bPlayBackgroundSound)
@@ -914,7 +914,7 @@ namespace SelbeNor.Main
 
 
                     }
-                    if (this.iPlayer2StandXAxis == 1057 && this.iPlayer1StandXAxis == 115)
+                    if (this.fPlayer2StandXAxis == 1057 && this.fPlayer1StandXAxis == 115)
                     {
                         this.iInput.SetControllerVibration(playerIndex1, 0.0f, 0.1f);
 
@@ -1061,7 +1061,7 @@ namespace SelbeNor.Main
                         case (short)eChar.Rot:
 
                             this.t2dPlayer1 = this.PunchRed;
-                            this.iPlayer1StandXAxis = 458;
+                            this.fPlayer1StandXAxis = 458;
                             this.t2dPlayer1.iYAxis = 239;
                             this.t2dPlayer1.sprEffect = SpriteEffects.FlipHorizontally;
 
@@ -1069,7 +1069,7 @@ namespace SelbeNor.Main
                         case (short)eChar.Blau:
 
                             this.t2dPlayer1 = this.PunchBlue;
-                            this.iPlayer1StandXAxis = 458;
+                            this.fPlayer1StandXAxis = 458;
                             this.t2dPlayer1.iYAxis = 239;
                             this.t2dPlayer1.sprEffect = SpriteEffects.FlipHorizontally;
 
@@ -1078,7 +1078,7 @@ namespace SelbeNor.Main
                         case (short)eChar.Gruen:
 
                             this.t2dPlayer1 = this.PunchGreen;
-                            this.iPlayer1StandXAxis = 458;
+                            this.fPlayer1StandXAxis = 458;
                             this.t2dPlayer1.iYAxis = 239;
                             this.t2dPlayer1.sprEffect = SpriteEffects.FlipHorizontally;
 
@@ -1087,7 +1087,7 @@ namespace SelbeNor.Main
                         case (short)eChar.Gelb:
 
                             this.t2dPlayer1 = this.PunchYellow;
-                            this.iPlayer1StandXAxis = 458;
+                            this.fPlayer1StandXAxis = 458;
                             this.t2dPlayer1.iYAxis = 239;
                             this.t2dPlayer1.sprEffect = SpriteEffects.FlipHorizontally;
 
@@ -1099,7 +1099,7 @@ namespace SelbeNor.Main
                         case (short)eChar.Rot:
 
                             this.t2dPlayer2 = this.HitRed;
-                            this.iPlayer2StandXAxis = 1072;
+                            this.fPlayer2StandXAxis = 1072;
                             this.t2dPlayer2.iYAxis = 286;
 
                             this.t2dPlayer2.sprEffect = SpriteEffects.FlipHorizontally;
@@ -1108,7 +1108,7 @@ namespace SelbeNor.Main
                         case (short)eChar.Blau:
 
                             this.t2dPlayer2 = this.HitBlue;
-                            this.iPlayer2StandXAxis = 1072;
+                            this.fPlayer2StandXAxis = 1072;
                             this.t2dPlayer2.iYAxis = 286;
 
                             this.t2dPlayer2.sprEffect = SpriteEffects.FlipHorizontally;
@@ -1117,7 +1117,7 @@ namespace SelbeNor.Main
                         case (short)eChar.Gruen:
 
                             this.t2dPlayer2 = this.HitGreen;
-                            this.iPlayer2StandXAxis = 1072;
+                            this.fPlayer2StandXAxis = 1072;
                             this.t2dPlayer2.iYAxis = 286;
 
                             this.t2dPlayer2.sprEffect = SpriteEffects.FlipHorizontally;
@@ -1126,7 +1126,7 @@ namespace SelbeNor.Main
                         case (short)eChar.Gelb:
 
                             this.t2dPlayer2 = this.HitYellow;
-                            this.iPlayer2StandXAxis = 1072;
+                            this.fPlayer2StandXAxis = 1072;
                             this.t2dPlayer2.iYAxis = 286;
 
                             this.t2dPlayer2.sprEffect = SpriteEffects.FlipHorizontally;
@@ -1150,28 +1150,28 @@ namespace SelbeNor.Main
                         case (short)eChar.Rot:
 
                             this.t2dPlayer1 = this.HitRed;
-                            this.iPlayer1StandXAxis = 99;
+                            this.fPlayer1StandXAxis = 99;
                             this.t2dPlayer1.iYAxis = 286;
 
                             break;
                         case (short)eChar.Blau:
 
                             this.t2dPlayer1 = this.HitBlue;
-                            this.iPlayer1StandXAxis = 99;
+                            this.fPlayer1StandXAxis = 99;
                             this.t2dPlayer1.iYAxis = 286;
 
                             break;
                         case (short)eChar.Gruen:
 
                             this.t2dPlayer1 = this.HitGreen;
-                            this.iPlayer1StandXAxis = 99;
+                            this.fPlayer1StandXAxis = 99;
                             this.t2dPlayer1.iYAxis = 286;
 
                             break;
                         case (short)eChar.Gelb:
 
                             this.t2dPlayer1 = this.HitYellow;
-                            this.iPlayer1StandXAxis = 99;
+                            this.fPlayer1StandXAxis = 99;
                             this.t2dPlayer1.iYAxis = 286;
 
                             break;
@@ -1181,28 +1181,28 @@ namespace SelbeNor.Main
                         case (short)eChar.Rot:
 
                             this.t2dPlayer2 = this.PunchRed;
-                            this.iPlayer2StandXAxis = 730;
+                            this.fPlayer2StandXAxis = 730;
                             this.t2dPlayer2.iYAxis = 239;
 
                             break;
                         case (short)eChar.Blau:
 
                             this.t2dPlayer2 = this.PunchBlue;
-                            this.iPlayer2StandXAxis = 730;
+                            this.fPlayer2StandXAxis = 730;
                             this.t2dPlayer2.iYAxis = 239;
 
                             break;
                         case (short)eChar.Gruen:
 
                             this.t2dPlayer2 = this.PunchGreen;
-                            this.iPlayer2StandXAxis = 730;
+                            this.fPlayer2StandXAxis = 730;
                             this.t2dPlayer2.iYAxis = 239;
 
                             break;
                         case (short)eChar.Gelb:
 
                             this.t2dPlayer2 = this.PunchYellow;
-                            this.iPlayer2StandXAxis = 730;
+                            this.fPlayer2StandXAxis = 730;
                             this.t2dPlayer2.iYAxis = 239;
 
                             break;
@@ -1408,12 +1408,12 @@ namespace SelbeNor.Main
                 // drawn at its texture's own size.
                 if (this.fHitTimer < 1)
                 {
-                    this.rPlayer1Stand.X = (Int32)this.iPlayer1StandXAxis;
+                    this.rPlayer1Stand.X = (Int32)this.fPlayer1StandXAxis;
                     this.rPlayer1Stand.Y = this.t2dPlayer1.iYAxis;
                     this.rPlayer1Stand.Width = this.t2dPlayer1.t2dTexture.Width;
                     this.rPlayer1Stand.Height = this.t2dPlayer1.t2dTexture.Height;
 
-                    this.rPlayer2Stand.X = (Int32)this.iPlayer2StandXAxis;
+                    this.rPlayer2Stand.X = (Int32)this.fPlayer2StandXAxis;
                     this.rPlayer2Stand.Y = this.t2dPlayer2.iYAxis;
                     this.rPlayer2Stand.Width = this.t2dPlayer2.t2dTexture.Width;
                     this.rPlayer2Stand.Height = this.t2dPlayer2.t2dTexture.Height;
