@@ -30,8 +30,8 @@ namespace SelbeNor.Main
 
         bool bGCCollect = true;
 
-        private Vector2 vWallLeftVector = Vector2.Zero;
         private Vector2 vWallRightVector = Vector2.Zero;
+        private Vector2 vWallLeftVector = Vector2.Zero;
 
         /// <summary>
         /// Screen positions are authored for a 1920-wide layout. At 640x576, Draw scales everything
@@ -1383,9 +1383,9 @@ namespace SelbeNor.Main
                 }
              
                 // The right door texture is drawn at the right-side offset and the left door
-                // texture at the left-side offset. The two vectors are named the other way round.
-                this.vWallLeftVector.X = this.fWallRightXAxis;
-                this.vWallRightVector.X = this.fWallLeftXAxis;
+                // texture at the left-side offset.
+                this.vWallRightVector.X = this.fWallRightXAxis;
+                this.vWallLeftVector.X = this.fWallLeftXAxis;
 
                 // At 640x576, the whole batch is scaled by a third, so the 1920-wide coordinates
                 // still fit. Otherwise it draws unscaled.
@@ -1400,8 +1400,8 @@ namespace SelbeNor.Main
                                           SaveStateMode.SaveState);
                 }
 
-                this.spriteBatch.Draw(t2DWallRight, this.vWallLeftVector, this.cWhite);
-                this.spriteBatch.Draw(t2DWallLeft, this.vWallRightVector, this.cWhite);
+                this.spriteBatch.Draw(t2DWallRight, this.vWallRightVector, this.cWhite);
+                this.spriteBatch.Draw(t2DWallLeft, this.vWallLeftVector, this.cWhite);
 
                 // During the first second of the hit, and for the whole intro and countdown, both
                 // fighters are drawn. After that, only the winner's ball is drawn. Each fighter is
