@@ -496,7 +496,7 @@ namespace SelbeNor.Main
                         }
 
                         // The button is picked only once per kickoff, because this flag is cleared
-                        // here and not set again anywhere in the shown code.
+                        // here and set again only by setValueBack.
                         this.bButtonGenerated = false;
                     }
 

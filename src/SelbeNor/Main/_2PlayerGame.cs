@@ -223,8 +223,8 @@ namespace SelbeNor.Main
                     iSoundManager.SetSpecialSfxStringBack();
 
                     iGlobalVariable.GetGlobalVariable().fTimedCounter = 0.0f;
-                    // The fields are first restored from the global origins, then lines 232 to 233
-                    // overwrite the player speeds with the values captured at round load.
+                    // The fields are first restored from the global origins; further down, the
+                    // player speeds are overwritten with the values captured at round load.
                     iGlobalVariable.GetGlobalVariable().fBallSpeed = iGlobalVariable.GetGlobalVariable().fBallSpeedOriginal;
                     iGlobalVariable.GetGlobalVariable().fPlayer1Speed = iGlobalVariable.GetGlobalVariable().fPlayer1SpeedOrigin;
                     iGlobalVariable.GetGlobalVariable().fPlayer2Speed = iGlobalVariable.GetGlobalVariable().fPlayer2SpeedOrigin;
@@ -1388,7 +1388,7 @@ namespace SelbeNor.Main
                                 bFinisherReadyDisplayPlayer2 = false;
                             }
 
-                            // The master controller is assigned at 1238, so this reads Player1's B
+                            // The master controller is assigned above, so this reads Player1's B
                             // button. The index is switched to Secondary afterwards for Player2.
                             if (iInput.BButtonBActivate == true)
                             {
@@ -1442,7 +1442,7 @@ namespace SelbeNor.Main
 
                         // The shock debuff lasts fShockDebuffTime seconds of game time. When it
                         // expires, the speed captured at round load is restored, which undoes the
-                        // reduction applied at 1374.
+                        // reduction applied by the debuff codes below.
                         if (bSchockDebuffActivatedPlayer1 == true)
                         {
                             fShockDebuffTimerPlayer1 += (float)gameTime.ElapsedGameTime.TotalSeconds;
@@ -1499,7 +1499,7 @@ namespace SelbeNor.Main
                                 iSoundManager.PlayVoice(AudioFile.debuff_slowdown, false);
                                 bSchockDebuffActivatedPlayer2 = true;
                                 // The reduction is a subtraction, not an absolute value. The timer
-                                // at 1331 restores the original speed.
+                                // above restores the original speed.
                                 iGlobalVariable.GetGlobalVariable().fPlayer2Speed -= iGlobalVariable.GetGlobalVariable().fPlayerReduceSpeed;
                                 sEnemyActivateItem = 0;
                             }
@@ -1670,8 +1670,8 @@ namespace SelbeNor.Main
         }
         public override void Draw(GameTime gameTime)
         {
-            // Everything up to 1672 is drawn into renderTarget. The final pass copies it to the
-            // back buffer through the brightness effect.
+            // Everything up to the switch back to the back buffer is drawn into renderTarget. The
+            // final pass copies it to the back buffer through the brightness effect.
             game.GraphicsDevice.SetRenderTarget(0, renderTarget);
             game.GraphicsDevice.Clear(Color.Black);
             gt = gameTime;
