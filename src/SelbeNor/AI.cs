@@ -720,7 +720,8 @@ namespace SelbeNor
 
         /// <summary>
         /// bShockLegLeft keeps the ball's sideways leg between frames: true while it heads for the
-        /// -fWallBound wall. Because it is a field, it carries over from one shock shot to the next.
+        /// -fWallBound wall. Because it is a field, it carries over from one shock shot to the
+        /// next.
         /// </summary>
         public void TranslateShock(ref Ball Ball, short sDirection)
         {

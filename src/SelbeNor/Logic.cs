@@ -837,9 +837,9 @@ namespace SelbeNor
 
         /// <summary>
         /// The shocked ball zigzags. bShockLegReversed records which leg it is on and flips when X
-        /// reaches a side bound, while Z keeps advancing toward the tank. The sine drives X and the cosine
-        /// drives Z; at 30 degrees the ball moves 0.5 of fShockSpeed sideways and 0.866 of it
-        /// forward.
+        /// reaches a side bound, while Z keeps advancing toward the tank. The sine drives X and
+        /// the cosine drives Z; at 30 degrees the ball moves 0.5 of fShockSpeed sideways and 0.866
+        /// of it forward.
         /// </summary>
         public void TranslateShock(ref Ball Ball, ref Gladiator Player1, ref Gladiator Player2, short sDirection, ref short sEnemyActivateItem)
         {
