@@ -59,7 +59,7 @@ namespace SelbeNor.Screens
                 return ScreenManager.ScreenManager.ScreenName.PauseScreen;
             }
 
-            PauseScreen.SelectEntry(ref iCurrentState, ref bKeyLockerStick, gv, g);
+            PauseScreen.SelectEntry(ref iCurrentState, ref bKeyLockerStick, iGlobalVariable, g);
 
             if (iInput.BButtonAActivate)
             {
@@ -76,7 +76,7 @@ namespace SelbeNor.Screens
 
         public override void Draw()
         {
-            PauseScreen.DrawMenu(d, gv, t2DAreYouSure,
+            PauseScreen.DrawMenu(d, iGlobalVariable, t2DAreYouSure,
                 iCurrentState == 240 ? t2DYesSelecter : t2DYes,
                 iCurrentState == 260 ? t2DNoSelecter : t2DNo,
                 blankTexture);

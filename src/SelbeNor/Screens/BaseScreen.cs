@@ -31,8 +31,6 @@ namespace SelbeNor.Screens
         /// <summary>
         /// Other names the screens use for the services and the sprite batch above.
         /// </summary>
-        protected IGlobalVariable gv { get { return iGlobalVariable; } }
-        protected IGlobalVariable f { get { return iGlobalVariable; } }
         protected IGlobalVariable globals { get { return iGlobalVariable; } }
         protected ISoundManager g { get { return iSoundManager; } }
         protected SpriteBatch d { get { return sb; } set { sb = value; } }

@@ -91,23 +91,23 @@ namespace SelbeNor.Screens
             sb = new SpriteBatch(game.GraphicsDevice);
             iStorageManager = (IStorageManager)game.Services.GetService(typeof(IStorageManager));
 
-            t2DBackground = f.GetContentManager().T2DBACKGROUND;
-            t2DSmallFrame = f.GetContentManager().T2DSMALLFRAME;
-            t2DBigFrame = f.GetContentManager().T2DBIGFRAME;
-            t2DAButton = f.GetContentManager().T2DABUTTON;
-            t2DBButton = f.GetContentManager().T2DBBUTTON;
-            t2DHandicapLeft = f.GetContentManager().T2DHANDICAPLEFT;
-            t2DHandicapRight = f.GetContentManager().T2DHANDICAPRIGHT;
+            t2DBackground = iGlobalVariable.GetContentManager().T2DBACKGROUND;
+            t2DSmallFrame = iGlobalVariable.GetContentManager().T2DSMALLFRAME;
+            t2DBigFrame = iGlobalVariable.GetContentManager().T2DBIGFRAME;
+            t2DAButton = iGlobalVariable.GetContentManager().T2DABUTTON;
+            t2DBButton = iGlobalVariable.GetContentManager().T2DBBUTTON;
+            t2DHandicapLeft = iGlobalVariable.GetContentManager().T2DHANDICAPLEFT;
+            t2DHandicapRight = iGlobalVariable.GetContentManager().T2DHANDICAPRIGHT;
             t2DHandicap = new Texture2D[] {
-                f.GetContentManager().T2DHANDICAP75, f.GetContentManager().T2DHANDICAP100,
-                f.GetContentManager().T2DHANDICAP150 };
-            t2DPlayer = new Texture2D[] { f.GetContentManager().T2DPLAYER1, f.GetContentManager().T2DPLAYER2 };
+                iGlobalVariable.GetContentManager().T2DHANDICAP75, iGlobalVariable.GetContentManager().T2DHANDICAP100,
+                iGlobalVariable.GetContentManager().T2DHANDICAP150 };
+            t2DPlayer = new Texture2D[] { iGlobalVariable.GetContentManager().T2DPLAYER1, iGlobalVariable.GetContentManager().T2DPLAYER2 };
             t2DFighter = new Texture2D[] {
-                f.GetContentManager().T2DDIKO, f.GetContentManager().T2DNIHIL,
-                f.GetContentManager().T2DGOOZE, f.GetContentManager().T2DISI };
+                iGlobalVariable.GetContentManager().T2DDIKO, iGlobalVariable.GetContentManager().T2DNIHIL,
+                iGlobalVariable.GetContentManager().T2DGOOZE, iGlobalVariable.GetContentManager().T2DISI };
             t2DSymbol = new Texture2D[] {
-                f.GetContentManager().T2DDIKOSYMBOL, f.GetContentManager().T2DNIHILSYMBOL,
-                f.GetContentManager().T2DGOOZESYMBOL, f.GetContentManager().T2DISISYMBOL };
+                iGlobalVariable.GetContentManager().T2DDIKOSYMBOL, iGlobalVariable.GetContentManager().T2DNIHILSYMBOL,
+                iGlobalVariable.GetContentManager().T2DGOOZESYMBOL, iGlobalVariable.GetContentManager().T2DISISYMBOL };
         }
 
         void ResetPlayer(int i)
@@ -122,15 +122,15 @@ namespace SelbeNor.Screens
         #region Update
         public override ScreenManager.ScreenManager.ScreenName Update(ref GameTime gameTime)
         {
-            if (!f.GetGlobalVariable().SETSECONDARYCONTROLLE)
+            if (!iGlobalVariable.GetGlobalVariable().SETSECONDARYCONTROLLE)
             {
                 JoinPlayer2();
             }
 
             // B at the master's first step leaves the screen and drops player 2.
-            if (UpdatePlayer(0, eController.Master, f.GetGlobalVariable().MASTERPLAYER))
+            if (UpdatePlayer(0, eController.Master, iGlobalVariable.GetGlobalVariable().MASTERPLAYER))
             {
-                if (f.GetGlobalVariable().SETSECONDARYCONTROLLE)
+                if (iGlobalVariable.GetGlobalVariable().SETSECONDARYCONTROLLE)
                 {
                     iStorageManager.KillPlayer2();
                 }
@@ -139,8 +139,8 @@ namespace SelbeNor.Screens
             }
 
             // B at player 2's first step drops only him; another pad may join in his place.
-            if (f.GetGlobalVariable().SETSECONDARYCONTROLLE &&
-                UpdatePlayer(1, eController.Secondary, f.GetGlobalVariable().SECONDARYPLAYER))
+            if (iGlobalVariable.GetGlobalVariable().SETSECONDARYCONTROLLE &&
+                UpdatePlayer(1, eController.Secondary, iGlobalVariable.GetGlobalVariable().SECONDARYPLAYER))
             {
                 iStorageManager.KillPlayer2();
             }
@@ -151,11 +151,11 @@ namespace SelbeNor.Screens
                 if (Guide.IsTrialMode)
                 {
                     // Trial mode always starts the same match at handicap 150 each.
-                    f.LoadPlayerSkill(0, 0, 150, 150);
+                    iGlobalVariable.LoadPlayerSkill(0, 0, 150, 150);
                 }
                 else
                 {
-                    f.LoadPlayerSkill(sDecision[0], sDecision[1], iHandicap[0], iHandicap[1]);
+                    iGlobalVariable.LoadPlayerSkill(sDecision[0], sDecision[1], iHandicap[0], iHandicap[1]);
                 }
                 return ScreenManager.ScreenManager.ScreenName.Multiplayer;
             }
@@ -172,11 +172,11 @@ namespace SelbeNor.Screens
             for (PlayerIndex pad = PlayerIndex.One; pad <= PlayerIndex.Four; pad++)
             {
                 GamePadState state = GamePad.GetState(pad);
-                if (pad != f.GetGlobalVariable().MASTERPLAYER &&
+                if (pad != iGlobalVariable.GetGlobalVariable().MASTERPLAYER &&
                     (state.Buttons.A == ButtonState.Pressed || state.Buttons.Start == ButtonState.Pressed))
                 {
-                    f.GetGlobalVariable().SECONDARYPLAYER = pad;
-                    f.GetGlobalVariable().SETSECONDARYCONTROLLE = true;
+                    iGlobalVariable.GetGlobalVariable().SECONDARYPLAYER = pad;
+                    iGlobalVariable.GetGlobalVariable().SETSECONDARYCONTROLLE = true;
                     ResetPlayer(1);
                     g.PlaySfxImmediate(AudioFile.SelbeNor_MenuOK);
                     return;
@@ -270,7 +270,7 @@ namespace SelbeNor.Screens
         #region Draw
         public override void Draw()
         {
-            if (f.GetGlobalVariable().IsResolution640x576)
+            if (iGlobalVariable.GetGlobalVariable().IsResolution640x576)
             {
                 sb.Begin(SpriteBlendMode.AlphaBlend,
                           SpriteSortMode.Deferred,
@@ -294,7 +294,7 @@ namespace SelbeNor.Screens
             sb.Draw(t2DBigFrame, new Vector2(fBigFrameX[1], 110), Color.White);
 
             DrawPlayer(0);
-            if (f.GetGlobalVariable().SETSECONDARYCONTROLLE)
+            if (iGlobalVariable.GetGlobalVariable().SETSECONDARYCONTROLLE)
             {
                 DrawPlayer(1);
             }

@@ -179,40 +179,40 @@ namespace SelbeNor.Screens
             effectSpriteBatch = new SpriteBatch(game.GraphicsDevice);
             gt = new GameTime();
 
-            t2DBackground = f.GetContentManager().T2DBACKGROUND;
-            t2DSmallFrame = f.GetContentManager().T2DSMALLFRAME;
-            t2DBigFrame = f.GetContentManager().T2DBIGFRAME;
-            t2DSmallBar2 = f.GetContentManager().SMALLBAR2;
-            t2DSmallBar3 = f.GetContentManager().SMALLBAR3;
-            t2DSmallBar4 = f.GetContentManager().SMALLBAR4;
-            t2DInterlace = f.GetContentManager().T2DINTERLACE;
+            t2DBackground = iGlobalVariable.GetContentManager().T2DBACKGROUND;
+            t2DSmallFrame = iGlobalVariable.GetContentManager().T2DSMALLFRAME;
+            t2DBigFrame = iGlobalVariable.GetContentManager().T2DBIGFRAME;
+            t2DSmallBar2 = iGlobalVariable.GetContentManager().SMALLBAR2;
+            t2DSmallBar3 = iGlobalVariable.GetContentManager().SMALLBAR3;
+            t2DSmallBar4 = iGlobalVariable.GetContentManager().SMALLBAR4;
+            t2DInterlace = iGlobalVariable.GetContentManager().T2DINTERLACE;
 
-            t2DHandicapLeft = f.GetContentManager().T2DHANDICAPLEFT;
-            t2DHandicapRight = f.GetContentManager().T2DHANDICAPRIGHT;
-            t2DHandicap75 = f.GetContentManager().T2DHANDICAP75;
-            t2DHandicap100 = f.GetContentManager().T2DHANDICAP100;
-            t2DHandicap150 = f.GetContentManager().T2DHANDICAP150;
+            t2DHandicapLeft = iGlobalVariable.GetContentManager().T2DHANDICAPLEFT;
+            t2DHandicapRight = iGlobalVariable.GetContentManager().T2DHANDICAPRIGHT;
+            t2DHandicap75 = iGlobalVariable.GetContentManager().T2DHANDICAP75;
+            t2DHandicap100 = iGlobalVariable.GetContentManager().T2DHANDICAP100;
+            t2DHandicap150 = iGlobalVariable.GetContentManager().T2DHANDICAP150;
 
-            t2DGooze = f.GetContentManager().T2DGOOZE;
-            t2DDiko = f.GetContentManager().T2DDIKO;
-            t2DNihil = f.GetContentManager().T2DNIHIL;
-            t2DIsi = f.GetContentManager().T2DISI;
+            t2DGooze = iGlobalVariable.GetContentManager().T2DGOOZE;
+            t2DDiko = iGlobalVariable.GetContentManager().T2DDIKO;
+            t2DNihil = iGlobalVariable.GetContentManager().T2DNIHIL;
+            t2DIsi = iGlobalVariable.GetContentManager().T2DISI;
 
-            t2DDikoSymbol = f.GetContentManager().T2DDIKOSYMBOL;
-            t2DNihilSymbol = f.GetContentManager().T2DNIHILSYMBOL;
-            t2DGoozeSymbol = f.GetContentManager().T2DGOOZESYMBOL;
-            t2DIsiSymbol = f.GetContentManager().T2DISISYMBOL;
+            t2DDikoSymbol = iGlobalVariable.GetContentManager().T2DDIKOSYMBOL;
+            t2DNihilSymbol = iGlobalVariable.GetContentManager().T2DNIHILSYMBOL;
+            t2DGoozeSymbol = iGlobalVariable.GetContentManager().T2DGOOZESYMBOL;
+            t2DIsiSymbol = iGlobalVariable.GetContentManager().T2DISISYMBOL;
 
-            t2DPlayer1 = f.GetContentManager().T2DPLAYER1;
+            t2DPlayer1 = iGlobalVariable.GetContentManager().T2DPLAYER1;
             t2DPlayer2 = game.Content.Load<Texture2D>(@"Screens\ChoosePlayer\" + "AI");
 
-            t2DAButton = f.GetContentManager().T2DABUTTON;
-            t2DBButton = f.GetContentManager().T2DBBUTTON;
+            t2DAButton = iGlobalVariable.GetContentManager().T2DABUTTON;
+            t2DBButton = iGlobalVariable.GetContentManager().T2DBBUTTON;
 
             
             eInterlanceEffect = game.Content.Load<Effect>(@"Effects\" + "ChoosePlayerScreenInterlaceEffect");
 
-            mPlane1 = f.GetContentManager().CHOOSEPLAYERSCREENHOVERPLANE;
+            mPlane1 = iGlobalVariable.GetContentManager().CHOOSEPLAYERSCREENHOVERPLANE;
             // Replaces every mesh part's effect with the info-text shader. Draw relies on this,
             // because it sets matWorldViewProj, ColorMap and NormalMap on these effects.
             foreach (ModelMesh mesh in mPlane1.Meshes)
@@ -223,7 +223,7 @@ namespace SelbeNor.Screens
                 }
             }
 
-            mPlane2 = f.GetContentManager().CHOOSEPLAYERSCREENHOVERPLANE;
+            mPlane2 = iGlobalVariable.GetContentManager().CHOOSEPLAYERSCREENHOVERPLANE;
             foreach (ModelMesh mesh in mPlane2.Meshes)
             {
                 foreach (ModelMeshPart meshPart in mesh.MeshParts)
@@ -253,7 +253,7 @@ namespace SelbeNor.Screens
             if (CPlayer1 == null)
             {
                 CPlayer1 = new Gladiator(game);
-                CPlayer1.model = f.GetContentManager().GLADIATOR;
+                CPlayer1.model = iGlobalVariable.GetContentManager().GLADIATOR;
                 CPlayer1.position = new Vector3(-38.382f, -0.0f, 0);
                 CPlayer1.rotation = new Vector3(0, MathHelper.ToRadians(0), 0);
                 CPlayer1.scale = 1;
@@ -264,7 +264,7 @@ namespace SelbeNor.Screens
             if (CPlayer2 == null)
             {
                 CPlayer2 = new Gladiator(game);
-                CPlayer2.model = f.GetContentManager().GLADIATOR;
+                CPlayer2.model = iGlobalVariable.GetContentManager().GLADIATOR;
                 CPlayer2.position = new Vector3(33.382f, -0.0f, 0);
                 CPlayer2.rotation = new Vector3(0, MathHelper.ToRadians(0), 0);
                 CPlayer2.scale = 1;
@@ -304,7 +304,7 @@ namespace SelbeNor.Screens
                 // Non-trial left stick: in the pick states (0 and 2) it moves the cursor one
                 // fighter left. In the handicap states (1 and 3) it lowers the active handicap.
                 // The cursor and the handicap both stop at their lowest value.
-                if (GamePad.GetState(f.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Left.X < 0)
+                if (GamePad.GetState(iGlobalVariable.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Left.X < 0)
                 {
                     if (iCurrentChooseState == 0 || iCurrentChooseState == 2)
                     {
@@ -370,7 +370,7 @@ namespace SelbeNor.Screens
                 {
                     // The lockers are released only at an exact 0. A stick that rests slightly
                     // off-centre keeps them set.
-                    if (GamePad.GetState(f.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Left.X == 0)
+                    if (GamePad.GetState(iGlobalVariable.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Left.X == 0)
                     {
                         bKeyLockerRight = false;
                         bKeyLockerLeft = false;
@@ -381,7 +381,7 @@ namespace SelbeNor.Screens
             {
                 // Trial mode: the choice is fixed, so the stick only plays the back sound once per
                 // push.
-                if (GamePad.GetState(f.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Left.X < 0)
+                if (GamePad.GetState(iGlobalVariable.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Left.X < 0)
                 {
                     if (!bKeyLockerLeft)
                     {
@@ -391,7 +391,7 @@ namespace SelbeNor.Screens
                 }
                 else
                 {
-                    if (GamePad.GetState(f.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Left.X == 0)
+                    if (GamePad.GetState(iGlobalVariable.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Left.X == 0)
                     {
                         bKeyLockerRight = false;
                         bKeyLockerLeft = false;
@@ -402,7 +402,7 @@ namespace SelbeNor.Screens
             #region PlayerRotierung rechter Stick
             // The right stick spins only the player's fighter, 2 units per frame. The angle is
             // reset to 0 once it passes ±360.
-            if (GamePad.GetState(f.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Right.X > 0)
+            if (GamePad.GetState(iGlobalVariable.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Right.X > 0)
             {
                 CPlayer1.rotation.Y += 2;
                 if (CPlayer1.rotation.Y > 360)
@@ -410,7 +410,7 @@ namespace SelbeNor.Screens
                     CPlayer1.rotation.Y = 0;
                 }
             }
-            else if (GamePad.GetState(f.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Right.X < 0)
+            else if (GamePad.GetState(iGlobalVariable.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Right.X < 0)
             {
                 CPlayer1.rotation.Y -= 2;
                 if (CPlayer1.rotation.Y < -360)
@@ -423,7 +423,7 @@ namespace SelbeNor.Screens
                 // Stick released: the fighter turns back toward 0 by 2 per frame. The angle moves
                 // only in steps of 2 from 0, so it stays even and lands on 0 exactly instead of
                 // oscillating around it.
-                if (GamePad.GetState(f.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Right.X == 0 && CPlayer1.rotation.Y != 0)
+                if (GamePad.GetState(iGlobalVariable.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Right.X == 0 && CPlayer1.rotation.Y != 0)
                 {
                     if (CPlayer1.rotation.Y < 0)
                     {
@@ -441,7 +441,7 @@ namespace SelbeNor.Screens
             {
                 // Mirror of the left-stick handling: the cursor stops at 60 (Isi), and the
                 // handicap stops at 150 because 150 has no case.
-                if (GamePad.GetState(f.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Left.X > 0)
+                if (GamePad.GetState(iGlobalVariable.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Left.X > 0)
                 {
                     if (iCurrentChooseState == 0 || iCurrentChooseState == 2)
                     {
@@ -503,7 +503,7 @@ namespace SelbeNor.Screens
             }
             else
             {
-                if (GamePad.GetState(f.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Left.X > 0)
+                if (GamePad.GetState(iGlobalVariable.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Left.X > 0)
                 {
                     if (!bKeyLockerRight)
                     {
@@ -632,11 +632,11 @@ namespace SelbeNor.Screens
                         {
                             // Trial mode always starts the same match at handicap 150 each,
                             // whatever was shown.
-                            f.LoadPlayerSkill(0, 0, 150, 150);
+                            iGlobalVariable.LoadPlayerSkill(0, 0, 150, 150);
                         }
                         else
                         {
-                            f.LoadPlayerSkill(iPlayer1, iPlayer2, iHandicapPlayer1, iHandicapPlayer2);
+                            iGlobalVariable.LoadPlayerSkill(iPlayer1, iPlayer2, iHandicapPlayer1, iHandicapPlayer2);
                         }
                             // Reset as on B at state 0, so returning from the match starts a clean
                             // selection.
@@ -673,7 +673,7 @@ namespace SelbeNor.Screens
             if (CPlayer1 == null)
             {
                 CPlayer1 = new Gladiator(game);
-                CPlayer1.model = f.GetContentManager().GLADIATOR;
+                CPlayer1.model = iGlobalVariable.GetContentManager().GLADIATOR;
                 CPlayer1.position = new Vector3(-38.382f, -0.0f, 0);
                 CPlayer1.rotation = new Vector3(0, MathHelper.ToRadians(0), 0);
                 CPlayer1.scale = 1;
@@ -684,7 +684,7 @@ namespace SelbeNor.Screens
             if (CPlayer2 == null)
             {
                 CPlayer2 = new Gladiator(game);
-                CPlayer2.model = f.GetContentManager().GLADIATOR;
+                CPlayer2.model = iGlobalVariable.GetContentManager().GLADIATOR;
                 CPlayer2.position = new Vector3(33.382f, -0.0f, 0);
                 CPlayer2.rotation = new Vector3(0, MathHelper.ToRadians(0), 0);
                 CPlayer2.scale = 1;
@@ -734,12 +734,12 @@ namespace SelbeNor.Screens
 
             #region Render
 
-            f.ClearFontRenderer();
-            f.ClearTextureRender();
+            iGlobalVariable.ClearFontRenderer();
+            iGlobalVariable.ClearTextureRender();
 
             // The 640x576 mode scales the whole layout by a third. Every Begin in this method has
             // to pick the same matrix, or the layers will not line up.
-            if (f.GetGlobalVariable().IsResolution640x576)
+            if (iGlobalVariable.GetGlobalVariable().IsResolution640x576)
             {
                 spriteBatch.Begin(SpriteBlendMode.AlphaBlend,
                           SpriteSortMode.Deferred,
@@ -791,7 +791,7 @@ namespace SelbeNor.Screens
             #endregion
 
             #region Interlance
-            if (f.GetGlobalVariable().IsResolution640x576)
+            if (iGlobalVariable.GetGlobalVariable().IsResolution640x576)
             {
                 effectSpriteBatch.Begin(SpriteBlendMode.AlphaBlend,
                           SpriteSortMode.Immediate,
@@ -978,7 +978,7 @@ namespace SelbeNor.Screens
             game.GraphicsDevice.RenderState.DepthBufferWriteEnable = true;
             #endregion
 
-            if (f.GetGlobalVariable().IsResolution640x576)
+            if (iGlobalVariable.GetGlobalVariable().IsResolution640x576)
             {
                 spriteBatch.Begin(SpriteBlendMode.AlphaBlend,
                           SpriteSortMode.Deferred,
@@ -1117,7 +1117,7 @@ namespace SelbeNor.Screens
             eMainMenuEffect.CurrentTechnique.Passes[0].Begin();
             // The brightness value comes from the settings on every frame, so a change takes
             // effect immediately.
-            eMainMenuEffect.Parameters[brightness].SetValue(f.getSettings().fBrightess);
+            eMainMenuEffect.Parameters[brightness].SetValue(iGlobalVariable.getSettings().fBrightess);
             spriteBatch.Draw(renderTargetTexture, vRenderTarget, Color.White);
 
             eMainMenuEffect.CurrentTechnique.Passes[0].End();

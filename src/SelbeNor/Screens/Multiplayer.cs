@@ -113,7 +113,7 @@ namespace SelbeNor.Screens
             C2PlayerGame.Enabled = false;
             C2PlayerGame.Visible = false;
 
-            gv.GetGlobalVariable().iGlobalRoundCounter = 0;
+            iGlobalVariable.GetGlobalVariable().iGlobalRoundCounter = 0;
 
             iRoundCounterPlayer1 = 0;
             iRoundCounterPlayer2 = 0;
@@ -130,11 +130,11 @@ namespace SelbeNor.Screens
             }
 
             // Recomputed every frame because the match end below resets it to 0.
-            if (gv.getSettings().iRoundCount == 3)
+            if (iGlobalVariable.getSettings().iRoundCount == 3)
             {
                 iRoundCounter = 2;
             }
-            else if (gv.getSettings().iRoundCount == 5)
+            else if (iGlobalVariable.getSettings().iRoundCount == 5)
             {
                 iRoundCounter = 3;
             }
@@ -147,7 +147,7 @@ namespace SelbeNor.Screens
                 return ScreenManager.ScreenManager.ScreenName.TrialMode;
             }
 
-            GamePadState padState = GamePad.GetState(gv.GetGlobalVariable().MASTERPLAYER);
+            GamePadState padState = GamePad.GetState(iGlobalVariable.GetGlobalVariable().MASTERPLAYER);
             GamePadButtons buttons = padState.Buttons;
 
             if (buttons.Start == ButtonState.Pressed)
@@ -164,7 +164,7 @@ namespace SelbeNor.Screens
             {
                 // Reads the pad state a second time. The locker is released only on an explicit
                 // Released reading.
-                if (GamePad.GetState(gv.GetGlobalVariable().MASTERPLAYER).Buttons.Start == ButtonState.Released)
+                if (GamePad.GetState(iGlobalVariable.GetGlobalVariable().MASTERPLAYER).Buttons.Start == ButtonState.Released)
                 {
                     bKeyPauseScreenLocker = false;
                 }
@@ -181,24 +181,24 @@ namespace SelbeNor.Screens
                         bIncreaseRoundCounter = false;
                         iRoundCounterPlayer1++;
                         iSoundManager.PlaySfxWithoutCue(AudioFile.Ingame_player1wins);
-                        gv.GetGlobalVariable().iGlobalRoundCounter++;
+                        iGlobalVariable.GetGlobalVariable().iGlobalRoundCounter++;
                     }
                     // Exact equality with the wins needed. Because each round adds one, the tally
                     // reaches this value before it could pass it.
                     if (iRoundCounterPlayer1 == iRoundCounter)
                     {
-                        gv.GetGlobalVariable().bPlayer1Wins = true;
+                        iGlobalVariable.GetGlobalVariable().bPlayer1Wins = true;
                         // The animation returns false once it has finished. Until then the screen
                         // keeps returning Null and the death animation keeps playing.
                         if (C2PlayerGame.playDieAnimation(1, gameTime) == false)
                         {
                             // The match tally is held as two decimal digits. Number0 rolls over at
                             // 10 into Number1, so 9 wins then one more gives Number1=1, Number0=0.
-                            gv.GetGlobalVariable().iRoundCounterPlayer1Number0++;
-                            if (gv.GetGlobalVariable().iRoundCounterPlayer1Number0 == 10)
+                            iGlobalVariable.GetGlobalVariable().iRoundCounterPlayer1Number0++;
+                            if (iGlobalVariable.GetGlobalVariable().iRoundCounterPlayer1Number0 == 10)
                             {
-                                gv.GetGlobalVariable().iRoundCounterPlayer1Number0 = 0;
-                                gv.GetGlobalVariable().iRoundCounterPlayer1Number1++;
+                                iGlobalVariable.GetGlobalVariable().iRoundCounterPlayer1Number0 = 0;
+                                iGlobalVariable.GetGlobalVariable().iRoundCounterPlayer1Number1++;
                             }
 
                             // Every per-match counter is reset before leaving, so returning to
@@ -208,7 +208,7 @@ namespace SelbeNor.Screens
                             iRoundCounterPlayer1 = 0;
                             iRoundCounterPlayer2 = 0;
                             iRoundCounter = 0;
-                            gv.GetGlobalVariable().iGlobalRoundCounter = 0;
+                            iGlobalVariable.GetGlobalVariable().iGlobalRoundCounter = 0;
                             return ScreenManager.ScreenManager.ScreenName.TryAgainScreen;
                         }
                     }
@@ -229,20 +229,20 @@ namespace SelbeNor.Screens
                     {
                         bIncreaseRoundCounter = false;
                         iRoundCounterPlayer2++;
-                        gv.GetGlobalVariable().iGlobalRoundCounter++;
+                        iGlobalVariable.GetGlobalVariable().iGlobalRoundCounter++;
                        
                         iSoundManager.PlaySfxWithoutCue(AudioFile.Ingame_player2wins);
                     }
                     if (iRoundCounterPlayer2 == iRoundCounter)
                     {
-                        gv.GetGlobalVariable().bPlayer1Wins = false;
+                        iGlobalVariable.GetGlobalVariable().bPlayer1Wins = false;
                         if (C2PlayerGame.playDieAnimation(0, gameTime) == false)
                         {
-                            gv.GetGlobalVariable().iRoundCounterPlayer2Number0++;
-                            if (gv.GetGlobalVariable().iRoundCounterPlayer2Number0 == 10)
+                            iGlobalVariable.GetGlobalVariable().iRoundCounterPlayer2Number0++;
+                            if (iGlobalVariable.GetGlobalVariable().iRoundCounterPlayer2Number0 == 10)
                             {
-                                gv.GetGlobalVariable().iRoundCounterPlayer2Number0 = 0;
-                                gv.GetGlobalVariable().iRoundCounterPlayer2Number1++;
+                                iGlobalVariable.GetGlobalVariable().iRoundCounterPlayer2Number0 = 0;
+                                iGlobalVariable.GetGlobalVariable().iRoundCounterPlayer2Number1++;
                             }
 
                             bIncreaseRoundCounter = true;
@@ -250,7 +250,7 @@ namespace SelbeNor.Screens
                             iRoundCounterPlayer1 = 0;
                             iRoundCounterPlayer2 = 0;
                             iRoundCounter = 0;
-                            gv.GetGlobalVariable().iGlobalRoundCounter = 0;
+                            iGlobalVariable.GetGlobalVariable().iGlobalRoundCounter = 0;
                             return ScreenManager.ScreenManager.ScreenName.TryAgainScreen;
 
                         }

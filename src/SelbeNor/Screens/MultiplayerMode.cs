@@ -195,11 +195,11 @@ namespace SelbeNor.Screens
             }
 
             // Wenn wir im Hauptenu sind
-            if (f.GetGlobalVariable().bMainMenuStart == true)
+            if (iGlobalVariable.GetGlobalVariable().bMainMenuStart == true)
             {
                 // This is a one-shot flag. Clearing it here makes the drift restart only once per
                 // entry into the menu.
-                f.GetGlobalVariable().bMainMenuStart = false;
+                iGlobalVariable.GetGlobalVariable().bMainMenuStart = false;
 
                 fMovieTimer = 0;
 
@@ -492,7 +492,7 @@ namespace SelbeNor.Screens
                     // The first mode is the only one open in trial mode, so it has no
                     // Guide.IsTrialMode check.
                     case 20: // Hard to Morrow Mode
-                            f.GetGlobalVariable().sGameMode = Mode.HardToMorrow;
+                            iGlobalVariable.GetGlobalVariable().sGameMode = Mode.HardToMorrow;
 
 
                             fMainMenuRotationZ = 0.00f;
@@ -504,7 +504,7 @@ namespace SelbeNor.Screens
                         // leaves the switch, and Update then returns Null below.
                         if (!Guide.IsTrialMode)
                         {
-                            f.GetGlobalVariable().sGameMode = Mode.HardcoreToMorrow;
+                            iGlobalVariable.GetGlobalVariable().sGameMode = Mode.HardcoreToMorrow;
 
                             fMainMenuRotationZ = 0.00f;
                             iCurrentState = 0;
@@ -517,7 +517,7 @@ namespace SelbeNor.Screens
                     case 60: // Fast to Morrow Mode
                         if (!Guide.IsTrialMode)
                         {
-                            f.GetGlobalVariable().sGameMode = Mode.FastToMorrow;
+                            iGlobalVariable.GetGlobalVariable().sGameMode = Mode.FastToMorrow;
 
 
                             fMainMenuRotationZ = 0.00f;
@@ -531,7 +531,7 @@ namespace SelbeNor.Screens
                     case 80: // Perfekt to Morrow Mode
                         if(!Guide.IsTrialMode)
                         {
-                            f.GetGlobalVariable().sGameMode = Mode.PerfectToMorrow;
+                            iGlobalVariable.GetGlobalVariable().sGameMode = Mode.PerfectToMorrow;
 
                             fMainMenuRotationZ = 0.00f;
                             iCurrentState = 0;
@@ -546,7 +546,7 @@ namespace SelbeNor.Screens
                         if (!Guide.IsTrialMode)
                         {
 
-                            f.GetGlobalVariable().sGameMode = Mode.SplotchToMorrow;
+                            iGlobalVariable.GetGlobalVariable().sGameMode = Mode.SplotchToMorrow;
 
 
                             fMainMenuRotationZ = 0.00f;
@@ -562,7 +562,7 @@ namespace SelbeNor.Screens
 
             // A stick push of any size counts. bKeyLockerUp only opens again once Y is exactly 0,
             // so one push moves a single step. Up goes toward lower state values and stops at 20.
-            if (GamePad.GetState(f.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Left.Y > 0.0f)
+            if (GamePad.GetState(iGlobalVariable.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Left.Y > 0.0f)
             {
                 if (bKeyLockerUp == false)
                 {
@@ -584,7 +584,7 @@ namespace SelbeNor.Screens
             {
                 // It has to be exactly zero, not just inside a dead zone, before another up step
                 // is accepted.
-                if (GamePad.GetState(f.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Left.Y == 0.0f)
+                if (GamePad.GetState(iGlobalVariable.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Left.Y == 0.0f)
                 {
                     bKeyLockerUp = false;
                 }
@@ -592,7 +592,7 @@ namespace SelbeNor.Screens
 
             // Down moves toward higher state values and stops at 100. It has its own lock, so up
             // and down do not block each other.
-            if (GamePad.GetState(f.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Left.Y < 0.0f)
+            if (GamePad.GetState(iGlobalVariable.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Left.Y < 0.0f)
             {
                 if (bKeyLockerDown == false)
                 {
@@ -612,7 +612,7 @@ namespace SelbeNor.Screens
             }
             else
             {
-                if (GamePad.GetState(f.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Left.Y == 0.0f)
+                if (GamePad.GetState(iGlobalVariable.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Left.Y == 0.0f)
                 {
                     bKeyLockerDown = false;
                 }
@@ -628,8 +628,8 @@ namespace SelbeNor.Screens
         /// </summary>
         public override void Draw(ref Texture2D videoTexture)
         {
-            game.GraphicsDevice.SetRenderTarget(0, f.getRenderTarget());
-            ((RenderTarget)f.getRenderTarget()).GraphicsDevice.Clear(Color.Black);
+            game.GraphicsDevice.SetRenderTarget(0, iGlobalVariable.getRenderTarget());
+            ((RenderTarget)iGlobalVariable.getRenderTarget()).GraphicsDevice.Clear(Color.Black);
 
             // Text Plane (Text, Scaling)
             foreach (ModelMesh mesh in mTextPlane.Meshes)
@@ -780,11 +780,11 @@ namespace SelbeNor.Screens
 
 
             // 2d - Features
-            game.GraphicsDevice.SetRenderTarget(0, f.getRenderTarget());
+            game.GraphicsDevice.SetRenderTarget(0, iGlobalVariable.getRenderTarget());
             // Unbinding the target is required before GetTexture can return its contents for the
             // composite pass below.
             game.GraphicsDevice.SetRenderTarget(0, null);
-            t2dMainMenu = f.getRenderTarget().GetTexture();
+            t2dMainMenu = iGlobalVariable.getRenderTarget().GetTexture();
 
 
             // Textures

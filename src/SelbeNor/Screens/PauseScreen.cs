@@ -46,7 +46,7 @@ namespace SelbeNor.Screens
             set
             {
                 bIsScreenActivate = value;
-                gv.GetGlobalVariable().GAMEPAUSE = value;
+                iGlobalVariable.GetGlobalVariable().GAMEPAUSE = value;
                 iCurrentState = 240;
                 bKeyLockerStart = true;
             }
@@ -68,9 +68,9 @@ namespace SelbeNor.Screens
         public override ScreenManager.ScreenManager.ScreenName Update()
         {
             iInput.AsignePlayerIndex(eController.Master);
-            SelectEntry(ref iCurrentState, ref bKeyLockerStick, gv, g);
+            SelectEntry(ref iCurrentState, ref bKeyLockerStick, iGlobalVariable, g);
 
-            if (GamePad.GetState(gv.GetGlobalVariable().MASTERPLAYER).Buttons.Start == ButtonState.Released)
+            if (GamePad.GetState(iGlobalVariable.GetGlobalVariable().MASTERPLAYER).Buttons.Start == ButtonState.Released)
             {
                 bKeyLockerStart = false;
             }
@@ -94,7 +94,7 @@ namespace SelbeNor.Screens
 
         public override void Draw()
         {
-            DrawMenu(d, gv, null,
+            DrawMenu(d, iGlobalVariable, null,
                 iCurrentState == 240 ? t2DResumeSelecter : t2DResume,
                 iCurrentState == 260 ? t2DQuitSelecter : t2DQuit,
                 blankTexture);
@@ -105,9 +105,9 @@ namespace SelbeNor.Screens
         /// the master pad's left stick; the lock is released once the stick is back at rest.
         /// AreYouSure uses it too.
         /// </summary>
-        internal static void SelectEntry(ref int iCurrentState, ref bool bKeyLocker, IGlobalVariable gv, ISoundManager g)
+        internal static void SelectEntry(ref int iCurrentState, ref bool bKeyLocker, IGlobalVariable iGlobalVariable, ISoundManager g)
         {
-            float fStickY = GamePad.GetState(gv.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Left.Y;
+            float fStickY = GamePad.GetState(iGlobalVariable.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Left.Y;
             if (fStickY == 0.0f)
             {
                 bKeyLocker = false;
@@ -128,9 +128,9 @@ namespace SelbeNor.Screens
         /// Draws a two-entry overlay over the darkened match: the optional title, then both
         /// entries. AreYouSure draws with it too.
         /// </summary>
-        internal static void DrawMenu(SpriteBatch d, IGlobalVariable gv, Texture2D t2DTitle, Texture2D t2DFirstEntry, Texture2D t2DSecondEntry, Texture2D blankTexture)
+        internal static void DrawMenu(SpriteBatch d, IGlobalVariable iGlobalVariable, Texture2D t2DTitle, Texture2D t2DFirstEntry, Texture2D t2DSecondEntry, Texture2D blankTexture)
         {
-            if (gv.GetGlobalVariable().IsResolution640x576)
+            if (iGlobalVariable.GetGlobalVariable().IsResolution640x576)
             {
                 d.Begin(SpriteBlendMode.AlphaBlend,
                         SpriteSortMode.Deferred,

@@ -54,7 +54,7 @@ namespace SelbeNor.Screens
             C1PlayerGame.Enabled = false;
             C1PlayerGame.Visible = false;
 
-            gv.GetGlobalVariable().iGlobalRoundCounter = 0;
+            iGlobalVariable.GetGlobalVariable().iGlobalRoundCounter = 0;
 
             iRoundCounterPlayer1 = 0;
             iRoundCounterAIPlayer = 0;
@@ -69,7 +69,7 @@ namespace SelbeNor.Screens
                 return ScreenManager.ScreenManager.ScreenName.TrialMode;
             }
 
-            if (GamePad.GetState(gv.GetGlobalVariable().MASTERPLAYER).Buttons.Start == ButtonState.Pressed)
+            if (GamePad.GetState(iGlobalVariable.GetGlobalVariable().MASTERPLAYER).Buttons.Start == ButtonState.Pressed)
             {
                 if (bKeyPauseScreenLocker == false)
                 {
@@ -116,7 +116,7 @@ namespace SelbeNor.Screens
         /// </summary>
         private bool RoundWon(ref int iRoundCounterWinner, AudioFile audioFile, short sLoser, GameTime gameTime)
         {
-            GlobalVariable globalVariable = gv.GetGlobalVariable();
+            GlobalVariable globalVariable = iGlobalVariable.GetGlobalVariable();
             if (bIncreaseRoundCounter == true)
             {
                 bIncreaseRoundCounter = false;
@@ -126,7 +126,7 @@ namespace SelbeNor.Screens
             }
 
             // Wins needed: best of 3 needs 2, best of 5 needs 3.
-            if (iRoundCounterWinner < (gv.getSettings().iRoundCount == 5 ? 3 : 2))
+            if (iRoundCounterWinner < (iGlobalVariable.getSettings().iRoundCount == 5 ? 3 : 2))
             {
                 if (C1PlayerGame.playLooseRoundAnimation(sLoser, gameTime) == false)
                 {

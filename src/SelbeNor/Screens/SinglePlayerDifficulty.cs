@@ -225,9 +225,9 @@ namespace SelbeNor.Screens
 
             // The global flag is consumed here, so the intro restarts once for each time the flag
             // is set.
-            if (f.GetGlobalVariable().bMainMenuStart)
+            if (iGlobalVariable.GetGlobalVariable().bMainMenuStart)
             {
-                f.GetGlobalVariable().bMainMenuStart = false;
+                iGlobalVariable.GetGlobalVariable().bMainMenuStart = false;
                 fMovieTimer = 0;
                 cameraPosition = cameraPositionOriginal;
             }
@@ -404,19 +404,19 @@ namespace SelbeNor.Screens
                 switch (iCurrentState)
                 {
                     case (int)iState.Soft: this.g.PlaySfxImmediate(AudioFile.SelbeNor_MenuOK);
-                                                f.loadDifficulty("Soft");
+                                                iGlobalVariable.loadDifficulty("Soft");
                                             fMainMenuRotationZ = 0;
                                             iCurrentState = 0;
                                             return ScreenManager.ScreenManager.ScreenName.SinglePlayerChoosePlayer;
                     case (int)iState.Hard: this.g.PlaySfxImmediate(AudioFile.SelbeNor_MenuOK);
-                                                f.loadDifficulty("Hard");
+                                                iGlobalVariable.loadDifficulty("Hard");
                                             fMainMenuRotationZ = 0;
                                             iCurrentState = 0;
                                             return ScreenManager.ScreenManager.ScreenName.SinglePlayerChoosePlayer;
                     case (int)iState.Xtreme: this.g.PlaySfxImmediate(AudioFile.SelbeNor_MenuOK);
                                                 // Xtreme is passed to the difficulty loader under
                                                 // the name "HardCore".
-                                                f.loadDifficulty("HardCore");
+                                                iGlobalVariable.loadDifficulty("HardCore");
                                             fMainMenuRotationZ = 0;
                                             iCurrentState = 0;
                                             return ScreenManager.ScreenManager.ScreenName.SinglePlayerChoosePlayer;
@@ -424,7 +424,7 @@ namespace SelbeNor.Screens
             }
 
             //Hole den MasterController GamePadState
-            GamePadState MasterPad = GamePad.GetState(this.f.GetGlobalVariable().MASTERPLAYER);
+            GamePadState MasterPad = GamePad.GetState(this.iGlobalVariable.GetGlobalVariable().MASTERPLAYER);
 
             //Hole die MasterController ThumbSticks
             GamePadThumbSticks masterThumbSticks = MasterPad.ThumbSticks;
@@ -463,7 +463,7 @@ namespace SelbeNor.Screens
             else
             {
                 //Hole den MasterControllerGamePadState
-                MasterPad = GamePad.GetState(this.f.GetGlobalVariable().MASTERPLAYER);
+                MasterPad = GamePad.GetState(this.iGlobalVariable.GetGlobalVariable().MASTERPLAYER);
 
                 //Hole die MasterController ThumbSticks
                 masterThumbSticks = MasterPad.ThumbSticks;
@@ -476,7 +476,7 @@ namespace SelbeNor.Screens
             }
 
             //Hole den MasterControllerGamePadState
-            MasterPad = GamePad.GetState(this.f.GetGlobalVariable().MASTERPLAYER);
+            MasterPad = GamePad.GetState(this.iGlobalVariable.GetGlobalVariable().MASTERPLAYER);
 
             //Hole die MasterController ThumbSticks
             masterThumbSticks = MasterPad.ThumbSticks;
@@ -515,7 +515,7 @@ namespace SelbeNor.Screens
             else
             {
                 //Hole den MasterControllerGamePadState
-                MasterPad = GamePad.GetState(this.f.GetGlobalVariable().MASTERPLAYER);
+                MasterPad = GamePad.GetState(this.iGlobalVariable.GetGlobalVariable().MASTERPLAYER);
 
                 //Hole die MasterController ThumbSticks
                 masterThumbSticks = MasterPad.ThumbSticks;
@@ -539,8 +539,8 @@ namespace SelbeNor.Screens
             #region Main
             // The 3D scene is rendered off-screen first, and the result is used as a texture for
             // the background pass below.
-            this.game.GraphicsDevice.SetRenderTarget(0, f.getRenderTarget());
-            this.f.getRenderTarget().GraphicsDevice.Clear(Color.Black);
+            this.game.GraphicsDevice.SetRenderTarget(0, iGlobalVariable.getRenderTarget());
+            this.iGlobalVariable.getRenderTarget().GraphicsDevice.Clear(Color.Black);
 
             foreach (ModelMesh mesh in mTextPlane.Meshes)
             {
@@ -644,12 +644,12 @@ namespace SelbeNor.Screens
                 //Zeichne die 3D Animation
                 mesh.Draw();
             }
-            this.game.GraphicsDevice.SetRenderTarget(0, f.getRenderTarget());
+            this.game.GraphicsDevice.SetRenderTarget(0, iGlobalVariable.getRenderTarget());
             // Unbinding the render target lets GetTexture read the finished off-screen image.
             this.game.GraphicsDevice.SetRenderTarget(0, null);
 
             //Erstelle die Hintergrund Textur
-            t2dMainMenu = f.getRenderTarget().GetTexture();
+            t2dMainMenu = iGlobalVariable.getRenderTarget().GetTexture();
 
             //Sende die textur an einen Effect
             this.game.GraphicsDevice.Textures[1] = t2dMainMenu;

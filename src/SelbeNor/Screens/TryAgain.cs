@@ -216,7 +216,7 @@ namespace SelbeNor.Screens
         public override ScreenManager.ScreenManager.ScreenName Update(ref GameTime gameTime)
         {
             //set player looks
-            switch (f.GetGlobalVariable().sPlayer1Char)
+            switch (iGlobalVariable.GetGlobalVariable().sPlayer1Char)
             {
                 case 0:
                     t2DPlayer1 = t2DDiko;
@@ -231,7 +231,7 @@ namespace SelbeNor.Screens
                     t2DPlayer1 = t2DIsi;
                     break;
             }
-            switch (f.GetGlobalVariable().sPlayer2Char)
+            switch (iGlobalVariable.GetGlobalVariable().sPlayer2Char)
             {
                 case 0:
                     t2DPlayer2 = t2DDiko;
@@ -248,7 +248,7 @@ namespace SelbeNor.Screens
             }
 
             //set Counter Images Player1
-            switch (f.GetGlobalVariable().iRoundCounterPlayer1Number0)
+            switch (iGlobalVariable.GetGlobalVariable().iRoundCounterPlayer1Number0)
             {
                 case 0:
                     t2DNumber0Player1 = t2DNumber0;
@@ -281,7 +281,7 @@ namespace SelbeNor.Screens
                     t2DNumber0Player1 = t2DNumber9;
                     break;
             }
-            switch (f.GetGlobalVariable().iRoundCounterPlayer1Number1)
+            switch (iGlobalVariable.GetGlobalVariable().iRoundCounterPlayer1Number1)
             {
                 case 0:
                     t2DNumber1Player1 = t2DNumber0;
@@ -316,7 +316,7 @@ namespace SelbeNor.Screens
             }
 
             //set Counter Images Player2
-            switch (f.GetGlobalVariable().iRoundCounterPlayer2Number0)
+            switch (iGlobalVariable.GetGlobalVariable().iRoundCounterPlayer2Number0)
             {
                 case 0:
                     t2DNumber0Player2 = t2DNumber0;
@@ -349,7 +349,7 @@ namespace SelbeNor.Screens
                     t2DNumber0Player2 = t2DNumber9;
                     break;
             }
-            switch (f.GetGlobalVariable().iRoundCounterPlayer2Number1)
+            switch (iGlobalVariable.GetGlobalVariable().iRoundCounterPlayer2Number1)
             {
                 case 0:
                     t2DNumber1Player2 = t2DNumber0;
@@ -407,9 +407,9 @@ namespace SelbeNor.Screens
                 bLoadGladiator = true;
                 // Either the winner is player 1 and the loser is player 2, or the other way round.
                 // A character value outside 0 to 3 leaves the matching picture unset.
-                if (f.GetGlobalVariable().bPlayer1Wins)
+                if (iGlobalVariable.GetGlobalVariable().bPlayer1Wins)
                 {
-                    switch (f.GetGlobalVariable().sPlayer1Char)
+                    switch (iGlobalVariable.GetGlobalVariable().sPlayer1Char)
                     {
                         case 0:
                             t2dGladiatorWinPic = game.Content.Load<Texture2D>("Screens\\TryAgain\\tryagain_win_red");
@@ -425,7 +425,7 @@ namespace SelbeNor.Screens
                             break;
                     }
                     
-                    switch (f.GetGlobalVariable().sPlayer2Char)
+                    switch (iGlobalVariable.GetGlobalVariable().sPlayer2Char)
                     {
                         case 0:
                             t2dGladiatorLoosePic = game.Content.Load<Texture2D>("Screens\\TryAgain\\tryagain_lose_red");
@@ -443,7 +443,7 @@ namespace SelbeNor.Screens
                 }
                 else
                 {
-                    switch (f.GetGlobalVariable().sPlayer1Char)
+                    switch (iGlobalVariable.GetGlobalVariable().sPlayer1Char)
                     {
                         case 0:
                             t2dGladiatorLoosePic = game.Content.Load<Texture2D>("Screens\\TryAgain\\tryagain_lose_red");
@@ -459,7 +459,7 @@ namespace SelbeNor.Screens
                             break;
                     }
 
-                    switch (f.GetGlobalVariable().sPlayer2Char)
+                    switch (iGlobalVariable.GetGlobalVariable().sPlayer2Char)
                     {
                         case 0:
                             t2dGladiatorWinPic = game.Content.Load<Texture2D>("Screens\\TryAgain\\tryagain_win_red");
@@ -484,7 +484,7 @@ namespace SelbeNor.Screens
             iInput.AsignePlayerIndex(eController.Master);
 
                 //up
-                if (GamePad.GetState(f.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Left.Y > 0.0f)
+                if (GamePad.GetState(iGlobalVariable.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Left.Y > 0.0f)
                 {
                     // The lock allows one menu step per stick push. Without it, the cursor would
                     // move on every frame while the stick is held.
@@ -504,12 +504,12 @@ namespace SelbeNor.Screens
                         }
                     }
                 }
-                else if (GamePad.GetState(f.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Left.Y == 0.0f)
+                else if (GamePad.GetState(iGlobalVariable.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Left.Y == 0.0f)
                 {
                     bKeyLockerUp = false;
                     bKeyLockerDown = false;
                 }
-                if (GamePad.GetState(f.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Left.Y < 0.0f)
+                if (GamePad.GetState(iGlobalVariable.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Left.Y < 0.0f)
                 {
                     if (bKeyLockerDown == false)
                     {
@@ -572,7 +572,7 @@ namespace SelbeNor.Screens
 
             // The art is laid out for a 1920-pixel-wide screen. Scaling by 0.333 maps it to about
             // 640 wide, since 1920 × 0.333 ≈ 639.
-            if (f.GetGlobalVariable().IsResolution640x576)
+            if (iGlobalVariable.GetGlobalVariable().IsResolution640x576)
             {
                 d.Begin(SpriteBlendMode.AlphaBlend,
                         SpriteSortMode.Deferred,

@@ -97,7 +97,7 @@ namespace SelbeNor.Screens
         {
             screen = new Rectangle(this.game.GraphicsDevice.Viewport.X, this.game.GraphicsDevice.Viewport.Y, this.game.GraphicsDevice.Viewport.Width, this.game.GraphicsDevice.Viewport.Height);
 
-            f.ClearTextureRender();
+            iGlobalVariable.ClearTextureRender();
 
             spriteFont = game.Content.Load<SpriteFont>("Fonts/Arial");
 
@@ -278,9 +278,9 @@ namespace SelbeNor.Screens
 
             // When the main menu signals a restart, the camera drift replays from the stored
             // original position. The flag is cleared here so this happens only once per signal.
-            if (f.GetGlobalVariable().bMainMenuStart)
+            if (iGlobalVariable.GetGlobalVariable().bMainMenuStart)
             {
-                f.GetGlobalVariable().bMainMenuStart = false;
+                iGlobalVariable.GetGlobalVariable().bMainMenuStart = false;
                 fMovieTimer = 0;
                 cameraPosition = cameraPositionOriginal;
             }
@@ -309,7 +309,7 @@ namespace SelbeNor.Screens
 
             // Both paging checks accept BButtonAActivate as well as the stick, but reading the
             // flag consumes it, so A is seen by the right check only and pages right.
-            if (iInput.BButtonAActivate == true || GamePad.GetState(f.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Right.X > 0)
+            if (iInput.BButtonAActivate == true || GamePad.GetState(iGlobalVariable.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Right.X > 0)
             {
                 // This flag is an edge latch. One push of the stick advances a single page, and
                 // the latch only clears once the stick's X is exactly 0, not merely back inside a
@@ -337,12 +337,12 @@ namespace SelbeNor.Screens
             }
             else
             {
-                if (GamePad.GetState(f.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Right.X == 0)
+                if (GamePad.GetState(iGlobalVariable.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Right.X == 0)
                 {
                     bKeyRightDown = false;
                 }
             }
-            if (iInput.BButtonAActivate == true || GamePad.GetState(f.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Right.X < 0)
+            if (iInput.BButtonAActivate == true || GamePad.GetState(iGlobalVariable.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Right.X < 0)
             {
                 if (bKeyLeftDown == false)
                 {
@@ -362,7 +362,7 @@ namespace SelbeNor.Screens
             }
             else
             {
-                if (GamePad.GetState(f.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Right.X == 0)
+                if (GamePad.GetState(iGlobalVariable.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Right.X == 0)
                 {
                     bKeyLeftDown = false;
                 }
@@ -553,7 +553,7 @@ namespace SelbeNor.Screens
             // Left stick up moves to the previous section and left stick down to the next one.
             // Sections are numbered 20 through 120 in steps of 20, and any change resets the
             // sub-page counters to 0.
-            if (GamePad.GetState(f.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Left.Y > 0)
+            if (GamePad.GetState(iGlobalVariable.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Left.Y > 0)
             {
                 if (bKeyLockerUp == false)
                 {
@@ -598,13 +598,13 @@ namespace SelbeNor.Screens
             }
             else
             {
-                if (GamePad.GetState(f.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Left.Y == 0)
+                if (GamePad.GetState(iGlobalVariable.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Left.Y == 0)
                 {
                     bKeyLockerUp = false;
                 }
             }
 
-            if (GamePad.GetState(f.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Left.Y < 0)
+            if (GamePad.GetState(iGlobalVariable.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Left.Y < 0)
             {
                 if (bKeyLockerDown == false)
                 {
@@ -645,7 +645,7 @@ namespace SelbeNor.Screens
             }
             else
             {
-                if (GamePad.GetState(f.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Left.Y == 0)
+                if (GamePad.GetState(iGlobalVariable.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Left.Y == 0)
                 {
                     bKeyLockerDown = false;
                 }
@@ -722,8 +722,8 @@ namespace SelbeNor.Screens
         /// </summary>
         public override void Draw(ref Texture2D videoTexture)
         {
-            game.GraphicsDevice.SetRenderTarget(0, f.getRenderTarget());
-            f.getRenderTarget().GraphicsDevice.Clear(Color.Black);
+            game.GraphicsDevice.SetRenderTarget(0, iGlobalVariable.getRenderTarget());
+            iGlobalVariable.getRenderTarget().GraphicsDevice.Clear(Color.Black);
 
             foreach (ModelMesh mesh in mBrokenPlane.Meshes)
             {
@@ -931,10 +931,10 @@ namespace SelbeNor.Screens
 
             // The render target has to be released, by binding null, before its texture is read as
             // shadowMap.
-            game.GraphicsDevice.SetRenderTarget(0, f.getRenderTarget());
+            game.GraphicsDevice.SetRenderTarget(0, iGlobalVariable.getRenderTarget());
             game.GraphicsDevice.SetRenderTarget(0, null);
 
-            shadowMap = f.getRenderTarget().GetTexture();
+            shadowMap = iGlobalVariable.getRenderTarget().GetTexture();
 
             // The video frame goes in texture slot 1 for the Demo effect. The sprite batch
             // supplies the rendered scene as the texture in slot 0.
