@@ -55,15 +55,15 @@ namespace SelbeNor.Screens
 
             if (iInput.BButtonBActivate)
             {
-                g.PlaySfxImmediate(AudioFile.SelbeNor_MenuBack);
+                iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_MenuBack);
                 return ScreenManager.ScreenManager.ScreenName.PauseScreen;
             }
 
-            PauseScreen.SelectEntry(ref iCurrentState, ref bKeyLockerStick, iGlobalVariable, g);
+            PauseScreen.SelectEntry(ref iCurrentState, ref bKeyLockerStick, iGlobalVariable, iSoundManager);
 
             if (iInput.BButtonAActivate)
             {
-                g.PlaySfxImmediate(AudioFile.SelbeNor_MenuOK);
+                iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_MenuOK);
                 if (iCurrentState == 240)
                 {
                     return ScreenManager.ScreenManager.ScreenName.MainMenu;

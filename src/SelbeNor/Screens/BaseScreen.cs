@@ -32,7 +32,6 @@ namespace SelbeNor.Screens
         /// Other names the screens use for the services and the sprite batch above.
         /// </summary>
         protected IGlobalVariable globals { get { return iGlobalVariable; } }
-        protected ISoundManager g { get { return iSoundManager; } }
         protected SpriteBatch d { get { return sb; } set { sb = value; } }
         protected SpriteBatch spriteBatch { get { return sb; } set { sb = value; } }
         protected SpriteBatch _spriteBatch { get { return sb; } }

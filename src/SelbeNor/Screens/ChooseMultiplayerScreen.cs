@@ -178,7 +178,7 @@ namespace SelbeNor.Screens
                     iGlobalVariable.GetGlobalVariable().SECONDARYPLAYER = pad;
                     iGlobalVariable.GetGlobalVariable().SETSECONDARYCONTROLLE = true;
                     ResetPlayer(1);
-                    g.PlaySfxImmediate(AudioFile.SelbeNor_MenuOK);
+                    iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_MenuOK);
                     return;
                 }
             }
@@ -206,7 +206,7 @@ namespace SelbeNor.Screens
             #region B Button
             if (iInput.BButtonBActivate == true)
             {
-                g.PlaySfxWithoutCue(AudioFile.SelbeNor_MenuBack);
+                iSoundManager.PlaySfxWithoutCue(AudioFile.SelbeNor_MenuBack);
                 if (iChooseState[i] == 0)
                 {
                     return true;
@@ -218,7 +218,7 @@ namespace SelbeNor.Screens
             #region A Button
             if (iInput.BButtonAActivate == true && iChooseState[i] < 2)
             {
-                g.PlaySfxImmediate(AudioFile.SelbeNor_PlayerChoose);
+                iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_PlayerChoose);
                 if (iChooseState[i] == 0)
                 {
                     iHandicap[i] = 100;
@@ -243,7 +243,7 @@ namespace SelbeNor.Screens
         {
             if (Guide.IsTrialMode)
             {
-                g.PlaySfxImmediate(AudioFile.SelbeNor_MenuBack);
+                iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_MenuBack);
                 return;
             }
             if (iChooseState[i] == 0)
@@ -252,7 +252,7 @@ namespace SelbeNor.Screens
                 if (iFighter >= (int)PlayerSkills.Diko && iFighter <= (int)PlayerSkills.Isi)
                 {
                     sDecision[i] = (short)iFighter;
-                    g.PlaySfxImmediate(AudioFile.SelbeNor_Playerchange);
+                    iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_Playerchange);
                 }
             }
             else if (iChooseState[i] == 1)
@@ -261,7 +261,7 @@ namespace SelbeNor.Screens
                 if (iIndex >= 0 && iIndex < iHandicapValues.Length)
                 {
                     iHandicap[i] = iHandicapValues[iIndex];
-                    g.PlaySfxImmediate(iDirection < 0 ? AudioFile.SelbeNor_HandicapDown : AudioFile.SelbeNor_HandicapUp);
+                    iSoundManager.PlaySfxImmediate(iDirection < 0 ? AudioFile.SelbeNor_HandicapDown : AudioFile.SelbeNor_HandicapUp);
                 }
             }
         }

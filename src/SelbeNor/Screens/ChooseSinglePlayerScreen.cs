@@ -318,15 +318,15 @@ namespace SelbeNor.Screens
                             switch (iCurrentState)
                             {
                                 case 40:
-                                    g.PlaySfxImmediate(AudioFile.SelbeNor_Playerchange);
+                                    iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_Playerchange);
                                     iCurrentState = 20;
                                     break;
                                 case 20:
-                                    g.PlaySfxImmediate(AudioFile.SelbeNor_Playerchange);
+                                    iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_Playerchange);
                                     iCurrentState = 0;
                                     break;
                                 case 60:
-                                    g.PlaySfxImmediate(AudioFile.SelbeNor_Playerchange);
+                                    iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_Playerchange);
                                     iCurrentState = 40;
                                     break;
                             }
@@ -341,7 +341,7 @@ namespace SelbeNor.Screens
                             // opponent's. 75 has no case, so it is the floor.
                             switch (iCurrentChooseState == 1 ? iHandicapPlayer1 : iHandicapPlayer2)
                             {
-                                case 100: g.PlaySfxImmediate(AudioFile.SelbeNor_HandicapDown);
+                                case 100: iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_HandicapDown);
                                     if (iCurrentChooseState == 1)
                                     {
                                         iHandicapPlayer1 = 75;
@@ -351,7 +351,7 @@ namespace SelbeNor.Screens
                                         iHandicapPlayer2 = 75;
                                     }
                                     break;
-                                case 150: g.PlaySfxImmediate(AudioFile.SelbeNor_HandicapDown);
+                                case 150: iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_HandicapDown);
                                     if (iCurrentChooseState == 1)
                                     {
                                         iHandicapPlayer1 = 100;
@@ -386,7 +386,7 @@ namespace SelbeNor.Screens
                     if (!bKeyLockerLeft)
                     {
                         bKeyLockerLeft = true;
-                        g.PlaySfxImmediate(AudioFile.SelbeNor_MenuBack);
+                        iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_MenuBack);
                     }
                 }
                 else
@@ -454,15 +454,15 @@ namespace SelbeNor.Screens
                                 switch (iCurrentState)
                                 {
                                     case 0:
-                                        g.PlaySfxImmediate(AudioFile.SelbeNor_Playerchange);
+                                        iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_Playerchange);
                                         iCurrentState = 20;
                                         break;
                                     case 20:
-                                        g.PlaySfxImmediate(AudioFile.SelbeNor_Playerchange);
+                                        iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_Playerchange);
                                         iCurrentState = 40;
                                         break;
                                     case 40:
-                                        g.PlaySfxImmediate(AudioFile.SelbeNor_Playerchange);
+                                        iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_Playerchange);
                                         iCurrentState = 60;
                                         break;
                                 }
@@ -476,7 +476,7 @@ namespace SelbeNor.Screens
                             bKeyLockerRight = true;
                             switch (iCurrentChooseState == 1 ? iHandicapPlayer1 : iHandicapPlayer2)
                             {
-                                case 75: g.PlaySfxImmediate(AudioFile.SelbeNor_HandicapUp);
+                                case 75: iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_HandicapUp);
                                     if (iCurrentChooseState == 1)
                                     {
                                         iHandicapPlayer1 = 100;
@@ -486,7 +486,7 @@ namespace SelbeNor.Screens
                                         iHandicapPlayer2 = 100;
                                     }
                                     break;
-                                case 100: g.PlaySfxImmediate(AudioFile.SelbeNor_HandicapUp);
+                                case 100: iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_HandicapUp);
                                     if (iCurrentChooseState == 1)
                                     {
                                         iHandicapPlayer1 = 150;
@@ -508,7 +508,7 @@ namespace SelbeNor.Screens
                     if (!bKeyLockerRight)
                     {
                         bKeyLockerRight = true;
-                        g.PlaySfxImmediate(AudioFile.SelbeNor_MenuBack);
+                        iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_MenuBack);
                     }
                 }
             }
@@ -535,7 +535,7 @@ namespace SelbeNor.Screens
                         CPlayer1 = null;
                         CPlayer2 = null;
                         GC.Collect();
-                        g.PlaySfxWithoutCue(AudioFile.SelbeNor_MenuBack);
+                        iSoundManager.PlaySfxWithoutCue(AudioFile.SelbeNor_MenuBack);
                         // The return happens before the animation updates at the end of Update,
                         // which would otherwise dereference the now-null fighters.
                         return SelbeNor.ScreenManager.ScreenManager.ScreenName.SinglePlayerDifficulty;
@@ -547,15 +547,15 @@ namespace SelbeNor.Screens
                         iCurrentState = 0;
                         sDecisionPlayer1 = 0;
                         sDecisionPlayer2 = 0;
-                        g.PlaySfxWithoutCue(AudioFile.SelbeNor_MenuBack);
+                        iSoundManager.PlaySfxWithoutCue(AudioFile.SelbeNor_MenuBack);
                         break;
                     case 2:
                         iCurrentChooseState = 1;
-                        g.PlaySfxWithoutCue(AudioFile.SelbeNor_MenuBack);
+                        iSoundManager.PlaySfxWithoutCue(AudioFile.SelbeNor_MenuBack);
                         break;
                     case 3:
                             iCurrentChooseState = 2;
-                            g.PlaySfxWithoutCue(AudioFile.SelbeNor_MenuBack);
+                            iSoundManager.PlaySfxWithoutCue(AudioFile.SelbeNor_MenuBack);
                             // Trial mode reached state 3 straight from 0, so going back also jumps
                             // straight to 0.
                             if (Guide.IsTrialMode)
@@ -578,7 +578,7 @@ namespace SelbeNor.Screens
                         iHandicapPlayer1 = 100;
                         iCurrentChooseState = 1;
                         CPlayer1.Animation.StartAnimation(AnimationType.WinRound);
-                        g.PlaySfxImmediate(AudioFile.SelbeNor_PlayerChoose);
+                        iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_PlayerChoose);
                         if (Guide.IsTrialMode)
                         {
                             // Trial mode skips both handicap and opponent choices and fixes both
@@ -598,17 +598,17 @@ namespace SelbeNor.Screens
                         }
                         // The cursor restarts at Diko for the opponent pick.
                         iCurrentState = 0;
-                        g.PlaySfxImmediate(AudioFile.SelbeNor_PlayerChoose);
+                        iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_PlayerChoose);
                         break;
                     case 2:
                         iCurrentChooseState = 3;
                         iHandicapPlayer2 = 100;
                         CPlayer2.Animation.StartAnimation(AnimationType.WinRound);
-                        g.PlaySfxImmediate(AudioFile.SelbeNor_PlayerChoose);
+                        iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_PlayerChoose);
 
                         break;
                     case 3:
-                        g.PlaySfxImmediate(AudioFile.SelbeNor_PlayerChoose);
+                        iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_PlayerChoose);
                         //End Screen --> Start Game
                         int iPlayer1 = 0, iPlayer2 = 0;
                         // Example: iPlayerDesicion 40 and iCurrentState 20 give Gooze against

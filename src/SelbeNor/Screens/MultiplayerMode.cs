@@ -474,7 +474,7 @@ namespace SelbeNor.Screens
             // StartNewGame and no mode is stored.
             if (iInput.BButtonBActivate)
             {
-                g.PlaySfxImmediate(AudioFile.SelbeNor_MenuBack);
+                iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_MenuBack);
                 Activate = false;
                 // Resets the rotation and sets the state to 0, which no switch handles. The
                 // Activate setter has already put 20 there, and this line then overwrites it.
@@ -497,7 +497,7 @@ namespace SelbeNor.Screens
 
                             fMainMenuRotationZ = 0.00f;
                             iCurrentState = 0;
-                            this.g.PlaySfxImmediate(AudioFile.SelbeNor_MenuOK);
+                            this.iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_MenuOK);
                             return ScreenManager.ScreenManager.ScreenName.MultiplayerChoosePlayer;
                     case 40: // Hardcore to Morrow Mode
                         // Trial players get the back sound and stay on this screen. The break
@@ -508,11 +508,11 @@ namespace SelbeNor.Screens
 
                             fMainMenuRotationZ = 0.00f;
                             iCurrentState = 0;
-                            this.g.PlaySfxImmediate(AudioFile.SelbeNor_MenuOK);
+                            this.iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_MenuOK);
 
                             return ScreenManager.ScreenManager.ScreenName.MultiplayerChoosePlayer;
                         }
-                        else { this.g.PlaySfxImmediate(AudioFile.SelbeNor_MenuBack); break; }
+                        else { this.iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_MenuBack); break; }
 
                     case 60: // Fast to Morrow Mode
                         if (!Guide.IsTrialMode)
@@ -523,10 +523,10 @@ namespace SelbeNor.Screens
                             fMainMenuRotationZ = 0.00f;
                             iCurrentState = 0;
 
-                            this.g.PlaySfxImmediate(AudioFile.SelbeNor_MenuOK);
+                            this.iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_MenuOK);
                             return ScreenManager.ScreenManager.ScreenName.MultiplayerChoosePlayer;
                         }
-                        else { this.g.PlaySfxImmediate(AudioFile.SelbeNor_MenuBack); break; }
+                        else { this.iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_MenuBack); break; }
 
                     case 80: // Perfekt to Morrow Mode
                         if(!Guide.IsTrialMode)
@@ -536,10 +536,10 @@ namespace SelbeNor.Screens
                             fMainMenuRotationZ = 0.00f;
                             iCurrentState = 0;
 
-                            this.g.PlaySfxImmediate(AudioFile.SelbeNor_MenuOK);
+                            this.iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_MenuOK);
                             return ScreenManager.ScreenManager.ScreenName.MultiplayerChoosePlayer;
                         }
-                        else { this.g.PlaySfxImmediate(AudioFile.SelbeNor_MenuBack); break; }
+                        else { this.iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_MenuBack); break; }
 
                     case 100: // Splotch to Morrow Mode
 
@@ -552,10 +552,10 @@ namespace SelbeNor.Screens
                             fMainMenuRotationZ = 0.00f;
                             iCurrentState = 0;
 
-                            this.g.PlaySfxImmediate(AudioFile.SelbeNor_MenuOK);
+                            this.iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_MenuOK);
                             return ScreenManager.ScreenManager.ScreenName.MultiplayerChoosePlayer;
                         }
-                        else { this.g.PlaySfxImmediate(AudioFile.SelbeNor_MenuBack); break; }
+                        else { this.iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_MenuBack); break; }
                 }
             }
 
@@ -571,10 +571,10 @@ namespace SelbeNor.Screens
 
                     switch (iCurrentState)
                     {
-                        case 40: { this.g.PlaySfxImmediate(AudioFile.SelbeNor_ButtonChange); iCurrentState = 20; break; }
-                        case 60: { this.g.PlaySfxImmediate(AudioFile.SelbeNor_ButtonChange); iCurrentState = 40; break; }
-                        case 80: { this.g.PlaySfxImmediate(AudioFile.SelbeNor_ButtonChange); iCurrentState = 60; break; }
-                        case 100: { this.g.PlaySfxImmediate(AudioFile.SelbeNor_ButtonChange); iCurrentState = 80; break; }
+                        case 40: { this.iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_ButtonChange); iCurrentState = 20; break; }
+                        case 60: { this.iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_ButtonChange); iCurrentState = 40; break; }
+                        case 80: { this.iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_ButtonChange); iCurrentState = 60; break; }
+                        case 100: { this.iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_ButtonChange); iCurrentState = 80; break; }
 
                     }
 
@@ -602,10 +602,10 @@ namespace SelbeNor.Screens
 
                     switch (iCurrentState)
                     {
-                        case 20: { this.g.PlaySfxImmediate(AudioFile.SelbeNor_ButtonChange); iCurrentState = 40; break; }
-                        case 40: { this.g.PlaySfxImmediate(AudioFile.SelbeNor_ButtonChange); iCurrentState = 60; break; }
-                        case 60: { this.g.PlaySfxImmediate(AudioFile.SelbeNor_ButtonChange); iCurrentState = 80; break; }
-                        case 80: { this.g.PlaySfxImmediate(AudioFile.SelbeNor_ButtonChange); iCurrentState = 100; break; }
+                        case 20: { this.iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_ButtonChange); iCurrentState = 40; break; }
+                        case 40: { this.iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_ButtonChange); iCurrentState = 60; break; }
+                        case 60: { this.iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_ButtonChange); iCurrentState = 80; break; }
+                        case 80: { this.iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_ButtonChange); iCurrentState = 100; break; }
 
                     }
                 }

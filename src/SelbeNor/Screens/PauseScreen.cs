@@ -68,7 +68,7 @@ namespace SelbeNor.Screens
         public override ScreenManager.ScreenManager.ScreenName Update()
         {
             iInput.AsignePlayerIndex(eController.Master);
-            SelectEntry(ref iCurrentState, ref bKeyLockerStick, iGlobalVariable, g);
+            SelectEntry(ref iCurrentState, ref bKeyLockerStick, iGlobalVariable, iSoundManager);
 
             if (GamePad.GetState(iGlobalVariable.GetGlobalVariable().MASTERPLAYER).Buttons.Start == ButtonState.Released)
             {
@@ -81,7 +81,7 @@ namespace SelbeNor.Screens
 
             if (iInput.BButtonAActivate)
             {
-                g.PlaySfxImmediate(AudioFile.SelbeNor_MenuOK);
+                iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_MenuOK);
                 if (iCurrentState == 240)
                 {
                     return ScreenManager.ScreenManager.ScreenName.PauseScreenOff;
@@ -105,7 +105,7 @@ namespace SelbeNor.Screens
         /// the master pad's left stick; the lock is released once the stick is back at rest.
         /// AreYouSure uses it too.
         /// </summary>
-        internal static void SelectEntry(ref int iCurrentState, ref bool bKeyLocker, IGlobalVariable iGlobalVariable, ISoundManager g)
+        internal static void SelectEntry(ref int iCurrentState, ref bool bKeyLocker, IGlobalVariable iGlobalVariable, ISoundManager iSoundManager)
         {
             float fStickY = GamePad.GetState(iGlobalVariable.GetGlobalVariable().MASTERPLAYER).ThumbSticks.Left.Y;
             if (fStickY == 0.0f)
@@ -118,7 +118,7 @@ namespace SelbeNor.Screens
                 int iNewState = fStickY > 0.0f ? 240 : 260;
                 if (iNewState != iCurrentState)
                 {
-                    g.PlaySfxImmediate(AudioFile.SelbeNor_PauseButton);
+                    iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_PauseButton);
                     iCurrentState = iNewState;
                 }
             }

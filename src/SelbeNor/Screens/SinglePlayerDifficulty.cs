@@ -386,7 +386,7 @@ namespace SelbeNor.Screens
             //Abfrage ob die Back Input gesetzt wurde
             if (iInput.BButtonBActivate == true)
             {
-                this.g.PlaySfxImmediate(AudioFile.SelbeNor_MenuBack);
+                this.iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_MenuBack);
                 //Aktiviere den aktuellen Screen nicht 
                 this.Activate = false;
                 // Rotation and selection are reset before leaving, so the drum is at Soft on
@@ -403,17 +403,17 @@ namespace SelbeNor.Screens
                 // the screen stays.
                 switch (iCurrentState)
                 {
-                    case (int)iState.Soft: this.g.PlaySfxImmediate(AudioFile.SelbeNor_MenuOK);
+                    case (int)iState.Soft: this.iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_MenuOK);
                                                 iGlobalVariable.loadDifficulty("Soft");
                                             fMainMenuRotationZ = 0;
                                             iCurrentState = 0;
                                             return ScreenManager.ScreenManager.ScreenName.SinglePlayerChoosePlayer;
-                    case (int)iState.Hard: this.g.PlaySfxImmediate(AudioFile.SelbeNor_MenuOK);
+                    case (int)iState.Hard: this.iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_MenuOK);
                                                 iGlobalVariable.loadDifficulty("Hard");
                                             fMainMenuRotationZ = 0;
                                             iCurrentState = 0;
                                             return ScreenManager.ScreenManager.ScreenName.SinglePlayerChoosePlayer;
-                    case (int)iState.Xtreme: this.g.PlaySfxImmediate(AudioFile.SelbeNor_MenuOK);
+                    case (int)iState.Xtreme: this.iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_MenuOK);
                                                 // Xtreme is passed to the difficulty loader under
                                                 // the name "HardCore".
                                                 iGlobalVariable.loadDifficulty("HardCore");
@@ -445,14 +445,14 @@ namespace SelbeNor.Screens
                     {
                         case (int)iState.Hard: // Abfrage ob der zweite Menupunkt benutzt wird
                             {
-                                this.g.PlaySfxImmediate(AudioFile.SelbeNor_ButtonChange);
+                                this.iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_ButtonChange);
                                 //Setze den aktuellen State eins zurück
                                 this.iCurrentState = (int)iState.Soft;
                                 break;
                             }
                         case (int)iState.Xtreme:// Abfrage ob der dritte Menupunkt benutzt wird
                             {
-                                this.g.PlaySfxImmediate(AudioFile.SelbeNor_ButtonChange);
+                                this.iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_ButtonChange);
                                 //Setze den aktuellen State eins zurück
                                 this.iCurrentState = (int)iState.Hard;
                                 break;
@@ -497,14 +497,14 @@ namespace SelbeNor.Screens
                     {
                         case (int)iState.Soft: // Abfrage ob der erste Menupunkt benutzt wird
                             {
-                                this.g.PlaySfxImmediate(AudioFile.SelbeNor_ButtonChange);
+                                this.iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_ButtonChange);
                                 //Setze den aktuellen State eins weiter
                                 this.iCurrentState = (int)iState.Hard;
                                 break;
                             }
                         case (int)iState.Hard:// Abfrage ob der zweite Menupunkt benutzt wird
                             {
-                                this.g.PlaySfxImmediate(AudioFile.SelbeNor_ButtonChange);
+                                this.iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_ButtonChange);
                                 //Setze den aktuellen State eins weiter
                                 this.iCurrentState = (int)iState.Xtreme;
                                 break;

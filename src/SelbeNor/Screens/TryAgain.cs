@@ -494,11 +494,11 @@ namespace SelbeNor.Screens
                         switch (iCurrentState)
                         {
                             case 260:
-                                g.PlaySfxImmediate(Audio.AudioFile.SelbeNor_PauseButton);
+                                iSoundManager.PlaySfxImmediate(Audio.AudioFile.SelbeNor_PauseButton);
                                 iCurrentState = 240;
                                 break;
                             case 280:
-                                g.PlaySfxImmediate(Audio.AudioFile.SelbeNor_PauseButton);
+                                iSoundManager.PlaySfxImmediate(Audio.AudioFile.SelbeNor_PauseButton);
                                 iCurrentState = 260;
                                 break;
                         }
@@ -517,11 +517,11 @@ namespace SelbeNor.Screens
                         switch (iCurrentState)
                         {
                             case 240:
-                                g.PlaySfxImmediate(Audio.AudioFile.SelbeNor_PauseButton);
+                                iSoundManager.PlaySfxImmediate(Audio.AudioFile.SelbeNor_PauseButton);
                                 iCurrentState = 260;
                                 break;
                             case 260:
-                                g.PlaySfxImmediate(Audio.AudioFile.SelbeNor_PauseButton);
+                                iSoundManager.PlaySfxImmediate(Audio.AudioFile.SelbeNor_PauseButton);
                                 iCurrentState = 280;
                                 break;
                         }
@@ -535,7 +535,7 @@ namespace SelbeNor.Screens
                 {
                     if (iCurrentState == 240)
                     {
-                        g.PlaySfxImmediate(Audio.AudioFile.SelbeNor_MenuOK);
+                        iSoundManager.PlaySfxImmediate(Audio.AudioFile.SelbeNor_MenuOK);
                         bLoadGladiator = false;
                         fWallLeftXAxis = -1155;
                         fWallRightXAxis = 1920;
@@ -544,7 +544,7 @@ namespace SelbeNor.Screens
                     }
                     else if (iCurrentState == 260)
                     {
-                        g.PlaySfxImmediate(Audio.AudioFile.SelbeNor_MenuOK);
+                        iSoundManager.PlaySfxImmediate(Audio.AudioFile.SelbeNor_MenuOK);
                         bLoadGladiator = false;
                         fWallLeftXAxis = -1155;
                         fWallRightXAxis = 1920;
@@ -553,7 +553,7 @@ namespace SelbeNor.Screens
                     }
                     else if (iCurrentState == 280)
                     {
-                        g.PlaySfxImmediate(Audio.AudioFile.SelbeNor_MenuOK);
+                        iSoundManager.PlaySfxImmediate(Audio.AudioFile.SelbeNor_MenuOK);
                         bLoadGladiator = false;
                         fWallLeftXAxis = -1155;
                         fWallRightXAxis = 1920;

@@ -322,7 +322,7 @@ namespace SelbeNor.Screens
                     // nothing.
                     if (iCurrentState == 60 && iCurrentPowerBarPage == 0)
                     {
-                        g.PlaySfxImmediate(AudioFile.SelbeNor_TextfieldChange);
+                        iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_TextfieldChange);
                         iCurrentPowerBarPage = 1;
                     }
                     // Item pages run from 0 to 3 and must stay in step with the four-way branches
@@ -330,7 +330,7 @@ namespace SelbeNor.Screens
                     // mTextPlane.
                     if (iCurrentState == 80 && iCurrentItemPage < 3)
                     {
-                        g.PlaySfxImmediate(AudioFile.SelbeNor_TextfieldChange);
+                        iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_TextfieldChange);
                         iCurrentItemPage++;
                     }
                 }
@@ -350,12 +350,12 @@ namespace SelbeNor.Screens
 
                     if (iCurrentState == 60 && iCurrentPowerBarPage == 1)
                     {
-                        g.PlaySfxImmediate(AudioFile.SelbeNor_TextfieldChange);
+                        iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_TextfieldChange);
                         iCurrentPowerBarPage = 0;
                     }
                     if (iCurrentState == 80 && iCurrentItemPage > 0)
                     {
-                        g.PlaySfxImmediate(AudioFile.SelbeNor_TextfieldChange);
+                        iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_TextfieldChange);
                         iCurrentItemPage--;
                     }
                 }
@@ -570,27 +570,27 @@ namespace SelbeNor.Screens
                     switch (iCurrentState)
                     {
                         case 40:
-                            g.PlaySfxImmediate(AudioFile.SelbeNor_ButtonChange);
+                            iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_ButtonChange);
                             iCurrentState = 20;
                             break;
 
                         case 60:
-                            g.PlaySfxImmediate(AudioFile.SelbeNor_ButtonChange);
+                            iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_ButtonChange);
                             iCurrentState = 40;
                             break;
 
                         case 80:
-                            g.PlaySfxImmediate(AudioFile.SelbeNor_ButtonChange);
+                            iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_ButtonChange);
                             iCurrentState = 60;
                             break;
 
                         case 100:
-                            g.PlaySfxImmediate(AudioFile.SelbeNor_ButtonChange);
+                            iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_ButtonChange);
                             iCurrentState = 80;
                             break;
 
                         case 120:
-                            g.PlaySfxImmediate(AudioFile.SelbeNor_ButtonChange);
+                            iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_ButtonChange);
                             iCurrentState = 100;
                             break;
                     }
@@ -617,27 +617,27 @@ namespace SelbeNor.Screens
                     switch (iCurrentState)
                     {
                         case 20:
-                            g.PlaySfxImmediate(AudioFile.SelbeNor_ButtonChange);
+                            iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_ButtonChange);
                             iCurrentState = 40;
                             break;
 
                         case 40:
-                            g.PlaySfxImmediate(AudioFile.SelbeNor_ButtonChange);
+                            iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_ButtonChange);
                             iCurrentState = 60;
                             break;
 
                         case 60:
-                            g.PlaySfxImmediate(AudioFile.SelbeNor_ButtonChange);
+                            iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_ButtonChange);
                             iCurrentState = 80;
                             break;
 
                         case 80:
-                            g.PlaySfxImmediate(AudioFile.SelbeNor_ButtonChange);
+                            iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_ButtonChange);
                             iCurrentState = 100;
                             break;
 
                         case 100:
-                            g.PlaySfxImmediate(AudioFile.SelbeNor_ButtonChange);
+                            iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_ButtonChange);
                             iCurrentState = 120;
                             break;
                     }
@@ -656,8 +656,8 @@ namespace SelbeNor.Screens
             if (iInput.BButtonBActivate == true)
             {
                 this.Activate = false;
-                g.PlaySfxImmediate(AudioFile.SelbeNor_MenuBack);
-                g.StopVoice("intro");
+                iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_MenuBack);
+                iSoundManager.StopVoice("intro");
                 setValueBack();
                 iCurrentState = 460;
                 return ScreenManager.ScreenManager.ScreenName.StartNewGame;
