@@ -40,7 +40,7 @@ namespace SelbeNor.Screens
         {
             iCurrentState = 240;
 
-            d = new SpriteBatch(game.GraphicsDevice);
+            sb = new SpriteBatch(game.GraphicsDevice);
             blankTexture = game.Content.Load<Texture2D>("Screens\\ChoosePlayer\\Menu_Back");
             t2DAreYouSure = game.Content.Load<Texture2D>("Screens\\AreYouSure\\AreYouSure");
             t2DYes = game.Content.Load<Texture2D>("Screens\\AreYouSure\\AreYouSure_Yes");
@@ -76,7 +76,7 @@ namespace SelbeNor.Screens
 
         public override void Draw()
         {
-            PauseScreen.DrawMenu(d, iGlobalVariable, t2DAreYouSure,
+            PauseScreen.DrawMenu(sb, iGlobalVariable, t2DAreYouSure,
                 iCurrentState == 240 ? t2DYesSelecter : t2DYes,
                 iCurrentState == 260 ? t2DNoSelecter : t2DNo,
                 blankTexture);

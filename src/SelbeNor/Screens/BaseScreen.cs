@@ -32,9 +32,7 @@ namespace SelbeNor.Screens
         /// Other names the screens use for the services and the sprite batch above.
         /// </summary>
         protected IGlobalVariable globals { get { return iGlobalVariable; } }
-        protected SpriteBatch d { get { return sb; } set { sb = value; } }
         protected SpriteBatch spriteBatch { get { return sb; } set { sb = value; } }
-        protected SpriteBatch _spriteBatch { get { return sb; } }
 
 
         

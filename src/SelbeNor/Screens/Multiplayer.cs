@@ -68,7 +68,7 @@ namespace SelbeNor.Screens
             C2PlayerGame = new _2PlayerGame(game,game.Content);
             C2PlayerGame.Enabled = false;
             C2PlayerGame.Visible = false;
-            C2PlayerGame.SpriteBatch = _spriteBatch;
+            C2PlayerGame.SpriteBatch = sb;
         }
         /// <summary>
         /// Rebuilds the game component hidden and disabled. Update calls this when the component is
@@ -79,7 +79,7 @@ namespace SelbeNor.Screens
             C2PlayerGame = new _2PlayerGame(game, game.Content);
             C2PlayerGame.Enabled = false;
             C2PlayerGame.Visible = false;
-            C2PlayerGame.SpriteBatch = _spriteBatch;
+            C2PlayerGame.SpriteBatch = sb;
         }
 
         public override void DisposeGame()

@@ -152,7 +152,7 @@ namespace SelbeNor.Screens
             // The near plane of 0.0001 against a far plane of 5000 is a very large depth ratio.
             cameraProjectionMatrix = Matrix.CreatePerspectiveFieldOfView(MathHelper.ToRadians(iCameraAngle), game.GraphicsDevice.Viewport.AspectRatio, 0.0001f, 5000.0f);
 
-            d = new SpriteBatch(game.GraphicsDevice);
+            sb = new SpriteBatch(game.GraphicsDevice);
 
             mNewGame = game.Content.Load<Model>("Screens\\MainMenu\\Mod_MainMenu_Cylinder");
             mTextPlane = game.Content.Load<Model>("Screens\\MainMenu\\Mod_MainMenuInfo_Plane_00");
@@ -792,15 +792,15 @@ namespace SelbeNor.Screens
 
             // SaveStateMode.SaveState puts the device states back after the sprite pass, so the
             // custom effect's changes do not carry into later 3D drawing.
-            d.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.SaveState);
+            sb.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.SaveState);
             eMainMenuEffect.Begin();
             // Only pass 0 of the current technique is applied. The sprite is drawn inside that
             // pass so the effect can mix the video with texture slot 1.
             eMainMenuEffect.CurrentTechnique.Passes[0].Begin();
-            d.Draw(videoTexture, screen, Color.White);
+            sb.Draw(videoTexture, screen, Color.White);
             eMainMenuEffect.CurrentTechnique.Passes[0].End();
             eMainMenuEffect.End();
-            d.End();
+            sb.End();
         }
     }
 }

@@ -57,7 +57,7 @@ namespace SelbeNor.Screens
         {
             iCurrentState = 240;
 
-            d = new SpriteBatch(game.GraphicsDevice);
+            sb = new SpriteBatch(game.GraphicsDevice);
             blankTexture = game.Content.Load<Texture2D>("Screens\\ChoosePlayer\\Menu_Back");
             t2DResume = game.Content.Load<Texture2D>("Screens\\PauseScreen\\Pause_Resume");
             t2DResumeSelecter = game.Content.Load<Texture2D>("Screens\\PauseScreen\\Pause_Resume_select");
@@ -94,7 +94,7 @@ namespace SelbeNor.Screens
 
         public override void Draw()
         {
-            DrawMenu(d, iGlobalVariable, null,
+            DrawMenu(sb, iGlobalVariable, null,
                 iCurrentState == 240 ? t2DResumeSelecter : t2DResume,
                 iCurrentState == 260 ? t2DQuitSelecter : t2DQuit,
                 blankTexture);
@@ -128,34 +128,34 @@ namespace SelbeNor.Screens
         /// Draws a two-entry overlay over the darkened match: the optional title, then both
         /// entries. AreYouSure draws with it too.
         /// </summary>
-        internal static void DrawMenu(SpriteBatch d, IGlobalVariable iGlobalVariable, Texture2D t2DTitle, Texture2D t2DFirstEntry, Texture2D t2DSecondEntry, Texture2D blankTexture)
+        internal static void DrawMenu(SpriteBatch sb, IGlobalVariable iGlobalVariable, Texture2D t2DTitle, Texture2D t2DFirstEntry, Texture2D t2DSecondEntry, Texture2D blankTexture)
         {
             if (iGlobalVariable.GetGlobalVariable().IsResolution640x576)
             {
-                d.Begin(SpriteBlendMode.AlphaBlend,
+                sb.Begin(SpriteBlendMode.AlphaBlend,
                         SpriteSortMode.Deferred,
                         SaveStateMode.SaveState,
                         Matrix.CreateScale(0.333f, 0.333f, 1));
             }
             else
             {
-                d.Begin(SpriteBlendMode.AlphaBlend,
+                sb.Begin(SpriteBlendMode.AlphaBlend,
                         SpriteSortMode.Deferred,
                         SaveStateMode.SaveState);
             }
 
-            Viewport viewport = d.GraphicsDevice.Viewport;
-            d.Draw(blankTexture,
+            Viewport viewport = sb.GraphicsDevice.Viewport;
+            sb.Draw(blankTexture,
                    new Rectangle(0, 0, viewport.Width, viewport.Height),
                    new Color(0, 0, 0, 200));
             if (t2DTitle != null)
             {
-                d.Draw(t2DTitle, v2Title, Color.White);
+                sb.Draw(t2DTitle, v2Title, Color.White);
             }
-            d.Draw(t2DFirstEntry, v2FirstEntry, Color.White);
-            d.Draw(t2DSecondEntry, v2SecondEntry, Color.White);
+            sb.Draw(t2DFirstEntry, v2FirstEntry, Color.White);
+            sb.Draw(t2DSecondEntry, v2SecondEntry, Color.White);
 
-            d.End();
+            sb.End();
         }
     }
 }

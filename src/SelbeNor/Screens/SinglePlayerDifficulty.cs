@@ -143,7 +143,7 @@ namespace SelbeNor.Screens
             game.GraphicsDevice.Viewport.AspectRatio, 0.0001f, 5000.0f);
 
             //Lade den Spritebatch
-            d = new SpriteBatch(game.GraphicsDevice);
+            sb = new SpriteBatch(game.GraphicsDevice);
 
             //Lade die Modelle
             mNewGame = game.Content.Load<Model>("Screens/MainMenu/Mod_MainMenu_Cylinder");
@@ -655,21 +655,21 @@ namespace SelbeNor.Screens
             this.game.GraphicsDevice.Textures[1] = t2dMainMenu;
 
             //Starte das zeichnen
-            d.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.SaveState);
+            sb.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.SaveState);
             //Starte den Effect
             eMainMenuEffect.Begin();
             //Starte den ersten Pass der aktuellen Technik
             eMainMenuEffect.CurrentTechnique.Passes[0].Begin();
 
             //Zeichne den Hintergrund
-            d.Draw(videoTexture, screen, Color.White);
+            sb.Draw(videoTexture, screen, Color.White);
 
             //Beende den ersten Pass der aktuellen Technik
             eMainMenuEffect.CurrentTechnique.Passes[0].End();
             //Beende den Effect
             eMainMenuEffect.End();
             //Beende das zeichnen
-            d.End();
+            sb.End();
             #endregion
         }
     }

@@ -113,7 +113,7 @@ namespace SelbeNor.Screens
             bKeyLockerUp = false;
             bKeyLockerEnter = false;
 
-            d = new SpriteBatch(game.GraphicsDevice);
+            sb = new SpriteBatch(game.GraphicsDevice);
             t2dTryAgain = game.Content.Load<Texture2D>("Screens\\TryAgain\\tryagain");
             t2DChoosePlayer = game.Content.Load<Texture2D>("Screens\\TryAgain\\ChangePlayer");
             t2dChoosePlayerSelecter = game.Content.Load<Texture2D>("Screens\\TryAgain\\tryagain_MainMenu_select");
@@ -574,63 +574,63 @@ namespace SelbeNor.Screens
             // 640 wide, since 1920 × 0.333 ≈ 639.
             if (iGlobalVariable.GetGlobalVariable().IsResolution640x576)
             {
-                d.Begin(SpriteBlendMode.AlphaBlend,
+                sb.Begin(SpriteBlendMode.AlphaBlend,
                         SpriteSortMode.Deferred,
                         SaveStateMode.SaveState,
                         Matrix.CreateScale(0.333f, 0.333f, 1));
             }
             else
             {
-                d.Begin(SpriteBlendMode.AlphaBlend,
+                sb.Begin(SpriteBlendMode.AlphaBlend,
                         SpriteSortMode.Deferred,
                         SaveStateMode.SaveState);
             }
 
             //draw background
-            d.Draw(t2DWallRight, new Vector2(fWallRightXAxis, 0), Color.White);
-            d.Draw(t2DWallLeft, new Vector2(fWallLeftXAxis, 0), Color.White);
+            sb.Draw(t2DWallRight, new Vector2(fWallRightXAxis, 0), Color.White);
+            sb.Draw(t2DWallLeft, new Vector2(fWallLeftXAxis, 0), Color.White);
 
             if (bWallPShowed)
             {
-                d.Draw(t2DPlayer1, r2DPlayer1, null, Color.White, 0.0f, Vector2.Zero, SpriteEffects.FlipHorizontally, 0.0f);
-                d.Draw(t2DPlayer2, v2DPlayer2, Color.White);
-                d.Draw(t2DStatisticScreen, v2StatisticScreen, Color.White);
+                sb.Draw(t2DPlayer1, r2DPlayer1, null, Color.White, 0.0f, Vector2.Zero, SpriteEffects.FlipHorizontally, 0.0f);
+                sb.Draw(t2DPlayer2, v2DPlayer2, Color.White);
+                sb.Draw(t2DStatisticScreen, v2StatisticScreen, Color.White);
                 // Texture slot 0 is drawn at the Number1 position and slot 1 at the Number0
                 // position, for both players.
-                d.Draw(t2DNumber0Player1, v2Number1Player1, Color.White);
-                d.Draw(t2DNumber1Player1, v2Number0Player1, Color.White);
-                d.Draw(t2DNumber0Player2, v2Number1Player2, Color.White);
-                d.Draw(t2DNumber1Player2, v2Number0Player2, Color.White);
+                sb.Draw(t2DNumber0Player1, v2Number1Player1, Color.White);
+                sb.Draw(t2DNumber1Player1, v2Number0Player1, Color.White);
+                sb.Draw(t2DNumber0Player2, v2Number1Player2, Color.White);
+                sb.Draw(t2DNumber1Player2, v2Number0Player2, Color.White);
 
                 // The highlight is drawn before the menu labels, so the labels appear over it. The
                 // 260 and 280 states share the same highlight texture and differ only in height.
                 if (iCurrentState == 240)
                 {
-                    d.Draw(t2dYesSelecter, new Vector2(-61, 494), Color.White);
+                    sb.Draw(t2dYesSelecter, new Vector2(-61, 494), Color.White);
                 }
                 else if (iCurrentState == 260)
                 {
-                    d.Draw(t2dChoosePlayerSelecter, new Vector2(-69, 667), Color.White);
+                    sb.Draw(t2dChoosePlayerSelecter, new Vector2(-69, 667), Color.White);
                 }
                 else if (iCurrentState == 280)
                 {
-                    d.Draw(t2dChoosePlayerSelecter, new Vector2(-69, 853), Color.White);
+                    sb.Draw(t2dChoosePlayerSelecter, new Vector2(-69, 853), Color.White);
                 }
-                d.Draw(t2dTryAgain, new Vector2(-8, 68), Color.White);
-                d.Draw(t2dYes, new Vector2(-61, 494), Color.White);
-                d.Draw(t2DChoosePlayer, new Vector2(-29, 675), Color.White);
-                d.Draw(t2DMainMenu, new Vector2(-74, 864), Color.White);
+                sb.Draw(t2dTryAgain, new Vector2(-8, 68), Color.White);
+                sb.Draw(t2dYes, new Vector2(-61, 494), Color.White);
+                sb.Draw(t2DChoosePlayer, new Vector2(-29, 675), Color.White);
+                sb.Draw(t2DMainMenu, new Vector2(-74, 864), Color.White);
                 // Only the win picture is checked for null. The lose picture is drawn under the
                 // same condition, and both are null until the first load after the slide.
                 if (t2dGladiatorWinPic != null)
                 {
-                    d.Draw(t2dGladiatorWinPic, new Vector2(1094, -40), Color.White);
-                    d.Draw(t2dGladiatorLoosePic, new Vector2(1085, 480), Color.White);
+                    sb.Draw(t2dGladiatorWinPic, new Vector2(1094, -40), Color.White);
+                    sb.Draw(t2dGladiatorLoosePic, new Vector2(1085, 480), Color.White);
                 }
             }
             
 
-            d.End();
+            sb.End();
         }
 
 
