@@ -23,7 +23,7 @@ namespace SelbeNor.Screens
         private Vector3 cameraLookAt = new Vector3(-9.513f, 0.059f, -2.066f);
         private Matrix cameraProjectionMatrix;
         private Matrix cameraViewMatrix;
-        private float iCameraAngle = 41.28f;
+        private float fCameraAngle = 41.28f;
 
         /// <summary>
         /// Each entry sits 45 degrees further round the cylinder: 20 at 0, 40 at -45, 60 at -90,
@@ -70,7 +70,7 @@ namespace SelbeNor.Screens
             iCurrentState = 20;
 
             cameraViewMatrix = Matrix.CreateLookAt(cameraPosition, cameraLookAt, Vector3.Up);
-            cameraProjectionMatrix = Matrix.CreatePerspectiveFieldOfView(MathHelper.ToRadians(iCameraAngle),
+            cameraProjectionMatrix = Matrix.CreatePerspectiveFieldOfView(MathHelper.ToRadians(fCameraAngle),
                                                                  game.GraphicsDevice.Viewport.AspectRatio,
                                                                  0.0001f, 5000.0f);
 

@@ -62,7 +62,7 @@ namespace SelbeNor.Screens
         Vector3 cameraLookAt = new Vector3(-9.513f, 0.059f, -2.066f);
 
         Vector3 cameraPositionOriginal = new Vector3(-13.599f, -0.041f, -7.041f);
-        float iCameraAngle = 39.780250f;
+        float fCameraAngle = 39.780250f;
 
         Texture2D t2DSelbeNor;
         Texture2D t2DHardcore2Morrow;
@@ -150,7 +150,7 @@ namespace SelbeNor.Screens
 
             cameraViewMatrix = Matrix.CreateLookAt(cameraPosition, cameraLookAt, Vector3.Up);
             // The near plane of 0.0001 against a far plane of 5000 is a very large depth ratio.
-            cameraProjectionMatrix = Matrix.CreatePerspectiveFieldOfView(MathHelper.ToRadians(iCameraAngle), game.GraphicsDevice.Viewport.AspectRatio, 0.0001f, 5000.0f);
+            cameraProjectionMatrix = Matrix.CreatePerspectiveFieldOfView(MathHelper.ToRadians(fCameraAngle), game.GraphicsDevice.Viewport.AspectRatio, 0.0001f, 5000.0f);
 
             sb = new SpriteBatch(game.GraphicsDevice);
 

@@ -30,7 +30,7 @@ namespace SelbeNor.Screens
         private Vector3 cameraLookAt = new Vector3(-9.513f, 0.059f, -2.066f);
         private Matrix cameraProjectionMatrix;
         private Matrix cameraViewMatrix;
-        private float iCameraAngle = 41.28f ;
+        private float fCameraAngle = 41.28f ;
         private float fMainMenuRotationZ = 0f;
 
         private Model mNewGame;
@@ -92,7 +92,7 @@ namespace SelbeNor.Screens
             bKeyLockerLeave = false;
 
             cameraViewMatrix = Matrix.CreateLookAt(cameraPosition, cameraLookAt, Vector3.Up);  
-            cameraProjectionMatrix = Matrix.CreatePerspectiveFieldOfView(MathHelper.ToRadians(iCameraAngle),
+            cameraProjectionMatrix = Matrix.CreatePerspectiveFieldOfView(MathHelper.ToRadians(fCameraAngle),
                                                                  game.GraphicsDevice.Viewport.AspectRatio,
                                                                  0.0001f, 5000.0f);
 

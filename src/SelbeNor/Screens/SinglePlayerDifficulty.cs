@@ -52,7 +52,7 @@ namespace SelbeNor.Screens
         private Vector3 cameraPosition = new Vector3(-13.599f, -0.041f, -7.41f);
         private Vector3 cameraPositionOriginal = new Vector3(-13.599f, -0.041f, -7.041f);
         private Vector3 cameraLookAt = new Vector3(-9.513f, 0.059f, -2.066f);
-        private float iCameraAngle = 39.78025f;
+        private float fCameraAngle = 39.78025f;
         private Matrix cameraProjectionMatrix;
         private Matrix cameraViewMatrix;
         private Model mNewGame;
@@ -139,7 +139,7 @@ namespace SelbeNor.Screens
                 Vector3.Up
             );
             //Erstelle die Projektions Matrix
-            cameraProjectionMatrix = Matrix.CreatePerspectiveFieldOfView(MathHelper.ToRadians(iCameraAngle),
+            cameraProjectionMatrix = Matrix.CreatePerspectiveFieldOfView(MathHelper.ToRadians(fCameraAngle),
             game.GraphicsDevice.Viewport.AspectRatio, 0.0001f, 5000.0f);
 
             //Lade den Spritebatch

@@ -30,7 +30,7 @@ namespace SelbeNor.Screens
         private Vector3 cameraPosition = new Vector3(-13.599f, -0.041f, -7.041f);
         private Vector3 cameraPositionOriginal = new Vector3(-13.599f, -0.041f, -7.041f);
         private Vector3 cameraLookAt = new Vector3(-9.513f, 0.059f, -2.066f);
-        private float iCameraAngle = 41.28f;
+        private float fCameraAngle = 41.28f;
         private Matrix cameraViewMatrix;
 
         private SpriteBatch effectSpriteBatch;
@@ -369,7 +369,7 @@ namespace SelbeNor.Screens
             }
 
             cameraViewMatrix = Matrix.CreateLookAt(cameraPosition, cameraLookAt, Vector3.Up);
-            cameraProjectionMatrix = Matrix.CreatePerspectiveFieldOfView(MathHelper.ToRadians(iCameraAngle), game.GraphicsDevice.Viewport.AspectRatio, 0.0001f, 5000);
+            cameraProjectionMatrix = Matrix.CreatePerspectiveFieldOfView(MathHelper.ToRadians(fCameraAngle), game.GraphicsDevice.Viewport.AspectRatio, 0.0001f, 5000);
 
             // Direction 1 turns the cylinder in negative Z toward the target page at 2 degrees per
             // frame, hiding the text plane while it moves. Each page sits 45 degrees from the
