@@ -35,7 +35,7 @@ namespace SelbeNor.Screens
         /// Milliseconds since the last menu start; it drives the camera drift and is reset by
         /// bMainMenuStart.
         /// </summary>
-        private int fMovieTimer;
+        private int iMovieTimer;
 
         private Model mMenu;
         private Effect eMainMenuEffect;
@@ -97,13 +97,13 @@ namespace SelbeNor.Screens
             #region Camera
             // From 0.3 s to 3.98 s the camera drifts by -0.001 on X and Z each frame, then back
             // until 7.6 s.
-            fMovieTimer += gameTime.ElapsedGameTime.Milliseconds;
-            if (fMovieTimer > 300 && fMovieTimer <= 3980)
+            iMovieTimer += gameTime.ElapsedGameTime.Milliseconds;
+            if (iMovieTimer > 300 && iMovieTimer <= 3980)
             {
                 cameraPosition.X -= 0.001f;
                 cameraPosition.Z -= 0.001f;
             }
-            else if (fMovieTimer > 3980 && fMovieTimer <= 7600)
+            else if (iMovieTimer > 3980 && iMovieTimer <= 7600)
             {
                 cameraPosition.X += 0.001f;
                 cameraPosition.Z += 0.001f;
@@ -111,7 +111,7 @@ namespace SelbeNor.Screens
             if (iGlobalVariable.GetGlobalVariable().bMainMenuStart)
             {
                 iGlobalVariable.GetGlobalVariable().bMainMenuStart = false;
-                fMovieTimer = 0;
+                iMovieTimer = 0;
                 cameraPosition = cameraPositionOriginal;
             }
             cameraViewMatrix = Matrix.CreateLookAt(cameraPosition, cameraLookAt, Vector3.Up);

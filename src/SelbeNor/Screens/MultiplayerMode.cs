@@ -37,7 +37,7 @@ namespace SelbeNor.Screens
         /// Counts milliseconds since the intro camera drift last restarted. It is reset when
         /// bMainMenuStart is raised.
         /// </summary>
-        int fMovieTimer;
+        int iMovieTimer;
         float fMainMenuPositionX;
         float fMainMenuPositionY;
         float fMainMenuPositionZ = 0.5f;
@@ -177,18 +177,18 @@ namespace SelbeNor.Screens
 
             // Milliseconds is only the millisecond part of the elapsed TimeSpan. It is fine for
             // frame-sized steps but drops whole seconds if one frame ever takes longer than that.
-            fMovieTimer += gt.ElapsedGameTime.Milliseconds;
+            iMovieTimer += gt.ElapsedGameTime.Milliseconds;
 
             // Camera drift: from 300 to 3980 ms it moves 0.001 per frame toward -X/-Z, then until
             // 7600 ms it moves back. The step is per frame, not per millisecond, so the distance
             // travelled depends on frame rate. 3980 falls in the first branch because that branch
             // is tested first.
-            if (fMovieTimer > 300 && fMovieTimer <= 3980)
+            if (iMovieTimer > 300 && iMovieTimer <= 3980)
             {
                 cameraPosition.X -= 0.001f;
                 cameraPosition.Z -= 0.001f;
             }
-            else if (fMovieTimer >= 3980 && fMovieTimer <= 7600)
+            else if (iMovieTimer >= 3980 && iMovieTimer <= 7600)
             {
                 cameraPosition.X += 0.001f;
                 cameraPosition.Z += 0.001f;
@@ -201,7 +201,7 @@ namespace SelbeNor.Screens
                 // entry into the menu.
                 iGlobalVariable.GetGlobalVariable().bMainMenuStart = false;
 
-                fMovieTimer = 0;
+                iMovieTimer = 0;
 
                 // The copy differs from the starting position in Z (-7.041 against -7.410), so a
                 // restart begins from a slightly different spot.

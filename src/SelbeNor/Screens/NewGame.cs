@@ -62,7 +62,7 @@ namespace SelbeNor.Screens
         /// Milliseconds accumulated since the last menu start; it drives the camera drift and is
         /// only reset by bMainMenuStart.
         /// </summary>
-        private int fMovieTimer;
+        private int iMovieTimer;
 
         public override bool Activate
         {
@@ -184,13 +184,13 @@ namespace SelbeNor.Screens
             // Drift: from 0.3 s to 3.98 s the camera moves by -0.001 on X and Z each frame, from
             // 3.98 s to 7.6 s by +0.001, and after that it stays put. At exactly 3980 only the
             // first branch runs.
-            fMovieTimer += gt.ElapsedGameTime.Milliseconds;
-            if (fMovieTimer > 300 && fMovieTimer <= 3980)
+            iMovieTimer += gt.ElapsedGameTime.Milliseconds;
+            if (iMovieTimer > 300 && iMovieTimer <= 3980)
             {
                 cameraPosition.X -= 0.001f;
                 cameraPosition.Z -= 0.001f;
             }
-            else if (fMovieTimer >= 3980 && fMovieTimer <= 7600)
+            else if (iMovieTimer >= 3980 && iMovieTimer <= 7600)
             {
                 cameraPosition.X += 0.001f;
                 cameraPosition.Z += 0.001f;
@@ -201,7 +201,7 @@ namespace SelbeNor.Screens
             if (iGlobalVariable.GetGlobalVariable().bMainMenuStart)
             {
                 iGlobalVariable.GetGlobalVariable().bMainMenuStart = false;
-                fMovieTimer = 0;
+                iMovieTimer = 0;
                 cameraPosition = cameraPositionOriginal;
             }
             cameraViewMatrix = Matrix.CreateLookAt(cameraPosition, cameraLookAt, Vector3.Up);

@@ -87,7 +87,7 @@ namespace SelbeNor.Screens
         /// Milliseconds since the screen's intro began, driving the camera drift; it is zeroed when
         /// the global main-menu start flag is seen.
         /// </summary>
-        int fMovieTimer = 0;
+        int iMovieTimer = 0;
         
         /// <summary>
         /// Check ob dieser Screen aktiv ist
@@ -207,17 +207,17 @@ namespace SelbeNor.Screens
             // Input for this screen is read from the master controller only.
             this.iInput.AsignePlayerIndex(eController.Master);
             fTextFieldTimer += (float)gameTime.ElapsedGameTime.TotalSeconds;
-            fMovieTimer = fMovieTimer + gameTime.ElapsedGameTime.Milliseconds;
+            iMovieTimer = iMovieTimer + gameTime.ElapsedGameTime.Milliseconds;
 
             // Camera drifts about 0.001 units per frame on X and Z from 300 ms to 3980 ms, then
             // back the other way until 7600 ms; after that it stays put. The drift is per frame,
             // so the distance covered depends on the frame rate.
-            if (fMovieTimer > 300 && fMovieTimer <= 3980)
+            if (iMovieTimer > 300 && iMovieTimer <= 3980)
             {
                 cameraPosition.X -= 0.001f;
                 cameraPosition.Z -= 0.001f;
             }
-            else if (fMovieTimer >= 3980 && fMovieTimer <= 7600)
+            else if (iMovieTimer >= 3980 && iMovieTimer <= 7600)
             {
                 cameraPosition.X += 0.001f;
                 cameraPosition.Z += 0.001f;
@@ -228,7 +228,7 @@ namespace SelbeNor.Screens
             if (iGlobalVariable.GetGlobalVariable().bMainMenuStart)
             {
                 iGlobalVariable.GetGlobalVariable().bMainMenuStart = false;
-                fMovieTimer = 0;
+                iMovieTimer = 0;
                 cameraPosition = cameraPositionOriginal;
             }
             cameraViewMatrix = Matrix.CreateLookAt(cameraPosition, cameraLookAt, Vector3.Up);

@@ -79,7 +79,7 @@ namespace SelbeNor.Screens
 
         private GameTime gt;
 
-        private int fMovieTimer = 0;
+        private int iMovieTimer = 0;
         private bool bRightStickPressedDown;
         private bool bRightStickPressedUp;
         private bool bTextScale;
@@ -260,17 +260,17 @@ namespace SelbeNor.Screens
             // This counts whole milliseconds per frame into an int. The camera drifts along -X/-Z
             // from 300 ms to 3980 ms, then back along +X/+Z until 7600 ms. After that it stops
             // until bMainMenuStart resets the timer.
-            fMovieTimer += gt.ElapsedGameTime.Milliseconds;
+            iMovieTimer += gt.ElapsedGameTime.Milliseconds;
 
             // Both ranges include 3980, but the else-if means that frame only takes the first
             // branch. The step is per frame, not per millisecond, so the total drift depends on
             // the frame rate.
-            if (fMovieTimer > 300 && fMovieTimer <= 3980)
+            if (iMovieTimer > 300 && iMovieTimer <= 3980)
             {
                 cameraPosition.X -= 0.001f;
                 cameraPosition.Z -= 0.001f;
             }
-            else if (fMovieTimer >= 3980 && fMovieTimer <= 7600)
+            else if (iMovieTimer >= 3980 && iMovieTimer <= 7600)
             {
                 cameraPosition.X += 0.001f;
                 cameraPosition.Z += 0.001f;
@@ -281,7 +281,7 @@ namespace SelbeNor.Screens
             if (iGlobalVariable.GetGlobalVariable().bMainMenuStart)
             {
                 iGlobalVariable.GetGlobalVariable().bMainMenuStart = false;
-                fMovieTimer = 0;
+                iMovieTimer = 0;
                 cameraPosition = cameraPositionOriginal;
             }
 
