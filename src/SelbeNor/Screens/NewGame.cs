@@ -43,8 +43,8 @@ namespace SelbeNor.Screens
 
         private Effect eMainMenuEffect;
 
-        private Texture2D t2DSinglePlayer ;
         private Texture2D t2DMultyPlayer  ;
+        private Texture2D t2DSinglePlayer ;
         private Texture2D t2DTutorial     ;
 
         private float fTextPlaneScaling = 0.0f;
@@ -108,8 +108,8 @@ namespace SelbeNor.Screens
               this.game.GraphicsDevice.Viewport.Width,
               this.game.GraphicsDevice.Viewport.Height);
 
-            t2DSinglePlayer = game.Content.Load<Texture2D>("Screens\\MainMenu\\Description\\Description_Multiplayer");
-            t2DMultyPlayer = game.Content.Load<Texture2D>("Screens\\MainMenu\\Description\\Description_Singleplayer");
+            t2DMultyPlayer = game.Content.Load<Texture2D>("Screens\\MainMenu\\Description\\Description_Multiplayer");
+            t2DSinglePlayer = game.Content.Load<Texture2D>("Screens\\MainMenu\\Description\\Description_Singleplayer");
             t2DTutorial = game.Content.Load<Texture2D>("Screens\\MainMenu\\Description\\Description_Tutorial");
         }
 
@@ -472,13 +472,10 @@ namespace SelbeNor.Screens
                     switch (iCurrentState)
                     {
                         case 20:
-                            // The field names are swapped against the loaded assets:
-                            // t2DSinglePlayer holds the multiplayer description, which matches
-                            // state 20.
-                            effect.Parameters["ColorMap"].SetValue(t2DSinglePlayer);
+                            effect.Parameters["ColorMap"].SetValue(t2DMultyPlayer);
                             break;
                         case 40:
-                            effect.Parameters["ColorMap"].SetValue(t2DMultyPlayer);
+                            effect.Parameters["ColorMap"].SetValue(t2DSinglePlayer);
                             break;
                         case 60:
                             effect.Parameters["ColorMap"].SetValue(t2DTutorial);                            
