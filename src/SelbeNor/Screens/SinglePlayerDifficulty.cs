@@ -549,13 +549,11 @@ namespace SelbeNor.Screens
                     //Set die 3D Matrizen 
                     Matrix worldMatrix = Matrix.CreateScale(1, fTextPlaneScaling, 1);
                         //Set die ProjektionsMatrix
-                        Matrix world = cameraProjectionMatrix;
+                        Matrix projection = cameraProjectionMatrix;
                     //Set die ViewMatrix
                     Matrix view = cameraViewMatrix;
 
-                    // The variable named world holds the projection matrix, so this product is
-                    // world * view * projection.
-                    currentEffect.Parameters["matWorldViewProj"].SetValue((worldMatrix) * (view) * (world));
+                    currentEffect.Parameters["matWorldViewProj"].SetValue((worldMatrix) * (view) * (projection));
                     currentEffect.Parameters["matWorld"].SetValue(worldMatrix);
                         // The description texture follows the current level; the drum's turn and
                         // the plane's scale-in run alongside the selection change.
