@@ -742,7 +742,7 @@ namespace SelbeNor.Audio
                     // second each frame adds about 0.0167, so the limit is passed after roughly
                     // 601 idle frames.
                     fPlay10SecondsWithoutAHit += (float)gameTime.ElapsedGameTime.TotalSeconds;
-                    if ((float)fPlay10SecondsWithoutAHit > 10.0f)
+                    if (fPlay10SecondsWithoutAHit > 10.0f)
                     {
                         // The flag makes the next PlayHitVoice call play the HitAfter10Seconds
                         // line instead of counting toward the regular hit line. The timer restarts

@@ -629,7 +629,7 @@ namespace SelbeNor.Screens
         public override void Draw(ref Texture2D videoTexture)
         {
             game.GraphicsDevice.SetRenderTarget(0, iGlobalVariable.getRenderTarget());
-            ((RenderTarget)iGlobalVariable.getRenderTarget()).GraphicsDevice.Clear(Color.Black);
+            iGlobalVariable.getRenderTarget().GraphicsDevice.Clear(Color.Black);
 
             // Text Plane (Text, Scaling)
             foreach (ModelMesh mesh in mTextPlane.Meshes)

@@ -575,7 +575,7 @@ namespace SelbeNor.Screens
                     if (gt != null)
                     {
                         // Gives the shader's fTimer the interlace value worked out in Update.
-                        currentEffect.Parameters["fTimer"].SetValue((float)fTextFieldInterlaceValue);
+                        currentEffect.Parameters["fTimer"].SetValue(fTextFieldInterlaceValue);
                     }
                 }
                 mesh.Draw();

@@ -938,7 +938,7 @@ namespace SelbeNor.Screens
 
             // The video frame goes in texture slot 1 for the Demo effect. The sprite batch
             // supplies the rendered scene as the texture in slot 0.
-            game.GraphicsDevice.Textures[1] = (Texture)videoTexture;
+            game.GraphicsDevice.Textures[1] = videoTexture;
             // SaveState restores the device state changed by this sprite batch. That keeps the 3D
             // model draws on the next frame unaffected.
             effectSpriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.SaveState);
