@@ -392,7 +392,7 @@ namespace SelbeNor.Screens
                 // Rotation and selection are reset before leaving, so the drum is at Soft on
                 // return.
                 fMainMenuRotationZ = 0;
-                iCurrentState = 0;
+                iCurrentState = (int)iState.Soft;
                 return ScreenManager.ScreenManager.ScreenName.StartNewGame;
             }
 
@@ -406,19 +406,19 @@ namespace SelbeNor.Screens
                     case (int)iState.Soft: this.iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_MenuOK);
                                                 iGlobalVariable.loadDifficulty("Soft");
                                             fMainMenuRotationZ = 0;
-                                            iCurrentState = 0;
+                                            iCurrentState = (int)iState.Soft;
                                             return ScreenManager.ScreenManager.ScreenName.SinglePlayerChoosePlayer;
                     case (int)iState.Hard: this.iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_MenuOK);
                                                 iGlobalVariable.loadDifficulty("Hard");
                                             fMainMenuRotationZ = 0;
-                                            iCurrentState = 0;
+                                            iCurrentState = (int)iState.Soft;
                                             return ScreenManager.ScreenManager.ScreenName.SinglePlayerChoosePlayer;
                     case (int)iState.Xtreme: this.iSoundManager.PlaySfxImmediate(AudioFile.SelbeNor_MenuOK);
                                                 // Xtreme is passed to the difficulty loader under
                                                 // the name "HardCore".
                                                 iGlobalVariable.loadDifficulty("HardCore");
                                             fMainMenuRotationZ = 0;
-                                            iCurrentState = 0;
+                                            iCurrentState = (int)iState.Soft;
                                             return ScreenManager.ScreenManager.ScreenName.SinglePlayerChoosePlayer;
                 }
             }
