@@ -118,7 +118,7 @@ namespace SelbeNor.Screens
         /// Ping-pongs between about 0 and 5 in steps of 0.1, so each direction takes roughly 50
         /// updates.
         /// </summary>
-        float iTemp = 0.01f;
+        float fWave = 0.01f;
         bool bPos = true;
         #endregion
         #region SpriteBatch
@@ -276,20 +276,20 @@ namespace SelbeNor.Screens
 
             gt = gameTime;
 
-            // Triangle wave on iTemp: it rises to just over 5, then falls to just under 0, and
+            // Triangle wave on fWave: it rises to just over 5, then falls to just under 0, and
             // repeats.
             if (bPos)
             {
-                iTemp += 0.1f;
-                if (iTemp > 5)
+                fWave += 0.1f;
+                if (fWave > 5)
                 {
                     bPos = false;
                 }
             }
             else
             {
-                iTemp -= 0.1f;
-                if (iTemp < 0)
+                fWave -= 0.1f;
+                if (fWave < 0)
                 {
                     bPos = true;
                 }
