@@ -50,7 +50,7 @@ namespace SelbeNor.Screens
         private float fBlendValueMenuP2;
         private float fBlendValueMenuP3;
         private float fScaling = 1;
-        private Texture2D shadowMap;
+        private Texture2D t2dMainMenu;
         private Texture2D t2DMenuTrial;
         private Texture2D t2DMenu;
         private Texture2D t2DKickOff;
@@ -930,11 +930,11 @@ namespace SelbeNor.Screens
             }
 
             // The render target has to be released, by binding null, before its texture is read as
-            // shadowMap.
+            // t2dMainMenu.
             game.GraphicsDevice.SetRenderTarget(0, iGlobalVariable.getRenderTarget());
             game.GraphicsDevice.SetRenderTarget(0, null);
 
-            shadowMap = iGlobalVariable.getRenderTarget().GetTexture();
+            t2dMainMenu = iGlobalVariable.getRenderTarget().GetTexture();
 
             // The video frame goes in texture slot 1 for the Demo effect. The sprite batch
             // supplies the rendered scene as the texture in slot 0.
@@ -948,7 +948,7 @@ namespace SelbeNor.Screens
 
             if (gt != null)
             eMainMenuEffect.Parameters["fTimer"].SetValue((float)Math.Sin(fTextFieldInterlaceValue));
-            effectSpriteBatch.Draw(shadowMap, new Vector2(0, 0), Color.White);
+            effectSpriteBatch.Draw(t2dMainMenu, new Vector2(0, 0), Color.White);
             eMainMenuEffect.CurrentTechnique.Passes[0].End();
             eMainMenuEffect.End();
 
