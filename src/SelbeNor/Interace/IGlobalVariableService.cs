@@ -398,7 +398,6 @@ namespace SelbeNor.Interace
         {
             System.Xml.Serialization.XmlSerializer sD = new System.Xml.Serialization.XmlSerializer(typeof(GlobalVariable));
             GlobalVariable xc = new GlobalVariable();
-            GlobalVariable xcOld = new GlobalVariable();
             System.IO.TextReader rD;
 
             if (strMode == "Soft")
