@@ -170,7 +170,6 @@ namespace SelbeNor.Screens
 
         public override ScreenManager.ScreenManager.ScreenName Update(ref GameTime gameTime)
         {
-            KeyboardState ks = Keyboard.GetState();
             this.iInput.AsignePlayerIndex(eController.Master);
 
             this.gt = gameTime;

@@ -160,7 +160,6 @@ namespace SelbeNor.Screens
         /// </summary>
         public override ScreenManager.ScreenManager.ScreenName Update(ref GameTime gameTime)
         {
-            KeyboardState KeyState = Keyboard.GetState();
             iInput.AsignePlayerIndex(BravoRio.Engine.Generals.eController.Master);
             gt = gameTime;
             fTextFieldTimer += (float)gt.ElapsedGameTime.TotalSeconds;
