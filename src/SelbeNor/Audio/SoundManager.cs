@@ -40,9 +40,9 @@ namespace SelbeNor.Audio
 
         private Cue sfxCueBande;
 
-        AudioFile strLastMusik;
-        AudioFile strLastVoice;
-        AudioFile strLastSfx;
+        AudioFile lastMusik;
+        AudioFile lastVoice;
+        AudioFile lastSfx;
         string strLastSfxSpecial;
 
         bool bSpecialActivated;
@@ -191,9 +191,9 @@ namespace SelbeNor.Audio
 
             // Null means that no cue of that kind has been started yet. The play methods test for
             // it before stopping the previous cue.
-            strLastMusik = AudioFile.Null;
-            strLastVoice = AudioFile.Null;
-            strLastSfx = AudioFile.Null;
+            lastMusik = AudioFile.Null;
+            lastVoice = AudioFile.Null;
+            lastSfx = AudioFile.Null;
 
             strLastSfxSpecial = "";
             strSpecialCueName = "";
@@ -332,11 +332,11 @@ namespace SelbeNor.Audio
             
             // A new track stops the current one and starts the requested cue. Asking for the track
             // already playing does nothing unless it has ended.
-            if (strLastMusik != audioFile)
+            if (lastMusik != audioFile)
             {
                 // Null marks that no music cue has been started yet or that it was stopped, so
                 // there is no cue to stop.
-                if (strLastMusik != AudioFile.Null)
+                if (lastMusik != AudioFile.Null)
                 {
                     musikCue.Stop(AudioStopOptions.Immediate);
                 }
@@ -351,7 +351,7 @@ namespace SelbeNor.Audio
                     musikCue = soundBankMusik.GetCue(strIngameMusik);
                 }
                 musikCue.Play();
-                strLastMusik = audioFile;
+                lastMusik = audioFile;
             }
             else if (!musikCue.IsPlaying)
             {
@@ -377,7 +377,7 @@ namespace SelbeNor.Audio
                 musikCue.Stop(AudioStopOptions.Immediate);
                 // Resetting the last track lets the next PlayMusik call start the music again even
                 // for the same value.
-                strLastMusik = AudioFile.Null;
+                lastMusik = AudioFile.Null;
             }
         }
 
@@ -385,11 +385,11 @@ namespace SelbeNor.Audio
         {
             // With bUniquePlaying true, repeating the voice that was requested last is ignored.
             // With false, the voice always restarts from the beginning.
-            if (strLastVoice != audioFile || bUniquePlaying == false)
+            if (lastVoice != audioFile || bUniquePlaying == false)
             {
                 // The running voice is cut off before the new one starts, so only one tracked
                 // voice line sounds at a time.
-                if (strLastVoice != AudioFile.Null)
+                if (lastVoice != AudioFile.Null)
                 {
                     voiceCue.Stop(AudioStopOptions.Immediate);
                 }
@@ -428,7 +428,7 @@ namespace SelbeNor.Audio
 
                 voiceCue.Play();
                 // Stored so that unique requests can recognise a repeat.
-                strLastVoice = audioFile;
+                lastVoice = audioFile;
             }
         }
         public bool PlayVoiceWithWaitingUntilVoiceIsFinish(string Name)
@@ -443,7 +443,7 @@ namespace SelbeNor.Audio
             if (voiceCue != null && voiceCue.Name == strName)
             {
                 voiceCue.Stop(AudioStopOptions.Immediate);
-                strLastVoice = AudioFile.Null;
+                lastVoice = AudioFile.Null;
             }
         }
 
@@ -582,7 +582,7 @@ namespace SelbeNor.Audio
         /// </summary>
         public void PlaySfx(AudioFile audioFile, bool bLoop)
         {
-            if (strLastSfx != audioFile)
+            if (lastSfx != audioFile)
             {
                 // A request for Null does not stop the effect that is playing. It only records
                 // Null as the last effect.
@@ -592,7 +592,7 @@ namespace SelbeNor.Audio
                 }
                 // This is recorded before the cue is looked up, so a repeat request for the same
                 // value takes the loop branch.
-                strLastSfx = audioFile;
+                lastSfx = audioFile;
                 if (audioFile == AudioFile.SelbeNor_Background)
                     sfxCue = soundBankVoice.GetCue(SelbeNor_Background);
                 else if (audioFile == AudioFile.SelbeNor_TankDown)
@@ -622,7 +622,7 @@ namespace SelbeNor.Audio
 
                 sfxCue.Play();
             }
-            else if (strLastSfx == audioFile && bLoop != false)
+            else if (lastSfx == audioFile && bLoop != false)
             {
                 if (!sfxCue.IsPlaying)
                 {
@@ -667,7 +667,7 @@ namespace SelbeNor.Audio
             if (sfxCue != null && sfxCue.Name == strName)
             {
                 sfxCue.Stop(AudioStopOptions.Immediate);
-                strLastSfx = AudioFile.Null;
+                lastSfx = AudioFile.Null;
             }
         }
 
