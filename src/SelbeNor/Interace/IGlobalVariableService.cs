@@ -245,7 +245,7 @@ namespace SelbeNor.Interace
             bool TempGameresolution640x576 = CGlobalVarible.IsResolution640x576;
 
             // Game mode 1 loads its own base file; every other mode uses the default file.
-            if (CGlobalVarible.sGameMode == 1)
+            if (CGlobalVarible.sGameMode == Screens.Mode.HardcoreToMorrow)
             {
                 GlobalVariable TempSpeicher = new GlobalVariable();
                 // XML Datei holen
