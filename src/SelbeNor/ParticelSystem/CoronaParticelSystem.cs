@@ -18,7 +18,7 @@ namespace SelbeNor.ParticelSystem
         private Matrix cameraViewMatrix = new Matrix();
 
         public float fLifeTimeTimer;
-        public float iLifeTime = 1;
+        public float fLifeTime = 1;
         public int iAnimation;
         public float fAnimationTime;
         public float fAnimationTimer;
@@ -55,7 +55,7 @@ namespace SelbeNor.ParticelSystem
             this.cameraViewMatrix = cameraViewMatrix; 
             // Gives 16 animation steps over the lifetime. With a lifetime of 1, each step lasts
             // 0.0625.
-            this.fAnimationTime = this.iLifeTime / 16;
+            this.fAnimationTime = this.fLifeTime / 16;
         }
 
         public void Draw(Vector3 vRotation, float fEmitterRotation)
@@ -71,9 +71,9 @@ namespace SelbeNor.ParticelSystem
 
                         // Builds the matrix from the previous WorldTrans translation, so the
                         // position persists across draws and the rotation is replaced each time.
-                        // The spin angle depends only on fStartRotation and iLifeTime.
+                        // The spin angle depends only on fStartRotation and fLifeTime.
                         WorldTrans = Matrix.CreateRotationZ(MathHelper.ToRadians((float)Math.Sin(fStartRotation) * 
-                                                             (float)Math.Sin(iLifeTime)) * 6000) * 
+                                                             (float)Math.Sin(fLifeTime)) * 6000) * 
                                      Matrix.CreateBillboard(WorldTrans.Translation, cameraPosition, Vector3.Up, null);
 
                         effect.Parameters["matWorldViewProj"].SetValue(WorldTrans * view * projection);

@@ -50,7 +50,7 @@ namespace SelbeNor.ParticelSystem
         /// <summary>
         /// The Particle life Time.
         /// </summary>
-        public float iLifeTime = 1;
+        public float fLifeTime = 1;
         /// <summary>
         /// Timer of the Particle
         /// </summary>
@@ -128,7 +128,7 @@ namespace SelbeNor.ParticelSystem
             // Animation frame time is the lifetime spread over the frame count, e.g. 1 / 16 =
             // 0.0625 per frame. This uses the field defaults, because nothing has been assigned
             // yet when the constructor runs.
-            this.fAnimationTime = this.iLifeTime / iAnimationSet;
+            this.fAnimationTime = this.fLifeTime / iAnimationSet;
         }
     }
 }

@@ -158,7 +158,7 @@ namespace SelbeNor.ParticelSystem
 
                     // Reset fields so the slot starts clean when reused; the frame counter must
                     // return to 0 or fAnimation would start past the sheet.
-                    if (lParticelList[i].fLifeTimeTimer > lParticelList[i].iLifeTime)
+                    if (lParticelList[i].fLifeTimeTimer > lParticelList[i].fLifeTime)
                     {
                         lParticelList[i].iAnimation = 0;
                         lParticelList[i].bActive = false;
@@ -166,7 +166,7 @@ namespace SelbeNor.ParticelSystem
                         lParticelList[i].fEmitterRotation = 0;
                         lParticelList[i].fRotation = 0;
                         lParticelList[i].fStartRotation = 0;
-                        lParticelList[i].iLifeTime = 0;
+                        lParticelList[i].fLifeTime = 0;
                         lParticelList[i].bIsVisible = true;
 
                         
@@ -201,7 +201,7 @@ namespace SelbeNor.ParticelSystem
                             // Billboards spin by an angle derived from start rotation and
                             // lifetime, then face the camera position.
                             cps.WorldTrans =
-                            Matrix.CreateRotationZ(MathHelper.ToRadians((float)Math.Sin(cps.fStartRotation) * (float)Math.Sin(cps.iLifeTime)) * 6000) *
+                            Matrix.CreateRotationZ(MathHelper.ToRadians((float)Math.Sin(cps.fStartRotation) * (float)Math.Sin(cps.fLifeTime)) * 6000) *
                             Matrix.CreateBillboard(cps.vPosition, cameraPosition, Vector3.Up, null);
                         }
                         else
@@ -315,7 +315,7 @@ namespace SelbeNor.ParticelSystem
 
                     lParticelList[i].WorldTrans = Matrix.CreateTranslation(vector3);
                     lParticelList[i].fStartRotation = fStartRotation;
-                    lParticelList[i].iLifeTime = fLiveTime;
+                    lParticelList[i].fLifeTime = fLiveTime;
                     // Spreads the frames evenly over the lifetime so the animation finishes as the
                     // particle expires.
                     lParticelList[i].fAnimationTime = fLiveTime / (float)lParticelList[i].iAnimationSet;
