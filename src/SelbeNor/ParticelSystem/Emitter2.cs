@@ -230,7 +230,7 @@ namespace SelbeNor.ParticelSystem
 
                     // Selects the sprite-sheet frame as a fraction of the sheet; with 16 frames,
                     // frame 4 gives 0.25.
-                    effect.Parameters[fAnimation].SetValue((float)((float)(1.0 / (float)cps.iAnimationSet) * (float)cps.iAnimation));
+                    effect.Parameters[fAnimation].SetValue((float)(1.0 / cps.iAnimationSet) * cps.iAnimation);
 
                     
 
@@ -318,7 +318,7 @@ namespace SelbeNor.ParticelSystem
                     lParticelList[i].fLifeTime = fLiveTime;
                     // Spreads the frames evenly over the lifetime so the animation finishes as the
                     // particle expires.
-                    lParticelList[i].fAnimationTime = fLiveTime / (float)lParticelList[i].iAnimationSet;
+                    lParticelList[i].fAnimationTime = fLiveTime / lParticelList[i].iAnimationSet;
                     // Ends the loop after the first free slot is filled.
                     i = 60;
                 }
