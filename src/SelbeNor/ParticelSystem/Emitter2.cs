@@ -245,14 +245,14 @@ namespace SelbeNor.ParticelSystem
         /// Claims the first free slot and configures it by sSystem; if all 60 are active the
         /// request is dropped silently.
         /// </summary>
-        internal void AddNormalParticel(Vector3 vector3, float fStartRotation, float fLiveTime, short sSystem)
+        internal void AddNormalParticel(Vector3 vPosition, float fStartRotation, float fLiveTime, short sSystem)
         {
             for (int i = 0; i < 60; i++)
             {
                 if (!lParticelList[i].bActive)
                 {
                     lParticelList[i].bActive = true;
-                    lParticelList[i].vPosition = vector3;
+                    lParticelList[i].vPosition = vPosition;
 
                     #region Switch System
                     // 0 standard, 1 teleport sphere, 2 shock, 3 laser, 4 second shock; any other
@@ -313,7 +313,7 @@ namespace SelbeNor.ParticelSystem
                     #endregion
 
 
-                    lParticelList[i].WorldTrans = Matrix.CreateTranslation(vector3);
+                    lParticelList[i].WorldTrans = Matrix.CreateTranslation(vPosition);
                     lParticelList[i].fStartRotation = fStartRotation;
                     lParticelList[i].fLifeTime = fLiveTime;
                     // Spreads the frames evenly over the lifetime so the animation finishes as the
