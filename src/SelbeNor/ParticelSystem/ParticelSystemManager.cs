@@ -85,7 +85,7 @@ namespace SelbeNor.ParticelSystem
             }
         }
 
-        float fTemp = 0;
+        float fStartRotation = 0;
         int iTemp = 1;
 
         private float fTimer = 0;
@@ -120,7 +120,7 @@ namespace SelbeNor.ParticelSystem
 
             // Accumulates the sine of elapsed time into a running spin value, which is passed to
             // every new particle.
-            fTemp += (float)Math.Sin(fIRotationTimer);
+            fStartRotation += (float)Math.Sin(fIRotationTimer);
 
             if (float.IsNaN(fIRotationTimer))
             {
@@ -136,26 +136,26 @@ namespace SelbeNor.ParticelSystem
                     // sSystem copies the last type that emitted. Draw uses it to decide whether
                     // the shock emitter is drawn.
                     sSystem = sPS;
-                    MainEmitter.AddNormalParticel(CBall.position, fTemp, 0.2f, 0);
+                    MainEmitter.AddNormalParticel(CBall.position, fStartRotation, 0.2f, 0);
            
                 }
                 else if (sPS == 1)
                 {
                     sSystem = sPS;
-                    MainEmitter.AddNormalParticel(CBall.position, fTemp, 0.2f, 1);
+                    MainEmitter.AddNormalParticel(CBall.position, fStartRotation, 0.2f, 1);
                 }  
                 else if (sPS == 2)
                 {
                     sSystem = sPS;
                     // The shock trail is the only one that uses both emitters and the larger 0.5
                     // value.
-                    MainEmitter.AddNormalParticel(CBall.position, fTemp, 0.5f, 4);
-                    MainShockEmitter.AddNormalParticel(CBall.position, fTemp, 0.5f, 2);
+                    MainEmitter.AddNormalParticel(CBall.position, fStartRotation, 0.5f, 4);
+                    MainShockEmitter.AddNormalParticel(CBall.position, fStartRotation, 0.5f, 2);
                 }
                 else if (sPS == 3)
                 {
                     sSystem = sPS;
-                    MainEmitter.AddNormalParticel(CBall.position, fTemp, 0.2f, 3);
+                    MainEmitter.AddNormalParticel(CBall.position, fStartRotation, 0.2f, 3);
                 }
             }
 
