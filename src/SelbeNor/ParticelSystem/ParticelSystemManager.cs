@@ -90,23 +90,23 @@ namespace SelbeNor.ParticelSystem
 
         private float fTimer = 0;
 
-        float fTempDegree = 1;
+        float fEmitterAngle = 1;
         private void RotateEmitter(ref Emitter eMitter)
         {
-            fTempDegree +=  0.001f;
+            fEmitterAngle +=  0.001f;
 
-            Matrix temp2 = Matrix.CreateTranslation(eMitter.vOrigin.X, eMitter.vOrigin.Y, eMitter.vOrigin.Z);
+            Matrix matEmitter = Matrix.CreateTranslation(eMitter.vOrigin.X, eMitter.vOrigin.Y, eMitter.vOrigin.Z);
 
             // The growing angle goes through ToDegrees, not ToRadians, so each 0.001 step rotates
             // by about 0.057 rad.
-            temp2 *= Matrix.CreateRotationZ(MathHelper.ToDegrees(fTempDegree));
+            matEmitter *= Matrix.CreateRotationZ(MathHelper.ToDegrees(fEmitterAngle));
 
-            Matrix temp3 = Matrix.CreateTranslation(0, 0, 0);
+            Matrix matOffset = Matrix.CreateTranslation(0, 0, 0);
 
-            temp2 = temp3 * temp2;
+            matEmitter = matOffset * matEmitter;
 
             // Only the Z of the transformed origin is used, scaled down by 6.
-            eMitter.vStartPosition.Z = temp2.Translation.Z / 6.0f;
+            eMitter.vStartPosition.Z = matEmitter.Translation.Z / 6.0f;
         }
 
         float fIRotationTimer = 0;
