@@ -72,7 +72,7 @@ namespace SelbeNor.Entity
         public GameTime gameTime;
 
         private float fTimer;
-        private int iTemp, iTemp2;
+        private int iDarkPick1, iDarkPick2;
 
         public void LoadLaserAura(Microsoft.Xna.Framework.Game game)
         {
@@ -144,16 +144,16 @@ namespace SelbeNor.Entity
                     effect.Parameters[ColorMap].SetValue(t2DSchockAura);
 
                     // Next(0, 9) returns 0 to 8, and the two picks can be the same number.
-                    iTemp = randomCounter.Next(0, 9);
-                    iTemp2 = randomCounter.Next(0, 9);
+                    iDarkPick1 = randomCounter.Next(0, 9);
+                    iDarkPick2 = randomCounter.Next(0, 9);
                     fTimer = 0;
                     for (int i = 0; i < 9; i++)
                     {
-                        if (iTemp == i)
+                        if (iDarkPick1 == i)
                         {
                             effect.Parameters[blendValue].SetValue(0);
                         }
-                        else if (iTemp2 == i)
+                        else if (iDarkPick2 == i)
                         {
                             effect.Parameters[blendValue].SetValue(0);
                         }
