@@ -216,11 +216,9 @@ namespace SelbeNor.Entity
             }
             else
             {
-                short temp = sHealthBarPlayer;
-
                 // Power levels 0 to 6 map to about sixths of a full bar, for example 3 gives 0.5.
                 // Any other value leaves the bar empty.
-                switch (temp)
+                switch (sHealthBarPlayer)
                 {
                     case (0):
                         fAmount = 0;
