@@ -108,8 +108,8 @@ namespace SelbeNor.General
         /// </summary>
         /// <param name="t2d">Texture</param>
         /// <param name="vPosition">Position x,y</param>
-        /// <param name="fBlendValue">Blending must be a value between 0 (full trans) and 255 (full opague)</param>
-        public void AddTexture(Texture2D t2d, Vector2 vPosition, byte fBlendValue)
+        /// <param name="byBlendValue">Blending must be a value between 0 (full trans) and 255 (full opague)</param>
+        public void AddTexture(Texture2D t2d, Vector2 vPosition, byte byBlendValue)
         {
             // Sets bBlendActive, which Render checks before any other field, so this entry always
             // takes the blended path.
@@ -119,10 +119,10 @@ namespace SelbeNor.General
             renderElement.bBlendActive = true;
             // One byte fills all four channels, which both darkens and fades the texture. For
             // example, 128 gives (128,128,128,128): about half brightness at about half opacity.
-            renderElement.cBlendColor.A = fBlendValue;
-            renderElement.cBlendColor.B = fBlendValue;
-            renderElement.cBlendColor.G = fBlendValue;
-            renderElement.cBlendColor.R = fBlendValue;
+            renderElement.cBlendColor.A = byBlendValue;
+            renderElement.cBlendColor.B = byBlendValue;
+            renderElement.cBlendColor.G = byBlendValue;
+            renderElement.cBlendColor.R = byBlendValue;
             TextureRenderElements.Add(renderElement);
 
         }

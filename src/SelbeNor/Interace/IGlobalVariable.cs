@@ -67,7 +67,7 @@ namespace SelbeNor.Interace
         /// Unlike its overloads, AddTexture takes a byte blend value, so the range is 0 to 255.
         /// </summary>
         void AddTextureToRenderer(Texture2D t2d, Vector2 vPosition);
-        void AddTexture(Texture2D t2d, Vector2 vPosition, byte fBlendValue);
+        void AddTexture(Texture2D t2d, Vector2 vPosition, byte byBlendValue);
         void AddTextureToRenderer(Texture2D t2d, Vector2 vPosition, SpriteEffects sprEffect);
         void AddTextureToRenderer(Texture2D t2d, Rectangle rRect);
         void ClearTextureRender();

@@ -203,9 +203,9 @@ namespace SelbeNor.Interace
             C2dRenderer.AddTexture(t2d, rRect);
         }
 
-        void IGlobalVariable.AddTexture(Texture2D t2d, Vector2 vPosition, byte fBlendValue)
+        void IGlobalVariable.AddTexture(Texture2D t2d, Vector2 vPosition, byte byBlendValue)
         {
-            C2dRenderer.AddTexture(t2d, vPosition, fBlendValue);
+            C2dRenderer.AddTexture(t2d, vPosition, byBlendValue);
         }
 
         void IGlobalVariable.AddTextureToRenderer(Texture2D t2d, Vector2 vPosition, SpriteEffects sprEffect)
