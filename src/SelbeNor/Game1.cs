@@ -48,7 +48,7 @@ namespace SelbeNor
         /// </summary>
         protected override void Initialize()
         {
-            bool bOptimusConfig = false;
+            bool bIsResolution640x576 = false;
 
             // A 640x576 display mode gets a 640x360 back buffer and raises IsResolution640x576.
             // Every other mode, including other 640-wide ones, gets 1920x1080.
@@ -58,7 +58,7 @@ namespace SelbeNor
                 {
                     graphics.PreferredBackBufferWidth = 640;
                     graphics.PreferredBackBufferHeight = 360;
-                    bOptimusConfig = true;
+                    bIsResolution640x576 = true;
                 }
                 else
                 {
@@ -95,9 +95,9 @@ namespace SelbeNor
 
             // The flag is only ever set to true here, never cleared, so any other mode leaves its
             // default value in place.
-            if (bOptimusConfig == true)
+            if (bIsResolution640x576 == true)
             {
-                iGlobalVariable.GetGlobalVariable().IsResolution640x576 = bOptimusConfig;
+                iGlobalVariable.GetGlobalVariable().IsResolution640x576 = bIsResolution640x576;
             }
 
             iSoundManager = (ISoundManager)Services.GetService(typeof(ISoundManager));
