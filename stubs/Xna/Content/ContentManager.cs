@@ -1,5 +1,5 @@
 // Stand-in for XNA 3.1 (Microsoft.Xna.Framework.Content): ContentManager. It reads the text
-// placeholder `<RootDirectory>/<asset>.xnb` under the program's folder (see the contract) and builds
+// placeholder `<RootDirectory>/<asset>.xnb` under the program's folder and builds
 // a blank Texture2D, Model (with the meshes the placeholder names), Effect, SpriteFont or Video from
 // it; one cached object per asset name.
 using System;
