@@ -66,9 +66,6 @@ namespace SelbeNor.ParticelSystem
                 {
                     foreach (Effect effect in mesh.Effects)
                     {
-                        Matrix projection = cameraProjectionMatrix;
-                        Matrix view = cameraViewMatrix;
-
                         // Builds the matrix from the previous WorldTrans translation, so the
                         // position persists across draws and the rotation is replaced each time.
                         // The spin angle depends only on fStartRotation and fLifeTime.
@@ -76,7 +73,7 @@ namespace SelbeNor.ParticelSystem
                                                              (float)Math.Sin(fLifeTime)) * 6000) * 
                                      Matrix.CreateBillboard(WorldTrans.Translation, cameraPosition, Vector3.Up, null);
 
-                        effect.Parameters["matWorldViewProj"].SetValue(WorldTrans * view * projection);
+                        effect.Parameters["matWorldViewProj"].SetValue(WorldTrans * cameraViewMatrix * cameraProjectionMatrix);
                         effect.Parameters["ColorMap"].SetValue(colMap);
                         // Offsets the texture coordinate by 1/16 per animation frame. This matches
                         // the 16 steps set up in the constructor.
